@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class ButtonUpDown : MonoBehaviour {
+
+	private GameObject cam1Obj;
+	private CameraMainEngine camMain;
+	private float camSpeed = 15f;
+
+	// Use this for initialization
+	void Start () {
+		// Needs an object named "Main Camera" with a CameraMainEngine; without it Start throws.
+		cam1Obj = GameObject.Find("Main Camera");
+		camMain = cam1Obj.GetComponent<CameraMainEngine>();
+	}
+
+	/// <summary>
+	/// Moves this object's own transform, not the camera, one frame step at 15 units per second,
+	/// then clamps it to the camera's y limits.
+	/// </summary>
+	public void OnPointerDown(PointerEventData eventData) {
+
+		float limit;
+		int dir = 0;
+		bool boundCheck = false;
+
+		// Direction comes from the GameObject name; any other name gives dir 0 and only the clamp
+		// runs.
+		if (name == "ButtonUp") {
+			dir = 1;
+			limit = camMain.Engine.maxYCamPos;
+			if (transform.position.y < camMain.Engine.maxYCamPos)
+				boundCheck = true;
+		}
+		else if (name == "ButtonDown") {
+			dir = -1;
+			limit = camMain.Engine.minYCamPos;
+			if (transform.position.y > camMain.Engine.minYCamPos)
+				boundCheck = true;
+		}
+
+		if (boundCheck == true) {
+			transform.Translate(new Vector3(0, Time.deltaTime * dir *camSpeed, 0));
+		}
+
+		// Clamps after the move so one step cannot overshoot the limit.
+		if (transform.position.y > camMain.Engine.maxYCamPos)
+			transform.position = new Vector3(transform.position.x, camMain.Engine.maxYCamPos, transform.position.z);
+
+		if (transform.position.y < camMain.Engine.minYCamPos)
+			transform.position = new Vector3(transform.position.x, camMain.Engine.minYCamPos, transform.position.z);
+	}
+}

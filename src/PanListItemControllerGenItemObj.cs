@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class PanListItemControllerGenItemObj : PanelListItemController
+{
+    void Awake()
+    {
+
+    }
+}

@@ -1,0 +1,461 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Lays out a boustrophedon board and randomly places snakes, ladders and special tiles. Even rows
+/// run left to right, odd rows right to left.
+/// </summary>
+public class SLCreator {
+
+	private int nTileX;
+	private int nTileY;
+	private int nTile;
+	public int[] leftBorderTiles;
+	public int[] rightBorderTiles;
+
+	public List<Line> SnakeAndLadder;
+
+	public List<int[,]> Ladders;
+	public List<int[,]> Snakes;
+
+	public List<int> extraTurnTileID;
+	public List<int> moveBackwardTileID;
+	public List<int> swapTileID;
+	public List<int> questionTileID;
+	public List<int> actionTileID;
+
+	/// <summary>
+	/// freeTiles1 tracks tiles free for snake or ladder ends; freeTiles2 tracks tiles free for
+	/// special tiles. Both start with every tile id.
+	/// </summary>
+	private List<int> freeTiles1;
+	private List<int> freeTiles2;
+	private float[] tileXCoord;
+	private float[] tileYCoord;
+
+	public SLCreator(int ntx, int nty, float spaceX, float spaceY){
+		nTileX = ntx;
+		nTileY = nty;
+		nTile = ntx * nty;
+		tileXCoord = new float[nTile];
+		tileYCoord = new float[nTile];
+		int id = 0;
+		int newIndex = 0;
+		for(int i=0; i<nty; i++){
+			for(int j=0; j<ntx; j++){
+				float px = (float)j * spaceX;
+				float py = (float)i * spaceY;
+				if (i % 2 == 0) {
+					newIndex = id;
+				} else {
+					// Odd rows are reversed: with 10 columns, row 1 column 0 gets id 19 and column
+					// 9 gets id 10.
+					newIndex = (i+1) * ntx - j-1;
+				}
+				tileXCoord [newIndex] = px;
+				tileYCoord [newIndex] = py;
+				id++;
+
+			}
+
+		}
+			
+		freeTiles1 = new List<int> ();
+		freeTiles2 = new List<int> ();
+
+		for (int i = 0; i < nTile; i++) {
+			freeTiles1.Add (i);
+			freeTiles2.Add (i);
+		}
+			
+
+		// Per row, the id at the left and the right screen edge; on odd rows these swap because
+		// numbering runs backwards.
+		leftBorderTiles = new int[nTileY];
+		rightBorderTiles = new int[nTileY];
+		for (int i=0; i < nTileY; i++) {
+			if (i % 2 == 0) {
+				leftBorderTiles [i] = i * nTileX;
+				rightBorderTiles [i] = (i + 1) * nTileX - 1;
+			} else {
+				leftBorderTiles [i] = (i + 1) * nTileX - 1;
+				rightBorderTiles [i] = i * nTileX;
+			}
+		}
+
+		Ladders = new List<int[,]> ();
+		Snakes = new List<int[,]> ();
+		SnakeAndLadder = new List<Line> ();
+		extraTurnTileID = new List<int> ();
+		moveBackwardTileID = new List<int> ();
+		swapTileID = new List<int> ();
+		questionTileID = new List<int> ();
+		actionTileID = new List<int> ();
+
+	}
+		
+	/// <summary>
+	/// Places up to num objects of kind sorl; height is the number of rows a snake or ladder spans.
+	/// Gives up after 5 x nTile attempts, so fewer than num may be placed on a crowded board.
+	/// </summary>
+	public void Create(string sorl, int height, int num){
+		int num_obj = 0;
+		int index = 0;
+		int maxLoops = nTile * 5;
+		int loopCount = 0;
+
+		if (num > 0) {
+			while (num_obj < num && loopCount < maxLoops) {
+				loopCount++;
+				int tID = 0;
+				if (sorl == "snake" || sorl == "ladder") {
+					// Tile id 0 doubles as "not found", so the start tile is never picked; this
+					// loop spins until a free tile is hit.
+					while (tID == 0) {
+						//generate a random tileID
+						int rndRowIndex = Random.Range (1, height + 1);
+						int rndColIndex = Random.Range (1, GameSettings.nTileX + 1);
+						int rndTileID = TileObjectMethod.GetTileIDFromRC (GameSettings.nTileX, rndRowIndex, rndColIndex);
+						//generate new snake/ladder bottom point from free tile list
+						int ii = freeTiles1.IndexOf (rndTileID);
+						if (ii != -1) {
+							index = ii;
+							tID = freeTiles1 [ii];
+						}
+					}
+				} else {
+					while (tID == 0) {
+						//generate a random tileID
+						int rndRowIndex2 = Random.Range (1, height + 1);
+						int rndColIndex2 = Random.Range (1, GameSettings.nTileX + 1);
+						int rndTileID2 = TileObjectMethod.GetTileIDFromRC (GameSettings.nTileX, rndRowIndex2, rndColIndex2);
+						//pick the tile from free tile list
+						int ii2 = freeTiles2.IndexOf (rndTileID2);
+						if (ii2 != -1) {
+							index = ii2;
+							tID = freeTiles2 [ii2];
+						}
+					}
+				}
+
+				int row_idx = (int)Mathf.Floor (tID / nTileX) + 1;
+
+				// Keeps the first and last tiles clear; ladders must start above the first row and
+				// leave room to climb height rows, snakes must start at least height rows up.
+				if ((sorl == "ladder" && tID > nTileX && tID < nTile - height * nTileX) ||
+				    (sorl == "snake" && tID > height * nTileX - 1 && tID < nTile - 1) ||
+				    (sorl == "extraturn" && tID != 0 && tID != (nTile - 1)) ||
+				    (sorl == "movebackward" && tID > nTileX - 1 && tID != (nTile - 1)) ||
+				    (sorl == "swap" && tID != 0 && tID != (nTile - 1))||
+				    (sorl == "question" && tID != 0 && tID != (nTile - 1))||
+				    (sorl == "action" && tID != 0 && tID != (nTile - 1))) {
+					
+					int t2ID = 0;
+					int t3ID = 0;
+
+					List<int> offsetList = new List<int> ();
+					bool isFin = false;
+
+					if (sorl == "ladder" || sorl == "snake") {
+						//snake and ladder
+						//generate new snake/ladder top point
+						if (sorl == "ladder") {
+							// An even height lands in the same column; an odd height flips
+							// direction, so the end is mirrored within the row. Example with 10
+							// columns, tile 3 (row 1), height 1: 3 + (2*(10-3)-1) + 0 = 16,
+							// directly above.
+							if (height % 2 == 0) {
+								//first up then left
+								t2ID = tID + height * nTileX;
+							} else {
+								//first up then right
+								t2ID = tID + (2 * (row_idx * nTileX - tID) - 1) + (height - 1) * nTileX;
+							}
+						} else if (sorl == "snake") {
+							if (height % 2 == 0) {
+								//first down then right
+								t2ID = tID - height * nTileX;
+							} else {
+								//first down then left
+								t2ID = tID - (2 * (tID - (row_idx - 1) * nTileX) + 1) - (height - 1) * nTileX;
+							}
+						}
+						// t3ID is the 1-based row of the end tile; its parity decides which
+						// neighbour is left or right on screen.
+						t3ID = (int)Mathf.Floor (t2ID / nTileX) + 1;
+						//check off set left, mid, right
+						bool mid = freeTiles1.Contains (t2ID);
+						bool left = freeTiles1.Contains (t2ID - 1);
+						bool right = freeTiles1.Contains (t2ID + 1);
+
+						//check if snake head on left border
+						int isOnLeft = System.Array.IndexOf (leftBorderTiles, tID);
+						// On a border the end may shift only inward, so only the neighbour on the
+						// board side is offered.
+						if (isOnLeft != -1) {
+							//on left
+							//tail on odd row
+							if (t3ID % 2 == 1) {
+								if (mid && right && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+									offsetList.Add (0);
+									offsetList.Add (1);
+								} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+									offsetList.Add (0);
+								} else if (right && (t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1)) {
+									offsetList.Add (1);
+								} else {
+									isFin = true;
+								}
+							} else { //tail on even row
+								if (mid && left && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1))) {
+									offsetList.Add (-1);
+									offsetList.Add (0);
+								} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+									offsetList.Add (0);
+								} else if (left && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) {
+									offsetList.Add (-1);
+								} else {
+									isFin = true;
+								}
+							}
+
+
+						} else {
+							int isOnRight = System.Array.IndexOf (rightBorderTiles, tID);
+							if (isOnRight != -1) {
+								//on right
+								//tail on odd row
+								if (t3ID % 2 == 1) {
+									if (mid && left && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1))) {
+										offsetList.Add (0);
+										offsetList.Add (-1);
+									} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+										offsetList.Add (0);
+									} else if (left && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) {
+										offsetList.Add (-1);
+									} else {
+										isFin = true;
+									}
+								} else { //tail on even row
+									if (mid && right && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+										offsetList.Add (1);
+										offsetList.Add (0);
+									} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+										offsetList.Add (0);
+									} else if (right && (t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1)) {
+										offsetList.Add (1);
+									} else {
+										isFin = true;
+									}
+								}
+
+							} else {
+								//on baord
+								if (mid && left && right && t2ID != 0 && t2ID != (nTile - 1) &&
+								    ((t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+									offsetList.Add (-1);
+									offsetList.Add (0);
+									offsetList.Add (1);
+								} else if (!mid && left && right  && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+									offsetList.Add (-1);
+									offsetList.Add (1);
+								} else if (mid && !left && right && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+									offsetList.Add (0);
+									offsetList.Add (1);
+								} else if (mid && left && !right  && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1) && (t2ID != 0 && t2ID != (nTile - 1))) {
+									offsetList.Add (-1);
+									offsetList.Add (0);
+								} else if (mid && !left && !right && t2ID != 0 && t2ID != (nTile - 1)) {
+									offsetList.Add (0);
+								} else if (!mid && left && !right  && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) {
+									offsetList.Add (-1);
+								} else if (!mid && !left && right  && (t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1)) {
+									offsetList.Add (1);
+								} else {
+									isFin = true;
+								}
+							}
+
+						}
+					}
+
+					// A snake or ladder is accepted only if some candidate end gives a segment
+					// that crosses no existing one; rejected offsets are dropped until none
+					// remain.
+					if (!isFin) {
+						bool newObj = true;
+						int[,] info = new int[1,4];
+						int isOnLadderOb = 0;
+						int tempIdx = 0;
+						Line tempLine = new Line (new Point ( 0f, 0f ), new Point ( 1f, 0f ));
+						if (sorl == "snake" || sorl == "ladder") {
+
+							newObj = false;
+							bool isF2 = true;
+							List<int> tempOffsetList = new List<int> (offsetList);
+							int t4ID = -1;
+							int rndIndex = 0;
+							while (isF2 && tempOffsetList.Count > 0) {
+								//get a random number 
+								rndIndex = Random.Range (0, tempOffsetList.Count);
+								t4ID = t2ID + tempOffsetList [rndIndex];
+								//check if the new line intersects with existing lines
+								Point p1 = new Point (tileXCoord[tID], tileYCoord[tID]);
+								Point p2 = new Point (tileXCoord[t4ID], tileYCoord[t4ID]);
+								tempLine = new Line (p1, p2);
+								isF2 = false;
+								if (num_obj > 0) {
+									foreach (Line line in SnakeAndLadder) {
+										if (line.isSegmentIntersecting(tempLine)) {
+											isF2 = true;
+											tempOffsetList.RemoveAt (rndIndex);
+											break;
+										}
+									}
+								}
+
+							}
+
+							if (!isF2) {
+								newObj = true;
+								tempIdx = offsetList.IndexOf (tempOffsetList [rndIndex]);
+								info [0, 0] = tID;
+								info [0, 1] = t4ID;
+								info [0, 2] = height;
+								info [0, 3] = 0;
+							}
+
+						}
+
+
+
+						if (newObj) {
+
+							if (sorl == "snake" || sorl == "ladder") {
+								// Whichever list the start was taken from, the same tile is
+								// removed from the other one too, so special tiles and line ends
+								// never share a tile.
+								int idx2 = freeTiles2.IndexOf (freeTiles1 [index]);
+								if(idx2 != -1){
+									freeTiles2.RemoveAt (idx2);
+								}
+								freeTiles1.RemoveAt (index);
+							} else {
+								int idx1 = freeTiles1.IndexOf (freeTiles2 [index]);
+								if(idx1 != -1){
+									freeTiles1.RemoveAt (idx1);
+								}
+								freeTiles2.RemoveAt (index);
+							}
+
+
+							if (sorl == "snake" || sorl == "ladder") {
+								//add new ladder, add new ladder length offset, tail tile remove from freetile and add to gridarray
+								freeTiles2.RemoveAt (index);
+
+								// isOnLadderOb records which way the end shifted on screen; left
+								// or right flips with the end row's parity.
+								if (offsetList [tempIdx] == -1) {
+									//left tile
+									if (sorl == "ladder") {
+										//ladder
+										if (t3ID % 2 == 1) {
+											//-1
+											isOnLadderOb = -1;
+										} else {
+											//1
+											isOnLadderOb = 1;
+										}
+									} else if (sorl == "snake") {
+										//snake
+										if (t3ID % 2 == 1) {
+											//1
+											isOnLadderOb = 1;
+										} else {
+											//-1
+											isOnLadderOb = -1;
+										}
+									}
+
+									//remove
+									int tempidx = freeTiles1.IndexOf (t2ID - 1);
+									info [0, 3] = isOnLadderOb;
+
+									freeTiles1.RemoveAt (tempidx);
+								} else if (offsetList [tempIdx] == 0) {
+									//mid
+									isOnLadderOb = 0;
+									int tempidx = freeTiles1.IndexOf (t2ID);
+
+									info [0, 3] = isOnLadderOb;
+
+									freeTiles1.RemoveAt (tempidx);
+								} else if (offsetList [tempIdx] == 1) {
+									//right tile
+									if (sorl == "ladder") {
+										//ladder
+										if (t3ID % 2 == 1) {
+											//add 1
+											isOnLadderOb = 1;
+										} else {
+											//add -1
+											isOnLadderOb = -1;
+										}
+									} else if (sorl == "snake") {
+										//snake
+										if (t3ID % 2 == 1) {
+											//-1
+											isOnLadderOb = -1;
+										} else {
+											//1
+											isOnLadderOb = 1;
+										}
+									}
+
+
+									//remove
+									int tempidx = freeTiles1.IndexOf (t2ID + 1);
+									info [0, 3] = isOnLadderOb;
+
+									freeTiles1.RemoveAt (tempidx);
+								}
+								if (sorl == "ladder") {
+									Ladders.Add (info);
+								} else if (sorl == "snake") {
+									Snakes.Add (info);
+								}
+
+
+								// Kept in step with Ladders and Snakes so later candidates are
+								// tested against every line placed so far.
+								SnakeAndLadder.Add (tempLine);
+
+
+
+							} else if (sorl == "extraturn") {
+								extraTurnTileID.Add (tID);
+							} else if (sorl == "movebackward") {
+								moveBackwardTileID.Add (tID);
+							} else if (sorl == "swap") {
+								swapTileID.Add (tID);
+							} else if (sorl == "question") {
+								questionTileID.Add (tID);
+							} else if (sorl == "action") {
+								actionTileID.Add (tID);
+							}
+
+							num_obj++;
+						}
+
+
+					}
+
+				}
+
+			}
+
+		}
+
+	}
+
+}

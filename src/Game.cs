@@ -1236,8 +1236,8 @@ public class Game : MonoBehaviour {
    
    public float FinalAction(float tc) { //called from > Update() and > OnRewPunPanelClosed()
        tc = MoveCamToTheNextActivePlayer(tc);
-       hudQC.FocusContentToTheNextActivePlayer(tc);
-       hudQC.SetPlayerInPlayTurn(tc, nextPlayerTurn);
+       hudQC.FocusContentToNextActivePlayer(tc);
+       hudQC.SetActivePlayer(tc, nextPlayerTurn);
 
        // tcxplor equals tc at this point, so this branch always adds 0.7 s.
        float tcxplor = tc;

@@ -67,7 +67,7 @@ public class GameAudio : MonoBehaviour
         }
     }
 
-    public void PlayFireworksSound(float delay, float vol)
+    public void PlayFireworksSound(float delay, float vol = 1f)
     {
         if (GameSettings.playSound)
         {
@@ -139,7 +139,7 @@ public class GameAudio : MonoBehaviour
         }
     }
 
-    public void PlayBoardSlidingUpSound(float delay, float vol)
+    public void PlayBoardSlidingUpSound(float delay, float vol = 1f)
     {
         if (GameSettings.playSound)
         {
@@ -147,7 +147,7 @@ public class GameAudio : MonoBehaviour
         }
     }
 
-    public void PlayBoardSlidingDownSound(float delay, float vol)
+    public void PlayBoardSlidingDownSound(float delay, float vol = 1f)
     {
         if (GameSettings.playSound)
         {
@@ -219,7 +219,7 @@ public class GameAudio : MonoBehaviour
         }
     }
 
-    public void PlayBlobSound(float delay, float vol)
+    public void PlayBlobSound(float delay, float vol = 1f)
     {
         if (GameSettings.playSound)
         {

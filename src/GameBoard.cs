@@ -1939,7 +1939,7 @@ public class GameBoard
 
     // Find the nearest empty (having GameBoardObject type None) tile given the orientation of the head transporter
     // Returns a id int[2]{tileId, diffCol} from head to tail (tail id, and orientation)
-    public int[] FindNearestEmptyTileForNewTail(GameSettings.GameBoardObject gbType, int head, int height, int orient)
+    public int[] FindNearestEmptyTileForNewTail(GameSettings.GameBoardObject gbType, int head, int height, int orient = -1)
     {
         if (gbType == GameSettings.GameBoardObject.Snake)
         {

@@ -494,21 +494,21 @@ public class PnlEditGameBoard : MonoBehaviour
 				// Level-2 snakes and ladders are generated before level-1 ones within each type,
 				// so the larger pairs get first choice of free tiles.
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
-					(int) PnlNewGameBoardSettingController.InputNumberSettingsCase.NLadderLevel02]];
+					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NLadderLevel2]];
 				tid = gb.GenerateTransporterPosition(so, 2, numOfObj, buildAssistObjFromOutside);
 
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
-					(int) PnlNewGameBoardSettingController.InputNumberSettingsCase.NLadderLevel01]];
+					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NLadderLevel1]];
 				tid = gb.GenerateTransporterPosition(so, 1, numOfObj, buildAssistObjFromOutside);
 			}
 			else if (so == GameSettings.GameBoardObject.Snake)
 			{
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
-					(int) PnlNewGameBoardSettingController.InputNumberSettingsCase.NSnakeLevel02]];
+					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NSnakeLevel2]];
 				tid = gb.GenerateTransporterPosition(so, 2, numOfObj, buildAssistObjFromOutside);
 
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
-					(int) PnlNewGameBoardSettingController.InputNumberSettingsCase.NSnakeLevel01]];
+					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NSnakeLevel1]];
 				tid = gb.GenerateTransporterPosition(so, 1, numOfObj, buildAssistObjFromOutside);
 			}
 			else
@@ -2104,7 +2104,7 @@ public class PnlEditGameBoard : MonoBehaviour
 								int friendTID = coordsFriendTile[0];
 								if (friendTID != -1)
 								{
-									gb.AddTransporter(gbo, tid, friendTID, activateListener: true);
+									gb.AddTransporter(gbo, tid, friendTID, null, true);
 
 									// Add Mouse Listener to the last added transporter object
 									GameObject go = gb.transpObjDict[gbo].Last();
@@ -2291,7 +2291,7 @@ public class PnlEditGameBoard : MonoBehaviour
 								int friendTID = coordsFriendTile[0];
 								if (friendTID != -1)
 								{
-									gb.AddTransporter(dictGboSelection[gmBoardObjSelIndex], tid, friendTID, activateListener: true);
+									gb.AddTransporter(dictGboSelection[gmBoardObjSelIndex], tid, friendTID, null, true);
 
 									if (dictGboSelection[gmBoardObjSelIndex] == GameSettings.GameBoardObject.Ladder)
 									{

@@ -169,7 +169,7 @@ public class PnlScoreSettings : MonoBehaviour
         GameSettings.diceStyle = GameSettings.dictDiceStyle[this.diceStyleInt];
         GameSettings.gameDifficulty = GameSettings.dictGameDifficulty[this.gameDifficultyInt];
         // The source is stored as its raw index: 0 computer, 1 manual.
-        GameSettings.diceSource = this.diceSourceInt;
+        GameSettings.diceSource = (GameSettings.DiceSource)this.diceSourceInt;
     }
 
     // listener

@@ -351,7 +351,7 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 	void DisplayDiceSettings () {
 
 		//DISPLAY Dice Style
-		if (GameSettings.diceStyle == GameSettings.DiceStyle.oneDice) 
+		if (GameSettings.diceStyle == GameSettings.DiceStyle.SingleDice) 
         {
 			cgOneDiceIllustration.alpha = 1f;
 			cgTwoDiceIllustration.alpha = 0f;
@@ -363,7 +363,7 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 		}
 
 		//DISPLAY Dice Source
-		if(GameSettings.diceSource == GameSettings.DiceSource.computer) {
+		if(GameSettings.diceSource == GameSettings.DiceSource.Computer) {
 			txtDiceSrcSingle.text = "C";
 			txtDiceSrcDouble.text = "C";
 		}

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Horizontally scrolling queue of player entries; with more than three players it tweens the
 /// content so the focused entry sits at the center reference.
 /// </summary>
-public class SlidingListContainer : MonoBehaviour {
+public class HUDQueueController : MonoBehaviour {
 
 	// a pivot point for set the coordinate reference of content
 	public RectTransform centerRef; 
@@ -31,6 +31,7 @@ public class SlidingListContainer : MonoBehaviour {
 	private List<float> distance2CenterAbs;   // absolute distance to the center panel
 
 	public Game gm;
+	public HUDController hudScore;
 
 	// vars for JumpTo effect
 	private float c2cdist; // ditance to Ref
@@ -54,7 +55,7 @@ public class SlidingListContainer : MonoBehaviour {
         halfContentRectLength = 0.5f * content.rect.width;
         maxHorDisplacement = halfContentRectLength - Mathf.Abs(centerRef.anchoredPosition.x);
 
-        // Read once here; entries are built in Start from the same list, so it must not change
+        // Read once here; entries are built in Reset from the same list, so it must not change
         // between the two.
         playerNum = GameSettings.playersSelected.Count;
 
@@ -65,14 +66,14 @@ public class SlidingListContainer : MonoBehaviour {
         btnRight.onClick.AddListener(OnButtonRightClicked);
     }
 
-    void Start()
+    public void Reset()
     {
         
         // populate the queue panel with the intended instances.
         // and link each other;
         for (int i = 0; i < GameSettings.playersSelected.Count; i++)
         {
-            Player p = GameSettings.playersSelected[i];
+            Player p = GameSettings.playersSelected[GameSettings.selectedPlayersTurnOrder[i]];
 
             GameObject qp = Instantiate(queuingPlayer) as GameObject;
             qp.transform.SetParent(content); // content of  the panel 
@@ -164,7 +165,7 @@ public class SlidingListContainer : MonoBehaviour {
 
     public void FocusContentToNextActivePlayer(float delay)
     {
-        FocusContentToPlayer(delay, gm.nextPlayerTurn);
+        FocusContentToPlayer(delay, Game.instance.nextPlayerTurn);
     }
 
 	/// <summary>
@@ -246,6 +247,11 @@ public class SlidingListContainer : MonoBehaviour {
 	public void SetActivePlayer(float delay, int pid)
 	{
 		StartCoroutine(Cor_SetActivePlayer(delay, pid));
+	}
+
+	public void ActivatePlayerButton(int pid, bool val)
+	{
+		playerQueueList[pid].GetComponent<PlayerQueue>().btn.interactable = val;
 	}
 
 	public void OnButtonLeftClicked()

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+
+/// <summary>
+/// The prefabs and the art that the scripts load by name from Resources. The art is blank: a sheet
+/// gives as many frames as the scripts index.
+/// </summary>
+public static class Assets
+{
+	public static void Register()
+	{
+		// Board tiles, one per colour id 0..5; the board adds their TileObjectMethod and collider.
+		for (int i = 0; i < 6; i++)
+		{
+			string name = "tile_" + i;
+			Engine.RegisterAsset(name, Engine.MakeAsset(() => {
+				GameObject tile = new GameObject(name);
+				tile.AddComponent<SpriteRenderer>();
+				tile.AddComponent<Animator>();
+				return tile;
+			}));
+		}
+
+		Engine.RegisterSprites("tiles_161015", 6); // by colour id
+		Engine.RegisterSprites("ladders", 4); // straight and inclined, one and two rows
+		Engine.RegisterSprites("snakes_new", 4);
+		Engine.RegisterSprites("bonus&traps3", 4); // extra turn, move backward, swap, reward or punishment
+		Engine.RegisterSprites("players02_071015", 6); // by colour id
+		Engine.RegisterSprites("forward_dir", 1);
+		Engine.RegisterSprites("startIcon2", 1);
+		Engine.RegisterSprites("finishIcon2", 1);
+	}
+}

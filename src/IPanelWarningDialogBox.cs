@@ -1,0 +1,6 @@
+/// <summary>
+/// A dialog box that shows a warning.
+/// </summary>
+public interface IPanelWarningDialogBox
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A dialog box answered with OK or Cancel.
+/// </summary>
+public interface IPanelYesNoDialogBox
+{
+}

@@ -19,6 +19,8 @@ public class Session
 		if (dataDir != null) Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		Engine.Reset();
 		Assets.Register();
+		GameBoard.tileTypesObject = null;
+		GameBoard.tileSprites = GameBoard.ladderSprites = GameBoard.snakeSprites = GameBoard.batSprites = null;
 		GameSettings.Load();
 		Engine.SceneBuilder = Scenes.Build;
 		Engine.StartScene("Scene01");

@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using System.Linq;
+
+/// <summary>A test that starts the host on a data folder of its own and types commands into it.</summary>
+public abstract class HostTest : IDisposable
+{
+	protected string dataDir = Path.Combine(Path.GetTempPath(), "host_tests_" + Guid.NewGuid().ToString("N"));
+	protected Session session;
+
+	protected HostTest() { Restart(); }
+
+	/// <summary>Starts the host again on the same data folder, as a user restarting the game.</summary>
+	protected void Restart() { session = new Session(dataDir); }
+
+	/// <summary>Carries out the commands and returns what the last one printed.</summary>
+	protected string Do(params string[] commands)
+	{
+		return commands.Select(c => session.Do(c)).LastOrDefault();
+	}
+
+	protected string Show() { return session.Do("show"); }
+
+	public void Dispose()
+	{
+		if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+	}
+}

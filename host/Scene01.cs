@@ -76,6 +76,8 @@ public static partial class Scene01
 		other.cgLeavesOrnament = ornament;
 		other.togSoundOnOff = Kit.Add<Toggle>("togSoundOnOff", otherSettings.transform);
 		other.txtSoundOnOff = Kit.Add<Text>("txtSoundOnOff", other.togSoundOnOff.transform);
+		other.togSoundOnOff.isOn = true; // as saved in the scene: sound on
+		other.txtSoundOnOff.text = "On";
 
 		credits.gameObject.AddComponent<PnlCredits>().panNav = (PnlOneDirectionBackController)credits;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 /// <summary>
 /// The prefabs and the art that the scripts load by name from Resources. The art is blank: a sheet
@@ -29,5 +30,28 @@ public static class Assets
 		Engine.RegisterSprites("forward_dir", 1);
 		Engine.RegisterSprites("startIcon2", 1);
 		Engine.RegisterSprites("finishIcon2", 1);
+
+		// ---- List rows of the players and punishments panels (PanelListItemController.itemPrefab) ----
+
+		// A player row: ObjectPlayerItemController finds these parts by name in its Awake.
+		Engine.RegisterAsset("PlayerItem", Engine.MakeAsset(() => {
+			GameObject row = Kit.Node("PlayerItem", null, typeof(ObjectPlayerItemController));
+			Transform body = Kit.Node("ItemBody", row.transform, typeof(Button)).transform;
+			Kit.Add<Toggle>("TogSelection", body);
+			Transform image = Kit.Node("PlayerImage", body, typeof(Image)).transform;
+			Kit.Add<Text>("TxtBody", Kit.Node("BackgroundName", image).transform);
+			Kit.Node("TogAuto", body, typeof(Toggle), typeof(CanvasGroup));
+			return row;
+		}));
+
+		// A punishment row: the plain ObjectItemController, its parts set as the prefab would.
+		Engine.RegisterAsset("RewOrPunItem", Engine.MakeAsset(() => {
+			GameObject row = Kit.Node("RewOrPunItem", null, typeof(ObjectItemController));
+			ObjectItemController item = row.GetComponent<ObjectItemController>();
+			item.button = Kit.Add<Button>("ItemBody", row.transform);
+			item.togSelect = Kit.Add<Toggle>("TogSelection", item.button.transform);
+			item.itemName = Kit.Add<Text>("TxtBody", item.button.transform);
+			return row;
+		}));
 	}
 }

@@ -284,9 +284,13 @@ public class PanelListItemController : MonoBehaviour, IPanelListItemController {
 
 	void OpenDeleteConfirmationDialog() {
 		inpYesNo.OpenPanel( panNavParent, "Delete All?", PanelInputBoxController.MasterPanelMode.Freezed );
-		// A handler is added on every opening and none is removed here, so repeated openings add
-		// DeleteAllItem again.
-		inpYesNo.ButtonOkClicked += DeleteAllItem;
+		// The dialog is shared and keeps its OK handlers, so this one removes itself when it runs.
+		inpYesNo.ButtonOkClicked += DeleteAllItemOnConfirm;
+	}
+
+	void DeleteAllItemOnConfirm() {
+		inpYesNo.ButtonOkClicked -= DeleteAllItemOnConfirm;
+		DeleteAllItem();
 	}
 
 	public void DeleteAllItem() {

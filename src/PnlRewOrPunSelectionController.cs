@@ -62,6 +62,7 @@ public class PnlRewOrPunSelectionController : MonoBehaviour
         this.panList.ItemAdded += this.OnItemAdded;
         this.panList.ItemDeleted += this.OnItemDeleted;
         this.panList.ItemNameChanged += this.OnItemNameChanged;
+        this.panList.SelectionChanged += (bool val, int i) => { GameSettings.rewOrPuns.theList[i].isSelected = val; };
 
         this.panList.ModeDeleteActivated += this.OnModeDeleteActivated;
         this.panList.btnDeleteAll.onClick.AddListener(delegate {

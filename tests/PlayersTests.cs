@@ -84,10 +84,12 @@ public class PlayersTests : HostTest
 	public void DeleteOnePlayerInDeleteMode()
 	{
 		OpenPlayers("Ann", "Bob", "Cid");
-		Assert.Contains("\"Tap item to delete\"", Do("toggle togDelete", "show"));
+		string screen = Do("toggle togDelete", "show");
+		Assert.Contains("\"Tap item to delete\"", screen);
+		Assert.DoesNotContain("pnlPlayers/btnBack", screen);
 		Do("click " + Row1);
 		Assert.Equal(new[] { "Ann", "Cid" }, PlayerNames());
-		string screen = Do("toggle togDelete", "show");
+		screen = Do("toggle togDelete", "show");
 		Assert.Contains(Name(Row1, "Cid"), screen);
 		Assert.DoesNotContain("row2", screen);
 		// out of delete mode a tap edits again

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 /// <summary>
 /// The prefabs and the art that the scripts load by name from Resources. The art is blank: a sheet
@@ -29,5 +30,30 @@ public static class Assets
 		Engine.RegisterSprites("forward_dir", 1);
 		Engine.RegisterSprites("startIcon2", 1);
 		Engine.RegisterSprites("finishIcon2", 1);
+
+		// ---- The setup preview: its play-turn slot and its row of the selected board ----
+
+		// A play-turn slot: the slot takes the drop, its Item is dragged; Auto marks a computer player.
+		Engine.RegisterAsset("PlayerTurnSlot", Engine.MakeAsset(() => {
+			GameObject slot = Kit.Node("PlayerTurnSlot", null, typeof(ObjectItemSlot));
+			Kit.Add<Text>("SlotNumber", slot.transform);
+			GameObject item = Kit.Node("Item", slot.transform, typeof(CanvasGroup), typeof(ObjectItemDragHandler));
+			Kit.Add<Image>("Image", item.transform);
+			Kit.Add<Text>("Text", item.transform);
+			CanvasGroup auto = Kit.Add<CanvasGroup>("Auto", item.transform);
+			Kit.Add<Text>("Text", auto.transform).text = "auto";
+			return slot;
+		}));
+
+		// The preview's row of the selected board: its name; its toggle and mark are switched off there.
+		Engine.RegisterAsset("PreviewGbItem", Engine.MakeAsset(() => {
+			ObjectGbItemController row = Kit.Node("PreviewGbItem", null, typeof(ObjectGbItemController)).GetComponent<ObjectGbItemController>();
+			row.button = Kit.Add<Button>("button", row.transform);
+			row.togSelect = Kit.Add<Toggle>("togSelect", row.transform);
+			row.itemName = Kit.Add<Text>("itemName", row.transform);
+			row.txtDimension = Kit.Add<Text>("txtDimension", row.transform);
+			row.highlight = Kit.Node("highlight", row.transform);
+			return row.gameObject;
+		}));
 	}
 }

@@ -252,8 +252,8 @@ public class PnlScoreSettings : MonoBehaviour
             GameSettings.gameDifficulty = GameSettings.GameDifficulty.UserDefined;
         }
 
-        // Presets lock the score buttons and fill them in; only user-defined (3) leaves them
-        // editable and keeps their text.
+        // Presets lock the score buttons and fill them in; user-defined (3) leaves them editable
+        // and shows the user's own values.
         this.SetButtonScoringInteractivity(val);
         this.SetHealthScoringValues(val);
     }
@@ -385,6 +385,7 @@ public class PnlScoreSettings : MonoBehaviour
         if(val == 3)
         {
             // let users adjust it themselves
+            this.SetButtonScoreText(maxh, hplus, hmins);
         } else
         {
             GameBoardSummary gbs = GameSettings.gameBoardsSummary.theList.Find(delegate (GameBoardSummary x) { bool y = true; return x.isSelected == y;});

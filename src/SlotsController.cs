@@ -271,9 +271,9 @@ public class SlotsController : MonoBehaviour {
             {
                 int nid = newOrder[i];
 
-                // Item i, in default order, is sent to slot newOrder[i].
-                LeanTween.move(itemsInFixedDefaultOrder[i], slots[nid].transform.position, 0.2f);
-                itemsInFixedDefaultOrder[i].transform.SetParent(slots[nid].transform);
+                // Item newOrder[i], in default order, is sent to slot i, so order becomes newOrder.
+                LeanTween.move(itemsInFixedDefaultOrder[nid], slots[i].transform.position, 0.2f);
+                itemsInFixedDefaultOrder[nid].transform.SetParent(slots[i].transform);
 
             }
 

@@ -129,11 +129,15 @@ public class ScoreAndPreviewTests : HostTest
 		Assert.Equal(new[] { "Bob", "Cid", "Ann" }, SlotNames());
 		Assert.Equal(new[] { 1, 2, 0 }, GameSettings.selectedPlayersTurnOrder);
 
-		Do("click btnShuffle", "wait 0.5");
-		List<int> order = GameSettings.selectedPlayersTurnOrder;
-		Assert.NotEqual(new[] { 1, 2, 0 }, order);
-		Assert.Equal(new[] { 0, 1, 2 }, order.OrderBy(i => i));
-		Assert.Equal(order.Select(i => GameSettings.playersSelected[i].name), SlotNames());
+		// Each shuffle gives another order.
+		for (int n = 0; n < 12; n++) {
+			List<int> before = new List<int>(GameSettings.selectedPlayersTurnOrder);
+			Do("click btnShuffle", "wait 0.5");
+			List<int> order = GameSettings.selectedPlayersTurnOrder;
+			Assert.NotEqual(before, order);
+			Assert.Equal(new[] { 0, 1, 2 }, order.OrderBy(i => i));
+			Assert.Equal(order.Select(i => GameSettings.playersSelected[i].name), SlotNames());
+		}
 
 		Do("click btnReset", "wait 0.5");
 		Assert.Equal(new[] { 0, 1, 2 }, GameSettings.selectedPlayersTurnOrder);

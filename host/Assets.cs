@@ -51,7 +51,6 @@ public static class Assets
 			row.button = Kit.Add<Button>("button", row.transform);
 			row.togSelect = Kit.Add<Toggle>("togSelect", row.transform);
 			row.itemName = Kit.Add<Text>("itemName", row.transform);
-			row.txtDimension = Kit.Add<Text>("txtDimension", row.transform);
 			row.highlight = Kit.Node("highlight", row.transform);
 			return row.gameObject;
 		}));

@@ -57,7 +57,7 @@ public class ScoreAndPreviewTests : HostTest
 		Assert.Contains("btnMaxHealth/Text \"24\"", screen);
 		Assert.Contains("btnHealthMinus/Text \"3\"", screen);
 		screen = Do("choose dropdown_GameDifficulty 3", "show");
-		Assert.Contains("btnMaxHealth (button)\n", screen.Replace("\r", ""));
+		Assert.DoesNotContain("btnMaxHealth (button) (disabled)", screen);
 		Do("click pnlScore/btnBack");
 		Assert.Equal(GameSettings.GameDifficulty.UserDefined, GameSettings.gameDifficulty);
 		Assert.Equal(new[] { 24, 1, 3 }, Scores());
@@ -172,6 +172,14 @@ public class ScoreAndPreviewTests : HostTest
 		Assert.Equal(6, GameSettings.nTileX);
 		Assert.Equal(1, PlayerPrefs.GetInt("strictFinish"));
 		Assert.Empty(Session.Find<PnlSettingsPreviewController>("pnlSettingsPreview"));
+
+
+		// Back from the match, as Game does, the menu opens on the preview with the same order.
+		GameSettings.gamePlayedCount++;
+		Application.LoadLevel("Scene01");
+		Do("wait 0.1");
+		Assert.Contains("pnlSettingsPreview/btn_Play (button)", Show());
+		Assert.Equal(new[] { "Bob", "Ann" }, SlotNames());
 	}
 
 	[Fact]

@@ -125,6 +125,7 @@ public class ScoreAndPreviewTests : HostTest
 	{
 		Prepare(true, "Ann", "Bob", "Cid");
 		OpenPreview();
+		// The press on the slot, then the drag of its item onto the third slot.
 		Do("tap slot1", "drag slot1/Item slot3", "wait 0.5");
 		Assert.Equal(new[] { "Bob", "Cid", "Ann" }, SlotNames());
 		Assert.Equal(new[] { 1, 2, 0 }, GameSettings.selectedPlayersTurnOrder);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 /// <summary>
 /// The prefabs and the art that the scripts load by name from Resources. The art is blank: a sheet
@@ -29,5 +30,40 @@ public static class Assets
 		Engine.RegisterSprites("forward_dir", 1);
 		Engine.RegisterSprites("startIcon2", 1);
 		Engine.RegisterSprites("finishIcon2", 1);
+
+		RegisterBoardPanelItems();
+	}
+
+	// ---- the game-board panels ----
+
+	/// <summary>
+	/// A row of the board lists (ObjectGbItemController), and a slot of the build order holding its
+	/// item (SlotsController, ObjectItemSlot, ObjectItemDragHandler).
+	/// </summary>
+	static void RegisterBoardPanelItems()
+	{
+		Engine.RegisterAsset("ItemGameBoard", Engine.MakeAsset(() => {
+			GameObject row = Kit.Node("ItemGameBoard", null);
+			ObjectGbItemController item = row.AddComponent<ObjectGbItemController>();
+			item.button = Kit.Add<Button>("button", row.transform);
+			item.togSelect = Kit.Add<Toggle>("togSelect", row.transform);
+			item.itemName = Kit.Add<Text>("itemName", row.transform);
+			item.colorBoxes = Kit.Node("colorBoxes", row.transform, typeof(CanvasGroup), typeof(OnOffItemContainer)).GetComponent<OnOffItemContainer>();
+			// A box per colour id, shown when the board uses the colour; its text stands for the colour.
+			for (int i = 0; i < 6; i++) Kit.Add<Text>("color" + i, item.colorBoxes.transform).text = i.ToString();
+			item.txtDimension = Kit.Add<Text>("txtDimension", row.transform);
+			item.highlight = Kit.Node("highlight", row.transform);
+			return row;
+		}));
+
+		// The item must be the slot's first child.
+		Engine.RegisterAsset("BuildOrderSlot", Engine.MakeAsset(() => {
+			GameObject slot = Kit.Node("BuildOrderSlot", null, typeof(CanvasGroup), typeof(ObjectItemSlot));
+			GameObject item = Kit.Node("Item", slot.transform, typeof(CanvasGroup), typeof(ObjectItemDragHandler));
+			Kit.Add<Image>("Image", item.transform);
+			Kit.Add<Text>("Text", item.transform);
+			Kit.Add<Text>("SlotNumber", slot.transform);
+			return slot;
+		}));
 	}
 }

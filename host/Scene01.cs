@@ -92,6 +92,11 @@ public static partial class Scene01
 		Kit.Fill(canvas.gameObject);
 		engine.backButtons = Array.ConvertAll(panels, p => p is PnlOneDirectionBackController nav ? nav.btnBack : frontContr.btnExit);
 		foreach (Button b in engine.backButtons) b.gameObject.AddComponent<CanvasGroup>();
+		engine.camEngine = editorCamera;
+		// The editor's own script asks before going back, so its navigation holds neither button.
+		PnlBidirectionController editNav = (PnlBidirectionController)editGameBoard;
+		UnityEngine.Object.Destroy(editNav.btnNext.gameObject);
+		editNav.btnNext = editNav.btnBack = null;
 		engine.cgDialogs = new List<CanvasGroup> { yesNo.GetComponent<CanvasGroup>(), input.GetComponent<CanvasGroup>() };
 		engine.dbackButtons = new List<Button> { yesNo.btnCancel, input.btnCancel };
 		foreach (Button b in doors.btnDoors) b.tag = "btnSound01";

@@ -110,7 +110,8 @@ public class Session
 			foreach (IPointerClickHandler h in clicks) h.OnPointerClick(e);
 			return;
 		}
-		Input.PressMouse(Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(go.transform.position));
+		if (!TakesMouse(go)) return;
+		Input.PressMouse(ScreenPoint(go));
 		go.SendMessage("OnMouseDown");
 		go.SendMessage("OnMouseOver");
 		Engine.Frame();
@@ -122,20 +123,38 @@ public class Session
 		PointerEventData e = new PointerEventData { position = target.transform.position };
 		IBeginDragHandler[] begins = go.GetComponents<IBeginDragHandler>();
 		if (begins.Length == 0 && go.GetComponents<IDragHandler>().Length == 0) {
-			// a world object follows the mouse: its mouse messages, frame by frame
+			// a world object: pressed, held half a second, moved onto the target and released
+			if (!TakesMouse(go)) return;
+			Input.PressMouse(ScreenPoint(go));
 			go.SendMessage("OnMouseDown");
-			Engine.Frame();
-			go.transform.position = target.transform.position;
+			Engine.Run(0.5f);
+			Input.PressMouse(ScreenPoint(target));
 			go.SendMessage("OnMouseDrag");
 			Engine.Frame();
 			go.SendMessage("OnMouseUp");
 			return;
 		}
+		// the press reaches the nearest object that takes it, such as the slot holding the item
+		Transform pressed = go.transform;
+		while (pressed != null && pressed.GetComponents<IPointerDownHandler>().Length == 0) pressed = pressed.parent;
+		if (pressed != null) foreach (IPointerDownHandler h in pressed.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
 		foreach (IBeginDragHandler h in begins) h.OnBeginDrag(e);
 		foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(e);
 		for (Transform t = target.transform; t != null; t = t.parent)
 			foreach (IDropHandler h in t.GetComponents<IDropHandler>()) h.OnDrop(e);
 		foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(e);
+	}
+
+	/// <summary>The mouse reaches a world object unless all its colliders are off.</summary>
+	static bool TakesMouse(GameObject go)
+	{
+		Collider2D[] colliders = go.GetComponents<Collider2D>();
+		return colliders.Length == 0 || colliders.Any(c => c.enabled);
+	}
+
+	static Vector3 ScreenPoint(GameObject go)
+	{
+		return Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(go.transform.position);
 	}
 
 	/// <summary>Active, under no hidden canvas group, and at no zero scale.</summary>

@@ -274,6 +274,7 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
 
         // This undoes the index offset, so dropdown index 1 is stored as width 5.
         PlayerPrefs.SetInt("GbWidth", (drpdwn_GbWidth.value + 4));
+        PlayerPrefs.SetInt("TileColorsDropdownVal", drpdwn_TileColors.value);
 
         PlayerPrefs.Save();
 

@@ -59,4 +59,61 @@ public class BoardsTests : HostTest
 		Assert.Contains("Second/colorBoxes/color0 \"0\"", screen);
 		Assert.True(GameSettings.gameBoardsSummary.theList[1].isSelected);
 	}
+
+	[Fact]
+	public void DeleteOneBoardInDeleteModeThenAllAfterTheDialog()
+	{
+		OpenList();
+		NewBoard("A");
+		NewBoard("B");
+		NewBoard("C");
+		Do("toggle togDelete", "click B/button", "wait 0.1");
+		Assert.Equal(new[] { "A", "C" }, GameSettings.gameBoardsSummary.theList.Select(s => s.name));
+		Assert.False(File.Exists(BoardFile("B")));
+		Assert.True(File.Exists(BoardFile("A")));
+
+		Assert.Contains("pnlYesNo/header \"Delete All?\"", Do("click btnDeleteAll", "show"));
+		Do("click pnlYesNo/btnOk", "wait 0.1");
+		Assert.Empty(GameSettings.gameBoardsSummary.theList);
+		Assert.False(File.Exists(BoardFile("A")) || File.Exists(BoardFile("C")));
+		Assert.Contains("txtInfoList \"No game board yet.\"", Show());
+	}
+
+	[Fact]
+	public void NewBoardSettingsFollowTheLocksAndAreKeptForNextTime()
+	{
+		OpenList();
+		Do("click btnCreateNew", "toggle togSetIndividualLevel", "toggle togLockLadderTotal");
+		SetNumber("btnNLadderLevel1", 5);
+		SetNumber("btnNSnakeTotal", 7);
+		Assert.Equal("15", Number("btnNLadderLevel2"));
+		Assert.Equal("7", (int.Parse(Number("btnNSnakeLevel1")) + int.Parse(Number("btnNSnakeLevel2"))).ToString());
+		SetNumber("btnGbHeight", 12);
+		SetNumber("btnNSwap", 3);
+		Do("choose drpdwn_GbWidth 2", "choose drpdwn_TileColors 1", "choose drpdwn_TileColorPattern 2", "click pnlNewGbSetting/btnBack");
+
+		Restart();
+		OpenList();
+		string screen = Do("click btnCreateNew", "show");
+		Assert.Contains("btnGbHeight/Text \"12\"", screen);
+		Assert.Contains("btnNLadderLevel1/Text \"5\"", screen);
+		Assert.Contains("btnNLadderTotal/Text \"20\"", screen);
+		Assert.Contains("btnNSwap/Text \"3\"", screen);
+		Assert.Contains("drpdwn_GbWidth {6}", screen);
+		Assert.Contains("drpdwn_TileColors {Selected colors}", screen);
+	}
+
+	[Fact]
+	public void ResetZeroAndSuggestSetTheCounts()
+	{
+		OpenList();
+		Do("click btnCreateNew", "click btn_ZeroTransp", "click btn_ZeroBat");
+		Assert.True(new[] { "btnNLadderTotal", "btnNSnakeLevel2", "btnNRewPun" }.All(b => Number(b) == "0"));
+		SetNumber("btnGbHeight", 7);
+		Do("click btn_SuggestTransp", "click btn_SuggestBat");
+		Assert.Equal(new[] { "4", "8", "4" }, new[] { "btnNLadderLevel1", "btnNSnakeTotal", "btnNExtraOneTurn" }.Select(Number));
+		Do("choose drpdwn_GbWidth 0", "click btn_Reset");
+		Assert.Equal(new[] { "9", "4", "4" }, new[] { "btnGbHeight", "btnNSnakeLevel2", "btnNSwap" }.Select(Number));
+		Assert.Contains("drpdwn_GbWidth {5}", Show());
+	}
 }

@@ -116,4 +116,49 @@ public class BoardsTests : HostTest
 		Assert.Equal(new[] { "9", "4", "4" }, new[] { "btnGbHeight", "btnNSnakeLevel2", "btnNSwap" }.Select(Number));
 		Assert.Contains("drpdwn_GbWidth {5}", Show());
 	}
+
+	[Fact]
+	public void NewBoardRefusalsShowTheirNotices()
+	{
+		OpenList();
+		NewBoard("Only");
+		int max = GameSettings.maxNumOfGameboards;
+		GameSettings.maxNumOfGameboards = 1;
+		try {
+			Assert.Contains("Maximum number of gameboards is reached.", Do("click btnCreateNew", "show"));
+		}
+		finally {
+			GameSettings.maxNumOfGameboards = max;
+		}
+		Do("click btnCreateNew", "click btnGbHeight", "type pnlInput/content -3", "click pnlInput/btnOk");
+		Assert.Contains("Input Error. Please enter a positive number.", Show());
+		Do("click pnlInput/btnCancel", "choose drpdwn_TileColors 1");
+		Do(Enumerable.Range(0, 6).Select(i => "toggle togTileColor" + i).ToArray());
+		Assert.Contains("No tile color is selected.", Do("click btn_Generate", "show"));
+		Assert.Single(GameSettings.gameBoardsSummary.theList);
+	}
+
+	[Fact]
+	public void BuildOrderIsDraggedShuffledAndResetAndGenerationFollowsIt()
+	{
+		OpenList();
+		Do("click btnCreateNew", "click btn_ZeroTransp", "click btn_ZeroBat");
+		SetNumber("btnNLadderTotal", 2);
+		SetNumber("btnNExtraOneTurn", 100);
+		Do("click btn_ObjBuildOrder", "drag itemExtraOneTurn slot1", "wait 0.5");
+		Assert.Equal(new[] { 2, 0, 1, 3, 4, 5 }, PnlOrderedObjects.objOrder);
+		Assert.Contains("slot1/itemExtraOneTurn/Text \"ExtraOneTurn\"", Show());
+
+		// The signs come first and take every free tile.
+		Do("click pnlBuildOrder/btnBack", "click btn_Generate", "wait 1.5");
+		Assert.Empty(Board.laddersObject);
+		Assert.Equal(Board.nTile - 2, Board.extraTurnObject.Count);
+
+		Do("click pnlEditGameBoard/btnBack", "click pnlYesNo/btnOk", "click btn_ObjBuildOrder", "click btnShuffle", "wait 0.5");
+		Assert.NotEqual(new[] { 2, 0, 1, 3, 4, 5 }, PnlOrderedObjects.objOrder);
+		Do("click pnlBuildOrder/btnReset", "wait 0.5");
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, PnlOrderedObjects.objOrder);
+		Do("click pnlBuildOrder/btnBack", "click btn_Generate", "wait 1.5");
+		Assert.Equal(2, Board.laddersObject.Count);
+	}
 }

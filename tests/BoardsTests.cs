@@ -161,4 +161,69 @@ public class BoardsTests : HostTest
 		Do("click pnlBuildOrder/btnBack", "click btn_Generate", "wait 1.5");
 		Assert.Equal(2, Board.laddersObject.Count);
 	}
+
+	[Fact]
+	public void GenerateOpensTheEditorOnANewBoardOfTheAskedSizeAndCounts()
+	{
+		OpenList();
+		Do("click btnCreateNew", "click btn_ZeroTransp", "click btn_ZeroBat", "choose drpdwn_GbWidth 0");
+		SetNumber("btnGbHeight", 6);
+		SetNumber("btnNSnakeTotal", 3);
+		SetNumber("btnNSwap", 2);
+		string screen = Do("click btn_Generate", "wait 1.5", "show");
+
+		Assert.Contains("pnlEditGameBoard/btnSave (button)", screen);
+		Assert.Contains("infoText/Text \"Drag and drop mode.\"", screen);
+		Assert.True(PnlEditGameBoard.instance.createNewGbName);
+		Assert.Equal(new[] { 4, 6 }, new[] { Board.nTileX, Board.GetNTileY() });
+		Assert.Equal(24, Board.tilesObject.Length);
+		Assert.Equal(new[] { 0, 3, 2, 0 }, new[] { Board.laddersObject.Count, Board.snakesObject.Count, Board.swapObject.Count, Board.extraTurnObject.Count });
+	}
+
+	/// <summary>From the list: a new board holding one level-1 ladder and two double-step signs.</summary>
+	void GenerateSmall()
+	{
+		Do("click btnCreateNew", "click btn_ZeroTransp", "click btn_ZeroBat", "toggle togSetIndividualLevel");
+		SetNumber("btnNLadderLevel1", 1);
+		SetNumber("btnNExtraOneTurn", 2);
+		Do("click btn_Generate", "wait 1.5");
+	}
+
+	static int Row(int tile) { return Board.tilesData[tile].pRow; }
+
+	[Fact]
+	public void DragModeTapsFlipAndCycleDoubleTapsChangeLevelsAndDragsMove()
+	{
+		OpenList();
+		GenerateSmall();
+		int[] signs = Board.tilesData.Where(t => t.gameBoardObject == GBO.ExtraOneTurn).Select(t => t.tilePosID).ToArray();
+		Do("tap " + ObjectOn(signs[0]), "wait 0.5");
+		Assert.Equal(GBO.MoveBackward, Board.tilesData[signs[0]].gameBoardObject);
+		Do("tap " + ObjectOn(signs[1]), "tap " + ObjectOn(signs[1]), "wait 0.5");
+		Assert.Equal(GBO.MoveBackward, Board.tilesData[signs[1]].gameBoardObject);
+		Assert.Equal(2, Board.mvBackwardObject.Count);
+
+		int ladder = FirstTileWith(GBO.Ladder), top = Board.tilesData[ladder].friend_id;
+		Do("tap " + ObjectOn(ladder), "wait 0.5");
+		Assert.NotEqual(top, Board.tilesData[ladder].friend_id);
+		Assert.Equal(1, Row(Board.tilesData[ladder].friend_id) - Row(ladder));
+		Do("tap " + ObjectOn(ladder), "tap " + ObjectOn(ladder), "wait 0.5");
+		Assert.Equal(2, Row(Board.tilesData[ladder].friend_id) - Row(ladder));
+
+		int free = Board.tilesData.First(t => t.tilePosID > 0 && t.gameBoardObject == GBO.None && t.tilePosID < 5).tilePosID;
+		Do("drag " + ObjectOn(signs[0]) + " tile_" + free, "wait 0.5");
+		Assert.Equal(GBO.MoveBackward, Board.tilesData[free].gameBoardObject);
+		Assert.Equal(GBO.None, Board.tilesData[signs[0]].gameBoardObject);
+
+		// The ladder moves with its top: a free tile whose partner, two rows up, is free too.
+		int dCol = Board.tilesData[Board.tilesData[ladder].friend_id].pCol - Board.tilesData[ladder].pCol;
+		int to = Board.tilesData.First(t => t.tilePosID > 0 && t.gameBoardObject == GBO.None && t.pRow + 2 <= 9
+			&& t.pCol + dCol >= 1 && t.pCol + dCol <= 5
+			&& Board.tilesData[TileObjectMethod.GetTileIDFromRC(5, t.pRow + 2, t.pCol + dCol)].gameBoardObject == GBO.None
+			&& TileObjectMethod.GetTileIDFromRC(5, t.pRow + 2, t.pCol + dCol) != Board.nTile - 1).tilePosID;
+		Do("drag " + ObjectOn(ladder) + " tile_" + to, "wait 0.5");
+		Assert.Equal(GBO.Ladder, Board.tilesData[to].gameBoardObject);
+		Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
+		Assert.Equal(2, Row(Board.tilesData[to].friend_id) - Row(to));
+	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 
 /// <summary>A test that starts the host on a data folder of its own and types commands into it.</summary>
 public abstract class HostTest : IDisposable
@@ -16,7 +15,9 @@ public abstract class HostTest : IDisposable
 	/// <summary>Carries out the commands and returns what the last one printed.</summary>
 	protected string Do(params string[] commands)
 	{
-		return commands.Select(c => session.Do(c)).LastOrDefault();
+		string output = null;
+		foreach (string c in commands) output = session.Do(c);
+		return output;
 	}
 
 	protected string Show() { return session.Do("show"); }

@@ -226,4 +226,49 @@ public class BoardsTests : HostTest
 		Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
 		Assert.Equal(2, Row(Board.tilesData[to].friend_id) - Row(to));
 	}
+
+	[Fact]
+	public void ColourModeRecoloursATileAllTilesOfAColourAndRegeneratesThem()
+	{
+		OpenList();
+		Do("click btnCreateNew", "choose drpdwn_TileColors 1");
+		Do(Enumerable.Range(1, 5).Select(i => "toggle togTileColor" + i).ToArray());
+		Do("click btn_Generate", "wait 1.5", "toggle togModeColor", "toggle togColor3", "tap tile_1", "wait 0.5");
+		Assert.Equal(3, Board.tilesData[1].tileColorID);
+		Assert.Equal(1, Board.tilesData.Count(t => t.tileColorID == 3));
+
+		Do("tap tile_2", "tap tile_2", "wait 0.5");
+		Assert.True(Board.tilesData.All(t => t.tileColorID == 3));
+		Do("tap tile_2", "tap tile_2", "tap tile_2", "wait 0.5");
+		Assert.True(Board.tilesData.All(t => t.tileColorID == 0));
+	}
+
+	[Fact]
+	public void AddModePlacesObjectsAndDeleteModeRemovesThem()
+	{
+		OpenList();
+		GenerateSmall();
+		int[] free = Board.tilesData.Where(t => t.tilePosID > 0 && t.tilePosID < 10 && t.gameBoardObject == GBO.None).Select(t => t.tilePosID).ToArray();
+		Do("toggle togModeAdd", "toggle togSwap", "tap tile_" + free[0], "wait 0.5");
+		Assert.Equal(GBO.Swap, Board.tilesData[free[0]].gameBoardObject);
+		Do("toggle togLadder", "tap tile_" + free[1], "tap tile_" + free[1], "wait 0.5");
+		Assert.Equal(GBO.Ladder, Board.tilesData[free[1]].gameBoardObject);
+		Assert.Equal(2, Row(Board.tilesData[free[1]].friend_id) - Row(free[1]));
+		int colour = Board.tilesData[free[2]].tileColorID;
+		int sameColour = Board.tilesData.Count(t => t.tileColorID == colour && t.gameBoardObject == GBO.None && t.tilePosID > 0 && t.tilePosID < Board.nTile - 1);
+		Do("toggle togMoveBackward", "tap tile_" + free[2], "tap tile_" + free[2], "wait 0.5");
+		Assert.Equal(sameColour, Board.mvBackwardObject.Count);
+
+		Do("toggle togModeDelete", "tap " + ObjectOn(free[0]), "wait 1.5");
+		Assert.Equal(GBO.None, Board.tilesData[free[0]].gameBoardObject);
+		Do("tap " + ObjectOn(free[2]), "tap " + ObjectOn(free[2]), "wait 1.5");
+		Assert.Empty(Board.mvBackwardObject);
+		Assert.Equal(2, Board.laddersObject.Count);
+		Do("tap " + ObjectOn(free[1]), "tap " + ObjectOn(free[1]), "tap " + ObjectOn(free[1]), "wait 1.5");
+		Assert.True(Board.tilesData.All(t => t.gameBoardObject == GBO.None));
+
+		// A new board gets its objects again from the settings.
+		Do("toggle togModeAdd", "tap tile_3", "tap tile_3", "tap tile_3", "wait 0.5");
+		Assert.Equal(new[] { 1, 2 }, new[] { Board.laddersObject.Count, Board.extraTurnObject.Count });
+	}
 }

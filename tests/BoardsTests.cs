@@ -271,4 +271,73 @@ public class BoardsTests : HostTest
 		Do("toggle togModeAdd", "tap tile_3", "tap tile_3", "tap tile_3", "wait 0.5");
 		Assert.Equal(new[] { 1, 2 }, new[] { Board.laddersObject.Count, Board.extraTurnObject.Count });
 	}
+
+	[Fact]
+	public void SaveNamesANewBoardThenOverwritesOrSavesAsNew()
+	{
+		OpenList();
+		NewBoard("Mine");
+		GameBoardSummary mine = GameSettings.gameBoardsSummary.theList.Single();
+		Assert.Equal(new[] { 9, 5, 45 }, new[] { mine.height, mine.width, mine.nColor.Sum() });
+		Assert.True(File.Exists(BoardFile("Mine")));
+		Assert.Contains("container/Mine/itemName \"Mine\"", Show());
+
+		Do("click Mine/button", "wait 1.5", "toggle togModeColor", "toggle togColor5", "tap tile_1", "wait 0.5");
+		Assert.Contains("Overwrite this gameboard:\n\"Mine\"? ", Do("click btnSave", "show"));
+		Do("click pnlYesNo/btnOk", "wait 0.5");
+		Assert.Equal(5, GameSettings.LoadGameBoard(BoardFile("Mine")).tilesData[1].tileColorID);
+		Assert.Contains("container/Mine/button", Show());
+
+		Do("click Mine/button", "wait 1.5", "click btnSave", "click pnlYesNo/btnCancel");
+		Assert.Contains("pnlInput/content <Mine>", Show());
+		Do("type pnlInput/content Copy", "click pnlInput/btnOk", "wait 0.5");
+		Assert.Equal(new[] { "Mine", "Copy" }, GameSettings.gameBoardsSummary.theList.Select(s => s.name));
+		Assert.True(File.Exists(BoardFile("Copy")));
+		Assert.Contains("container/Copy/itemName \"Copy\"", Show());
+	}
+
+	[Fact]
+	public void LeavingTheEditorAsksFirst()
+	{
+		OpenList();
+		Generate();
+		Assert.Contains("will not be saved.Continue?", Do("click pnlEditGameBoard/btnBack", "show"));
+		Do("click pnlYesNo/btnCancel");
+		Assert.Contains("will not be saved.Continue?", Do("key escape", "show"));
+		string screen = Do("click pnlYesNo/btnOk", "show");
+		Assert.Contains("pnlNewGbSetting/btn_Generate", screen);
+		Assert.DoesNotContain("pnlEditGameBoard", screen);
+		Assert.Null(Board);
+	}
+
+	[Fact]
+	public void SavingRefusesAnEmptyOrExistingName()
+	{
+		OpenList();
+		NewBoard("Taken");
+		Generate();
+		Assert.Contains("Input Error. Please type a name.", Do("click btnSave", "click pnlInput/btnOk", "show"));
+		Assert.Contains("Name already exists.", Do("type pnlInput/content taken", "click pnlInput/btnOk", "show"));
+		Assert.Single(GameSettings.gameBoardsSummary.theList);
+	}
+
+	// The preview's board row opens the selected board this way (PnlSettingsPreviewController.OpenSelectedGameBoard).
+	[Fact]
+	public void ViewModeShowsTheSelectedBoardReadOnly()
+	{
+		OpenList();
+		GenerateSmall();
+		Do("click btnSave", "type pnlInput/content Seen", "click pnlInput/btnOk", "click pnlGameBoards/btnBack", "click btnSettingsPreview");
+		PnlEditGameBoard.instance.OpenPanel(Scene01.preview, Scene01.preview.id, 0, PnlEditGameBoard.DisplayMode.View);
+		string screen = Do("wait 1.5", "show");
+		Assert.Contains("infoText/Text \"View only mode.\"", screen);
+		Assert.DoesNotContain("btnSave", screen);
+
+		int sign = FirstTileWith(GBO.ExtraOneTurn);
+		Do("tap " + ObjectOn(sign), "wait 0.5", "drag " + ObjectOn(sign) + " tile_" + (sign == 1 ? 2 : 1), "wait 0.5");
+		Assert.Equal(GBO.ExtraOneTurn, Board.tilesData[sign].gameBoardObject);
+		Do("click pnlEditGameBoard/btnBack");
+		Assert.True(Scene01.preview.isOpen);
+		Assert.Null(Board);
+	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using GBO = PnlNewGameBoardSettingController.NumberVarsInNewGbPanel;
 
@@ -18,6 +19,7 @@ public static partial class Scene01
 	static partial void BuildGameBoards()
 	{
 		gameAudio = UnityEngine.Object.FindObjectOfType<GameAudio>();
+		sliders.Clear();
 		PnlEditGameBoard editor = editGameBoard.gameObject.AddComponent<PnlEditGameBoard>();
 		BuildBoardList(editor);
 		PnlNewGameBoardSettingController newGb = BuildNewBoardSettings(editor);
@@ -166,22 +168,28 @@ public static partial class Scene01
 		editor.infoText = Blink("infoText", panel);
 		editor.infoText2 = BlinkClickable("infoText2", panel);
 
-		editor.pnlEditModeSelection = Choices("pnlEditModeSelection", panel, "togModeColor", "togModeAdd", "togModeDelete");
-		editor.pnlEditModeSlider = Slider(editor.pnlEditModeSelection.gameObject, "leftPanelOpener", panel);
+		editor.pnlEditModeSlider = Slider("pnlEditModeSelection", panel, "leftPanelOpener");
+		editor.pnlEditModeSelection = Choices(editor.pnlEditModeSlider.gameObject, "togModeColor", "togModeAdd", "togModeDelete");
 		editor.leftPanelOpener = editor.pnlEditModeSlider.btnController;
-		editor.pnlColorSelection = Choices("pnlColorSelection", panel, "togColor0", "togColor1", "togColor2", "togColor3", "togColor4", "togColor5");
-		editor.pnlColorSlider = Slider(editor.pnlColorSelection.gameObject, "btnColorSlider", panel);
-		editor.pnlGboSelection = Choices("pnlGboSelection", panel, "togLadder", "togSnake", "togExtraOneTurn", "togMoveBackward", "togSwap", "togRewardOrPunishment");
-		editor.pnlGboSlider = Slider(editor.pnlGboSelection.gameObject, "btnGboSlider", panel);
+		editor.pnlColorSlider = Slider("pnlColorSelection", panel, "btnColorSlider");
+		editor.pnlColorSelection = Choices(editor.pnlColorSlider.gameObject, "togColor0", "togColor1", "togColor2", "togColor3", "togColor4", "togColor5");
+		editor.pnlGboSlider = Slider("pnlGboSelection", panel, "btnGboSlider");
+		editor.pnlGboSelection = Choices(editor.pnlGboSlider.gameObject, "togLadder", "togSnake", "togExtraOneTurn", "togMoveBackward", "togSwap", "togRewardOrPunishment");
 
-		editor.btnSave = Kit.Node("btnSave", panel, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
+		editor.btnSaveSlider = Slider("btnSaveSlider", panel, null);
+		editor.btnSave = Kit.Node("btnSave", editor.btnSaveSlider.transform, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
+		editor.btnBackSlider = Slider("btnBackSlider", panel, null);
 		editor.btnBack = ((PnlOneDirectionBackController)editGameBoard).btnBack;
-		editor.btnFinishEdit = Kit.Add<Button>("btnFinishEdit", panel);
-		editor.btnHelp = Kit.Add<Button>("btnHelp", panel);
-		editor.btnSaveSlider = Slider(editor.btnSave.gameObject, null, null);
-		editor.btnBackSlider = Slider(editor.btnBack.gameObject, null, null);
-		editor.btnFinishEditSlider = Slider(editor.btnFinishEdit.gameObject, null, null);
-		editor.btnHelpSlider = Slider(editor.btnHelp.gameObject, null, null);
+		editor.btnBack.transform.SetParent(editor.btnBackSlider.transform, false);
+		editor.btnFinishEditSlider = Slider("btnFinishEditSlider", panel, null);
+		editor.btnFinishEdit = Kit.Add<Button>("btnFinishEdit", editor.btnFinishEditSlider.transform);
+		editor.btnHelpSlider = Slider("btnHelpSlider", panel, null);
+		editor.btnHelp = Kit.Add<Button>("btnHelp", editor.btnHelpSlider.transform);
+		// The help button slides between the anchors for the layout with or without the top banner.
+		editor.helpSliderAnchorNoAd_A = Anchor("helpSliderAnchorNoAd_A", panel, true);
+		editor.helpSliderAnchorNoAd_B = Anchor("helpSliderAnchorNoAd_B", panel, false);
+		editor.helpSliderAnchorWAd_A = Anchor("helpSliderAnchorWAd_A", panel, true);
+		editor.helpSliderAnchorWAd_B = Anchor("helpSliderAnchorWAd_B", panel, false);
 
 		editor.sliderNavVert = Kit.Add<DragListener>("sliderNavVert", panel);
 		editor.sliderNavVertRight = Kit.Add<DragListener>("sliderNavVertRight", panel);
@@ -219,12 +227,12 @@ public static partial class Scene01
 	}
 
 	/// <summary>Toggles of which at most one is on, none meaning the default.</summary>
-	static SelectionToggles Choices(string name, Transform parent, params string[] toggles)
+	static SelectionToggles Choices(GameObject go, params string[] toggles)
 	{
-		SelectionToggles sel = Kit.Node(name, parent, typeof(ToggleGroup), typeof(SelectionToggles)).GetComponent<SelectionToggles>();
-		sel.togGroup = sel.GetComponent<ToggleGroup>();
+		SelectionToggles sel = go.AddComponent<SelectionToggles>();
+		sel.togGroup = go.AddComponent<ToggleGroup>();
 		sel.togGroup.allowSwitchOff = true;
-		sel.togSelections = Array.ConvertAll(toggles, t => Kit.Add<Toggle>(t, sel.transform));
+		sel.togSelections = Array.ConvertAll(toggles, t => Kit.Add<Toggle>(t, go.transform));
 		return sel;
 	}
 
@@ -235,17 +243,43 @@ public static partial class Scene01
 		return d;
 	}
 
+	static List<PnlMovableLinear> sliders = new List<PnlMovableLinear>();
+	static bool watchingSliders;
+
 	/// <summary>
-	/// Makes the object slide in and out; its controller button, shown while it is out, sits beside
-	/// it, or is a hidden part of it where the object has none.
+	/// A panel that slides in from out of the screen and back; its controller button, shown while
+	/// it is out, sits beside it, or is a hidden part of it where it has none.
 	/// </summary>
-	static PnlMovableLinear Slider(GameObject go, string controller, Transform parent)
+	static PnlMovableLinear Slider(string name, Transform parent, string controller)
 	{
-		PnlMovableLinear slider = go.AddComponent<PnlMovableLinear>();
+		PnlMovableLinear slider = Kit.Node(name, parent, typeof(CanvasGroup), typeof(PnlMovableLinear)).GetComponent<PnlMovableLinear>();
 		slider.dt = 0.3f;
-		slider.btnController = Kit.Node(controller ?? "btnController", parent ?? go.transform, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
+		slider.objPos1 = Anchor("objPos1", parent, true);
+		slider.objPos2 = Anchor("objPos2", parent, false);
+		slider.btnController = Kit.Node(controller ?? "btnController", controller == null ? slider.transform : parent, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
 		PanelEngine.SetCGAlphaAndRaycastBlockability(slider.btnController.GetComponent<CanvasGroup>(), false);
+		if (!watchingSliders) Engine.AddFrameHook(HideSlidOut);
+		watchingSliders = true;
+		sliders.Add(slider);
 		return slider;
+	}
+
+	/// <summary>A place a slider goes to: on the screen, or out of it.</summary>
+	static GameObject Anchor(string name, Transform parent, bool outOfScreen)
+	{
+		GameObject anchor = Kit.Node(name, parent);
+		if (outOfScreen) anchor.GetComponent<RectTransform>().anchoredPosition = new Vector2(-2f * Screen.width, 0f);
+		return anchor;
+	}
+
+	/// <summary>What a slider has taken out of the screen is out of sight and out of reach.</summary>
+	static void HideSlidOut()
+	{
+		sliders.RemoveAll(s => s == null);
+		foreach (PnlMovableLinear s in sliders) {
+			Vector2 p = s.GetComponent<RectTransform>().anchoredPosition;
+			PanelEngine.SetAllCanvGroupParameters(s.GetComponent<CanvasGroup>(), Mathf.Abs(p.x) < Screen.width && Mathf.Abs(p.y) < Screen.height);
+		}
 	}
 
 	/// <summary>A hint that fades in beside its target and out again.</summary>

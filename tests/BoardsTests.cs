@@ -154,7 +154,7 @@ public class BoardsTests : HostTest
 		Assert.Empty(Board.laddersObject);
 		Assert.Equal(Board.nTile - 2, Board.extraTurnObject.Count);
 
-		Do("click pnlEditGameBoard/btnBack", "click pnlYesNo/btnOk", "click btn_ObjBuildOrder", "click btnShuffle", "wait 0.5");
+		Do("click btnBackSlider/btnBack", "click pnlYesNo/btnOk", "click btn_ObjBuildOrder", "click btnShuffle", "wait 0.5");
 		Assert.NotEqual(new[] { 2, 0, 1, 3, 4, 5 }, PnlOrderedObjects.objOrder);
 		Do("click pnlBuildOrder/btnReset", "wait 0.5");
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, PnlOrderedObjects.objOrder);
@@ -172,7 +172,7 @@ public class BoardsTests : HostTest
 		SetNumber("btnNSwap", 2);
 		string screen = Do("click btn_Generate", "wait 1.5", "show");
 
-		Assert.Contains("pnlEditGameBoard/btnSave (button)", screen);
+		Assert.Contains("btnSaveSlider/btnSave (button)", screen);
 		Assert.Contains("infoText/Text \"Drag and drop mode.\"", screen);
 		Assert.True(PnlEditGameBoard.instance.createNewGbName);
 		Assert.Equal(new[] { 4, 6 }, new[] { Board.nTileX, Board.GetNTileY() });
@@ -203,27 +203,27 @@ public class BoardsTests : HostTest
 		Assert.Equal(GBO.MoveBackward, Board.tilesData[signs[1]].gameBoardObject);
 		Assert.Equal(2, Board.mvBackwardObject.Count);
 
-		int ladder = FirstTileWith(GBO.Ladder), top = Board.tilesData[ladder].friend_id;
-		Do("tap " + ObjectOn(ladder), "wait 0.5");
-		Assert.NotEqual(top, Board.tilesData[ladder].friend_id);
-		Assert.Equal(1, Row(Board.tilesData[ladder].friend_id) - Row(ladder));
-		Do("tap " + ObjectOn(ladder), "tap " + ObjectOn(ladder), "wait 0.5");
-		Assert.Equal(2, Row(Board.tilesData[ladder].friend_id) - Row(ladder));
-
 		int free = Board.tilesData.First(t => t.tilePosID > 0 && t.gameBoardObject == GBO.None && t.tilePosID < 5).tilePosID;
 		Do("drag " + ObjectOn(signs[0]) + " tile_" + free, "wait 0.5");
 		Assert.Equal(GBO.MoveBackward, Board.tilesData[free].gameBoardObject);
 		Assert.Equal(GBO.None, Board.tilesData[signs[0]].gameBoardObject);
 
-		// The ladder moves with its top: a free tile whose partner, two rows up, is free too.
-		int dCol = Board.tilesData[Board.tilesData[ladder].friend_id].pCol - Board.tilesData[ladder].pCol;
-		int to = Board.tilesData.First(t => t.tilePosID > 0 && t.gameBoardObject == GBO.None && t.pRow + 2 <= 9
-			&& t.pCol + dCol >= 1 && t.pCol + dCol <= 5
-			&& Board.tilesData[TileObjectMethod.GetTileIDFromRC(5, t.pRow + 2, t.pCol + dCol)].gameBoardObject == GBO.None
-			&& TileObjectMethod.GetTileIDFromRC(5, t.pRow + 2, t.pCol + dCol) != Board.nTile - 1).tilePosID;
+		// The ladder moves with its top, down to a row with nothing in the two rows above.
+		int ladder = FirstTileWith(GBO.Ladder), top = Board.tilesData[ladder].friend_id;
+		int dCol = Board.tilesData[top].pCol - Board.tilesData[ladder].pCol;
+		int to = Board.tilesData.First(t => t.tilePosID > 0 && t.pRow <= 3 && t.pCol + dCol >= 1 && t.pCol + dCol <= 5
+			&& Board.tilesData.All(u => u.gameBoardObject == GBO.None || u.tilePosID == ladder || u.tilePosID == top
+				|| u.pRow < t.pRow || u.pRow > t.pRow + 2 || System.Math.Abs(u.pCol - t.pCol) > 1)).tilePosID;
 		Do("drag " + ObjectOn(ladder) + " tile_" + to, "wait 0.5");
 		Assert.Equal(GBO.Ladder, Board.tilesData[to].gameBoardObject);
 		Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
+		top = Board.tilesData[to].friend_id;
+		Assert.Equal(1, Row(top) - Row(to));
+
+		Do("tap " + ObjectOn(to), "wait 0.5");
+		Assert.NotEqual(top, Board.tilesData[to].friend_id);
+		Assert.Equal(1, Row(Board.tilesData[to].friend_id) - Row(to));
+		Do("tap " + ObjectOn(to), "tap " + ObjectOn(to), "wait 0.5");
 		Assert.Equal(2, Row(Board.tilesData[to].friend_id) - Row(to));
 	}
 
@@ -233,7 +233,7 @@ public class BoardsTests : HostTest
 		OpenList();
 		Do("click btnCreateNew", "choose drpdwn_TileColors 1");
 		Do(Enumerable.Range(1, 5).Select(i => "toggle togTileColor" + i).ToArray());
-		Do("click btn_Generate", "wait 1.5", "toggle togModeColor", "toggle togColor3", "tap tile_1", "wait 0.5");
+		Do("click btn_Generate", "wait 1.5", "toggle togModeColor", "wait 0.5", "toggle togColor3", "tap tile_1", "wait 0.5");
 		Assert.Equal(3, Board.tilesData[1].tileColorID);
 		Assert.Equal(1, Board.tilesData.Count(t => t.tileColorID == 3));
 
@@ -249,17 +249,17 @@ public class BoardsTests : HostTest
 		OpenList();
 		GenerateSmall();
 		int[] free = Board.tilesData.Where(t => t.tilePosID > 0 && t.tilePosID < 10 && t.gameBoardObject == GBO.None).Select(t => t.tilePosID).ToArray();
-		Do("toggle togModeAdd", "toggle togSwap", "tap tile_" + free[0], "wait 0.5");
+		Do("toggle togModeAdd", "wait 0.5", "toggle togSwap", "tap tile_" + free[0], "wait 0.5");
 		Assert.Equal(GBO.Swap, Board.tilesData[free[0]].gameBoardObject);
-		Do("toggle togLadder", "tap tile_" + free[1], "tap tile_" + free[1], "wait 0.5");
+		Do("click btnGboSlider", "wait 0.5", "toggle togLadder", "tap tile_" + free[1], "tap tile_" + free[1], "wait 0.5");
 		Assert.Equal(GBO.Ladder, Board.tilesData[free[1]].gameBoardObject);
 		Assert.Equal(2, Row(Board.tilesData[free[1]].friend_id) - Row(free[1]));
 		int colour = Board.tilesData[free[2]].tileColorID;
 		int sameColour = Board.tilesData.Count(t => t.tileColorID == colour && t.gameBoardObject == GBO.None && t.tilePosID > 0 && t.tilePosID < Board.nTile - 1);
-		Do("toggle togMoveBackward", "tap tile_" + free[2], "tap tile_" + free[2], "wait 0.5");
+		Do("click btnGboSlider", "wait 0.5", "toggle togMoveBackward", "tap tile_" + free[2], "tap tile_" + free[2], "wait 0.5");
 		Assert.Equal(sameColour, Board.mvBackwardObject.Count);
 
-		Do("toggle togModeDelete", "tap " + ObjectOn(free[0]), "wait 1.5");
+		Do("click btnFinishEdit", "wait 0.5", "toggle togModeDelete", "tap " + ObjectOn(free[0]), "wait 1.5");
 		Assert.Equal(GBO.None, Board.tilesData[free[0]].gameBoardObject);
 		Do("tap " + ObjectOn(free[2]), "tap " + ObjectOn(free[2]), "wait 1.5");
 		Assert.Empty(Board.mvBackwardObject);
@@ -268,7 +268,7 @@ public class BoardsTests : HostTest
 		Assert.True(Board.tilesData.All(t => t.gameBoardObject == GBO.None));
 
 		// A new board gets its objects again from the settings.
-		Do("toggle togModeAdd", "tap tile_3", "tap tile_3", "tap tile_3", "wait 0.5");
+		Do("click btnFinishEdit", "wait 0.5", "toggle togModeAdd", "tap tile_3", "tap tile_3", "tap tile_3", "wait 0.5");
 		Assert.Equal(new[] { 1, 2 }, new[] { Board.laddersObject.Count, Board.extraTurnObject.Count });
 	}
 
@@ -282,8 +282,8 @@ public class BoardsTests : HostTest
 		Assert.True(File.Exists(BoardFile("Mine")));
 		Assert.Contains("container/Mine/itemName \"Mine\"", Show());
 
-		Do("click Mine/button", "wait 1.5", "toggle togModeColor", "toggle togColor5", "tap tile_1", "wait 0.5");
-		Assert.Contains("Overwrite this gameboard:\n\"Mine\"? ", Do("click btnSave", "show"));
+		Do("click Mine/button", "wait 1.5", "toggle togModeColor", "wait 0.5", "toggle togColor5", "tap tile_1", "wait 0.5");
+		Assert.Contains("Overwrite this gameboard:\n\"Mine\"? ", Do("click btnFinishEdit", "wait 0.5", "click btnSave", "show"));
 		Do("click pnlYesNo/btnOk", "wait 0.5");
 		Assert.Equal(5, GameSettings.LoadGameBoard(BoardFile("Mine")).tilesData[1].tileColorID);
 		Assert.Contains("container/Mine/button", Show());
@@ -301,7 +301,7 @@ public class BoardsTests : HostTest
 	{
 		OpenList();
 		Generate();
-		Assert.Contains("will not be saved.Continue?", Do("click pnlEditGameBoard/btnBack", "show"));
+		Assert.Contains("will not be saved.Continue?", Do("click btnBackSlider/btnBack", "show"));
 		Do("click pnlYesNo/btnCancel");
 		Assert.Contains("will not be saved.Continue?", Do("key escape", "show"));
 		string screen = Do("click pnlYesNo/btnOk", "show");
@@ -332,11 +332,12 @@ public class BoardsTests : HostTest
 		string screen = Do("wait 1.5", "show");
 		Assert.Contains("infoText/Text \"View only mode.\"", screen);
 		Assert.DoesNotContain("btnSave", screen);
+		Assert.DoesNotContain("togModeColor", screen);
 
 		int sign = FirstTileWith(GBO.ExtraOneTurn);
 		Do("tap " + ObjectOn(sign), "wait 0.5", "drag " + ObjectOn(sign) + " tile_" + (sign == 1 ? 2 : 1), "wait 0.5");
 		Assert.Equal(GBO.ExtraOneTurn, Board.tilesData[sign].gameBoardObject);
-		Do("click pnlEditGameBoard/btnBack");
+		Do("click btnBackSlider/btnBack");
 		Assert.True(Scene01.preview.isOpen);
 		Assert.Null(Board);
 	}

@@ -341,4 +341,30 @@ public class BoardsTests : HostTest
 		Assert.True(Scene01.preview.isOpen);
 		Assert.Null(Board);
 	}
+
+	[Fact]
+	public void EditorRefusesDropsOnTheEndsAndTapsWithNothingChosen()
+	{
+		OpenList();
+		GenerateSmall();
+		int sign = FirstTileWith(GBO.ExtraOneTurn);
+		Do("drag " + ObjectOn(sign) + " tile_0", "wait 1.5", "drag " + ObjectOn(sign) + " tile_" + (Board.nTile - 1), "wait 1.5");
+		Assert.Equal(GBO.ExtraOneTurn, Board.tilesData[sign].gameBoardObject);
+		Assert.Equal(Board.tilesObject[sign].transform.position, Board.GetGboInTile(sign).transform.position);
+
+		Do("click btnFinishEdit", "wait 0.5", "toggle togModeColor", "wait 0.5", "tap tile_1", "wait 0.5");
+		Assert.Contains("Please choose a color from\nthe left panel.", Show());
+		Do("click btnFinishEdit", "wait 0.5", "toggle togModeAdd", "wait 0.5", "tap tile_" + sign, "wait 0.5");
+		Assert.Contains("Please choose an object from\nthe left panel.", Show());
+		Do("toggle togSwap", "tap tile_" + sign, "wait 0.5");
+		Assert.Equal(GBO.ExtraOneTurn, Board.tilesData[sign].gameBoardObject);
+		Assert.True(Board.tilesObject[sign].GetComponent<Animator>().IsTriggerSet("emitWarning"));
+
+		// Objects are generated again only on a board not yet saved.
+		Do("click btnFinishEdit", "wait 0.5", "click btnSave", "type pnlInput/content Kept", "click pnlInput/btnOk", "click Kept/button", "wait 1.5");
+		GameObject kept = Board.GetGboInTile(sign);
+		Do("toggle togModeAdd", "wait 0.5", "tap tile_3", "tap tile_3", "tap tile_3", "wait 0.5");
+		Assert.Same(kept, Board.GetGboInTile(sign));
+		Assert.NotNull(kept);
+	}
 }

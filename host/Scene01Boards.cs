@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
-using GBO = PnlNewGameBoardSettingController.NumberVarsInNewGbPanel;
+using NumberVar = PnlNewGameBoardSettingController.NumberVarsInNewGbPanel;
 
 /// <summary>
 /// The game-board panels: the list of saved boards, the new-board settings with the build order,
@@ -60,7 +60,7 @@ public static partial class Scene01
 			Kit.Set(select.pnlPlayerSel, "playersColor", new int[6]);
 		}
 		select.playersColorIndicator = Kit.Node("playersColorIndicator", panel, typeof(CanvasGroup), typeof(OnOffItemContainer)).GetComponent<OnOffItemContainer>();
-		for (int i = 0; i < 6; i++) Kit.Add<Image>("color" + i, select.playersColorIndicator.transform);
+		for (int i = 0; i < 6; i++) Kit.Add<Text>("color" + i, select.playersColorIndicator.transform).text = i.ToString();
 		select.infoText = Blink("infoText", panel);
 		select.cgLeavesOrnament = ornament;
 		select.headerTitleBackgr = Kit.Node("headerTitleBackgr", panel, typeof(EventTrigger));
@@ -85,7 +85,7 @@ public static partial class Scene01
 		numbers.btnList = new ButtonGameBoardObjectLink[labels.Length];
 		numbers.btnInfo = labels;
 		for (int i = 0; i < labels.Length; i++) {
-			numbers.btnList[i] = LinkButton("btn" + (GBO)i, panel, i);
+			numbers.btnList[i] = LinkButton("btn" + (NumberVar)i, panel, i);
 			Kit.Add<Text>("Text", numbers.btnList[i].transform).text = "0";
 		}
 

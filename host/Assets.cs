@@ -10,19 +10,22 @@ public static class Assets
 {
 	public static void Register()
 	{
-		// Board tiles, one per colour id 0..5; the board adds their TileObjectMethod and collider.
+		// Board tiles, one per colour id 0..5, showing their colour; the board adds their
+		// TileObjectMethod and collider.
+		Engine.RegisterSprites("tiles_161015", 6); // by colour id
+		Sprite[] colours = Resources.LoadAll<Sprite>("tiles_161015");
 		for (int i = 0; i < 6; i++)
 		{
 			string name = "tile_" + i;
+			Sprite colour = colours[i];
 			Engine.RegisterAsset(name, Engine.MakeAsset(() => {
 				GameObject tile = new GameObject(name);
-				tile.AddComponent<SpriteRenderer>();
+				tile.AddComponent<SpriteRenderer>().sprite = colour;
 				tile.AddComponent<Animator>();
 				return tile;
 			}));
 		}
 
-		Engine.RegisterSprites("tiles_161015", 6); // by colour id
 		Engine.RegisterSprites("ladders", 4); // straight and inclined, one and two rows
 		Engine.RegisterSprites("snakes_new", 4);
 		Engine.RegisterSprites("bonus&traps3", 4); // extra turn, move backward, swap, reward or punishment

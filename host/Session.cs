@@ -194,6 +194,11 @@ public class Session
 				content = "{" + (d.value < d.options.Count ? d.options[d.value].text : d.value.ToString()) + "}";
 			}
 			else if (go.GetComponent<Button>() != null) content = "(button)";
+			else if (go.GetComponent<Collider2D>() != null) {
+				// a world object that the mouse can reach, by the art it shows
+				Sprite sprite = go.GetComponent<SpriteRenderer>() == null ? null : go.GetComponent<SpriteRenderer>().sprite;
+				content = "<" + (sprite == null ? "" : sprite.name) + ">" + (TakesMouse(go) ? "" : " (disabled)");
+			}
 			if (content == null) continue;
 			if (!TakesInput(go)) content += " (disabled)";
 			sb.AppendLine(Engine.PathOf(go) + " " + content);

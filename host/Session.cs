@@ -195,7 +195,7 @@ public class Session
 			}
 			else if (go.GetComponent<Button>() != null) content = "(button)";
 			else if (go.GetComponent<Collider2D>() != null) {
-				// a world object that the mouse can reach, by the art it shows
+				// a world object the mouse may reach, by the art it shows
 				Sprite sprite = go.GetComponent<SpriteRenderer>() == null ? null : go.GetComponent<SpriteRenderer>().sprite;
 				content = "<" + (sprite == null ? "" : sprite.name) + ">" + (TakesMouse(go) ? "" : " (disabled)");
 			}

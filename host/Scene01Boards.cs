@@ -52,7 +52,7 @@ public static partial class Scene01
 		select.panNavGameSet = (PnlOneDirectionBackController)hub;
 		select.panNavEditGb = (PnlOneDirectionBackController)editGameBoard;
 		select.panEditGb = editor;
-		select.pnlPlayerSel = players.GetComponent<PnlPlayerSelectionController>();
+		select.pnlPlayerSel = UnityEngine.Object.FindObjectOfType<PnlPlayerSelectionController>();
 		if (select.pnlPlayerSel == null) {
 			// Without the players' panel, a holder of the selected players' colours: none.
 			select.pnlPlayerSel = Kit.Node("pnlPlayerSel", null, typeof(PnlPlayerSelectionController)).GetComponent<PnlPlayerSelectionController>();

@@ -10,19 +10,22 @@ public static class Assets
 {
 	public static void Register()
 	{
-		// Board tiles, one per colour id 0..5; the board adds their TileObjectMethod and collider.
+		// Board tiles, one per colour id 0..5, showing their colour; the board adds their
+		// TileObjectMethod and collider.
+		Engine.RegisterSprites("tiles_161015", 6); // by colour id
+		Sprite[] colours = Resources.LoadAll<Sprite>("tiles_161015");
 		for (int i = 0; i < 6; i++)
 		{
 			string name = "tile_" + i;
+			Sprite colour = colours[i];
 			Engine.RegisterAsset(name, Engine.MakeAsset(() => {
 				GameObject tile = new GameObject(name);
-				tile.AddComponent<SpriteRenderer>();
+				tile.AddComponent<SpriteRenderer>().sprite = colour;
 				tile.AddComponent<Animator>();
 				return tile;
 			}));
 		}
 
-		Engine.RegisterSprites("tiles_161015", 6); // by colour id
 		Engine.RegisterSprites("ladders", 4); // straight and inclined, one and two rows
 		Engine.RegisterSprites("snakes_new", 4);
 		Engine.RegisterSprites("bonus&traps3", 4); // extra turn, move backward, swap, reward or punishment
@@ -54,7 +57,7 @@ public static class Assets
 			return row;
 		}));
 
-		// ---- The setup preview: its play-turn slot and its row of the selected board ----
+		// ---- The setup preview: its play-turn slot ----
 
 		// A play-turn slot: the slot takes the drop, its Item is dragged; Auto marks a computer player.
 		Engine.RegisterAsset("PlayerTurnSlot", Engine.MakeAsset(() => {
@@ -68,14 +71,39 @@ public static class Assets
 			return slot;
 		}));
 
-		// The preview's row of the selected board: its name; its toggle and mark are switched off there.
-		Engine.RegisterAsset("PreviewGbItem", Engine.MakeAsset(() => {
-			ObjectGbItemController row = Kit.Node("PreviewGbItem", null, typeof(ObjectGbItemController)).GetComponent<ObjectGbItemController>();
-			row.button = Kit.Add<Button>("button", row.transform);
-			row.togSelect = Kit.Add<Toggle>("togSelect", row.transform);
-			row.itemName = Kit.Add<Text>("itemName", row.transform);
-			row.highlight = Kit.Node("highlight", row.transform);
-			return row.gameObject;
+		RegisterBoardPanelItems();
+	}
+
+	// ---- the game-board panels ----
+
+	/// <summary>
+	/// A row of the board lists (ObjectGbItemController), and a slot of the build order holding its
+	/// item (SlotsController, ObjectItemSlot, ObjectItemDragHandler).
+	/// </summary>
+	static void RegisterBoardPanelItems()
+	{
+		Engine.RegisterAsset("ItemGameBoard", Engine.MakeAsset(() => {
+			GameObject row = Kit.Node("ItemGameBoard", null);
+			ObjectGbItemController item = row.AddComponent<ObjectGbItemController>();
+			item.button = Kit.Add<Button>("button", row.transform);
+			item.togSelect = Kit.Add<Toggle>("togSelect", row.transform);
+			item.itemName = Kit.Add<Text>("itemName", row.transform);
+			item.colorBoxes = Kit.Node("colorBoxes", row.transform, typeof(CanvasGroup), typeof(OnOffItemContainer)).GetComponent<OnOffItemContainer>();
+			// A box per colour id, shown when the board uses the colour; its text stands for the colour.
+			for (int i = 0; i < 6; i++) Kit.Add<Text>("color" + i, item.colorBoxes.transform).text = i.ToString();
+			item.txtDimension = Kit.Add<Text>("txtDimension", row.transform);
+			item.highlight = Kit.Node("highlight", row.transform);
+			return row;
+		}));
+
+		// The item must be the slot's first child.
+		Engine.RegisterAsset("BuildOrderSlot", Engine.MakeAsset(() => {
+			GameObject slot = Kit.Node("BuildOrderSlot", null, typeof(CanvasGroup), typeof(ObjectItemSlot));
+			GameObject item = Kit.Node("Item", slot.transform, typeof(CanvasGroup), typeof(ObjectItemDragHandler));
+			Kit.Add<Image>("Image", item.transform);
+			Kit.Add<Text>("Text", item.transform);
+			Kit.Add<Text>("SlotNumber", slot.transform);
+			return slot;
 		}));
 	}
 }

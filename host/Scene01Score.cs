@@ -66,7 +66,7 @@ public static partial class Scene01
 
 		// The selected board, a one-row list that only opens the board in the editor.
 		PanelListItemController gb = Kit.Add<PanelListItemController>("panListGb", p);
-		gb.itemPrefab = "PreviewGbItem";
+		gb.itemPrefab = "ItemGameBoard";
 		gb.objectList = new List<GameObject>();
 		gb.container = Kit.Add<ToggleGroup>("container", gb.transform).transform;
 		// The list's own editing widgets stay out of sight: the preview only shows the board.

@@ -111,7 +111,7 @@ public class ScoreAndPreviewTests : HostTest
 		Assert.Equal(new[] { "Ann", "Bob", "Cid" }, SlotNames());
 		Assert.Contains(slots + "slot2/Item/Auto/Text \"auto\"", screen);
 		Assert.DoesNotContain("slot1/Item/Auto", screen);
-		Assert.Contains("panListGb/container/PreviewGbItem(Clone)/itemName \"Hill\"", screen);
+		Assert.Contains("panListGb/container/ItemGameBoard(Clone)/itemName \"Hill\"", screen);
 		Assert.Contains("togSelect [on] (disabled)", screen);
 		Assert.DoesNotContain("No player is selected", screen);
 		Assert.DoesNotContain("No gameboard is selected", screen);

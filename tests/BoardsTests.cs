@@ -328,7 +328,7 @@ public class BoardsTests : HostTest
 		OpenList();
 		GenerateSmall();
 		Do("click btnSave", "type pnlInput/content Seen", "click pnlInput/btnOk", "click pnlGameBoards/btnBack", "click btnSettingsPreview");
-		PnlEditGameBoard.instance.OpenPanel(Scene01.preview, Scene01.preview.id, 0, PnlEditGameBoard.DisplayMode.View);
+		Do("click panListGb/container/ItemGameBoard(Clone)/button");
 		string screen = Do("wait 1.5", "show");
 		Assert.Contains("infoText/Text \"View only mode.\"", screen);
 		Assert.DoesNotContain("btnSave", screen);

@@ -177,6 +177,8 @@ public static partial class Scene02
 		g.anchorMiddle = Kit.Node("anchorMiddle", anchors.transform);
 		g.anchorBelow = Kit.Node("anchorBelow", anchors.transform);
 		g.anchorSign = Kit.Node("anchorSign", anchors.transform);
+		g.anchorUpper.transform.localPosition = new Vector3(0f, 400f, 0f);
+		g.anchorBelow.transform.localPosition = new Vector3(0f, -400f, 0f);
 		g.signBelowActivePlayer = sign;
 		g.btnSign = btnSign;
 

@@ -106,6 +106,8 @@ public class Session
 		var clicks = go.GetComponents<IPointerClickHandler>();
 		if (downs.Length + ups.Length + clicks.Length > 0) {
 			foreach (IPointerDownHandler h in downs) h.OnPointerDown(e);
+			// held for a frame, for what acts while the pointer is down
+			if (downs.Length > 0 && ups.Length > 0) Engine.Frame();
 			foreach (IPointerUpHandler h in ups) h.OnPointerUp(e);
 			foreach (IPointerClickHandler h in clicks) h.OnPointerClick(e);
 			return;
@@ -119,7 +121,7 @@ public class Session
 
 	static void Drag(GameObject go, GameObject target)
 	{
-		PointerEventData e = new PointerEventData { position = target.transform.position };
+		PointerEventData e = new PointerEventData { position = target.transform.position, delta = target.transform.position - go.transform.position };
 		IBeginDragHandler[] begins = go.GetComponents<IBeginDragHandler>();
 		if (begins.Length == 0 && go.GetComponents<IDragHandler>().Length == 0) {
 			// a world object follows the mouse: its mouse messages, frame by frame

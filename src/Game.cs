@@ -791,8 +791,9 @@ public class Game : MonoBehaviour {
                        	cg_verticalNavRight.interactable = true;
                    });
                    
+                   GamePlayer finishedPl = pl; // pl holds the next player by the time the call runs
                    LeanTween.delayedCall(6f, () => {
-                   		pl.HidePlayer();
+                   		finishedPl.HidePlayer();
                    		celebratingFinish = false;
                    });
 

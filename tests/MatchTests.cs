@@ -67,6 +67,31 @@ public class MatchTests : HostTest
 
 	static GamePlayer Piece(Game g, int turn) { return g.selectedGamePlayersOrderedByTurnOrder[turn]; }
 
+	/// <summary>Waits, at most 20 s, until the button takes input; then clicks it.</summary>
+	void ClickWhenReady(string path)
+	{
+		for (int i = 0; i < 80 && !Show().Contains("/" + path + " (button)" + Environment.NewLine); i++) Do("wait 0.25");
+		Assert.Equal("", Do("click " + path));
+	}
+
+	/// <summary>Starts the match and waits for the first player's turn.</summary>
+	void Start()
+	{
+		Do("wait 6");
+		ClickWhenReady("btnStartGame");
+	}
+
+	/// <summary>The player in turn picks the number on the manual dice; the piece moves and the turn is handed over.</summary>
+	void Roll(int n)
+	{
+		ClickWhenReady("pnlButtonInputs/btn" + n);
+		Do("wait 4");
+	}
+
+	static string Tiles(Game g) { return string.Join(" ", g.selectedGamePlayersOrderedByTurnOrder.Select(p => p.currentTileID)); }
+
+	static string InTurn(Game g) { return Piece(g, g.playerTurn.Peek()).name; }
+
 	[Fact]
 	public void SetUpLoadsTheBoardPlacesThePiecesAndShowsTheStartButton()
 	{
@@ -82,5 +107,95 @@ public class MatchTests : HostTest
 			Assert.Equal(0, p.currentTileID);
 		});
 		Assert.Contains("btnStartGame (button)", Show());
+	}
+
+	[Fact]
+	public void TheDiceButtonRollsATapOrTheTimeOutStopsItAndThePieceWalksTheSteps()
+	{
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		ClickWhenReady("btnDiceActivator");
+		Do("wait 1");
+		Assert.Contains("Time left: 9 seconds.", Show());
+		Do("tap Dice", "wait 2.1");
+		int roll = Piece(g, 0).targetTileID;
+		Assert.InRange(roll, 1, 6);
+		Assert.Contains("txtSteps \"" + roll + "\"", Show());
+		Do("wait 4");
+		Assert.Equal(roll, Piece(g, 0).currentTileID);
+		// a six gives the same player one more roll
+		string next = roll == 6 ? "Ann" : "Bob";
+		Assert.Contains("txtPlayerName \"" + next + "\"", Show());
+
+		GamePlayer p = g.selectedGamePlayersOrderedByTurnOrder.Single(x => x.name == next);
+		int before = p.currentTileID;
+		ClickWhenReady("btnDiceActivator");
+		Do("wait 10.5");
+		Assert.DoesNotContain("Time left", Show());
+		Do("wait 2");
+		Assert.InRange(p.targetTileID - before, 1, 6);
+	}
+
+	[Fact]
+	public void WithManualDiceThePickedNumberIsTheRoll()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		ClickWhenReady("pnlButtonInputs/btn5");
+		Do("wait 1");
+		Assert.Contains("txtSteps \"5\"", Show());
+		Assert.InRange(Piece(g, 0).currentTileID, 1, 4);
+		Do("wait 3");
+		Assert.Equal("5 0", Tiles(g));
+		Assert.Contains("txtPlayerName \"Bob\"", Show());
+	}
+
+	[Fact]
+	public void AMatchOfComputerPlayersRunsToItsEndAndRanksThem()
+	{
+		Game g = StartMatch(new[] { Cy, Dee }, 4, 3);
+		Do("wait 6", "click btnStartGame", "wait 240");
+		Assert.Equal(2, g.winners.Count);
+		Assert.Contains("cgGameOverSign/Text \"Game Over\"", Show());
+		Assert.True(g.animSidePanel.IsDisplayed());
+		GamePlayer first = Piece(g, g.winners[0]), second = Piece(g, g.winners[1]);
+		Assert.Equal(new[] { 2, 1 }, new[] { first.rank, second.rank });
+		Do("click btnranking");
+		string screen = Show();
+		Assert.Contains("(Active: 0, Inactive: 2)", screen);
+		Assert.True(screen.IndexOf("TxtName \"" + first.name.ToUpper()) < screen.IndexOf("TxtName \"" + second.name.ToUpper()));
+	}
+
+	[Fact]
+	public void TheHighestRollGivesOneMoreTurn()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		ClickWhenReady("pnlButtonInputs/btn6");
+		Do("wait 0.5");
+		Assert.Contains("Ann,\nyou get max dice outcome!\nOne extra turn is awarded!", Show());
+		Do("wait 4");
+		Assert.Equal("Ann", InTurn(g));
+		Roll(1);
+		Assert.Equal("7 0", Tiles(g));
+		Assert.Equal("Bob", InTurn(g));
+	}
+
+	[Fact]
+	public void ALadderTakesThePieceUpAndASnakeDown()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 3, 0, At(2, GBO.Ladder, 9), At(10, GBO.Snake, 3));
+		Start();
+		Roll(2);
+		Assert.Equal("9 0", Tiles(g));
+		Roll(2);
+		Assert.Equal("9 9", Tiles(g));
+		Roll(1);
+		Assert.Equal("3 9", Tiles(g));
+		Roll(1);
+		Assert.Equal("3 3", Tiles(g));
 	}
 }

@@ -1285,16 +1285,15 @@ public class Game : MonoBehaviour {
            
            dice.SetDiceReadynessWithDelay(tc, true);
 
-           // These warnings use the name of the player who just moved, but they check the tile of
-           // the player whose turn is next.
+           // These warnings name the player whose turn is next, whose tile they check.
            if (gb.tilesData[selectedGamePlayersOrderedByTurnOrder[playerTurn.Peek()].currentTileID].gameBoardObject == GameSettings.GameBoardObject.MoveBackward) {
-           		string msg = pl.name + ",\nyou're standing on a 'Move Backward' sign.\nYour subsequent motion will be\nin backward direction!";
+           		string msg = selectedGamePlayersOrderedByTurnOrder[playerTurn.Peek()].name + ",\nyou're standing on a 'Move Backward' sign.\nYour subsequent motion will be\nin backward direction!";
            		infoText.SetTargetObject(anchorUpper);
            		infoText.DisplayText(msg, tc, 3f, BlinkText.TextAnchoredPos.center);
         	}
 
         	if (gb.tilesData[selectedGamePlayersOrderedByTurnOrder[playerTurn.Peek()].currentTileID].gameBoardObject == GameSettings.GameBoardObject.ExtraOneTurn) {
-           		string msg = pl.name + ",\nyou're standing on a 'Double Step' sign.\nYour subsequent dice-roll outcome\nwill be doubled!";
+           		string msg = selectedGamePlayersOrderedByTurnOrder[playerTurn.Peek()].name + ",\nyou're standing on a 'Double Step' sign.\nYour subsequent dice-roll outcome\nwill be doubled!";
            		infoText.SetTargetObject(anchorUpper);
            		infoText.DisplayText(msg, tc, 3f, BlinkText.TextAnchoredPos.center);
         	}

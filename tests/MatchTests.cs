@@ -74,6 +74,13 @@ public class MatchTests : HostTest
 		Assert.Equal("", Do("click " + path));
 	}
 
+	/// <summary>Waits, at most 10 s, until the screen shows the text.</summary>
+	void WaitFor(string text)
+	{
+		for (int i = 0; i < 40 && !Show().Contains(text); i++) Do("wait 0.25");
+		Assert.Contains(text, Show());
+	}
+
 	/// <summary>Starts the match and waits for the first player's turn.</summary>
 	void Start()
 	{
@@ -197,5 +204,135 @@ public class MatchTests : HostTest
 		Assert.Equal("3 9", Tiles(g));
 		Roll(1);
 		Assert.Equal("3 3", Tiles(g));
+	}
+
+	[Fact]
+	public void ChainsConnectedAsOneCarryOnFromTheFootButNotFromTheMiddle()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		GameSettings.connectedSLAsSingle = true;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 3, 0, At(1, GBO.Ladder, 5), At(5, GBO.Ladder, 10));
+		Start();
+		Roll(1);
+		Do("wait 2");
+		Assert.Equal("10 0", Tiles(g));
+		ClickWhenReady("pnlButtonInputs/btn5");
+		Do("wait 2.5");
+		Assert.Contains("Bob,\nyou've just landed on the middle part\nof a chain of snakes/ladders.", Show());
+		Do("wait 2");
+		Assert.Equal("10 5", Tiles(g));
+	}
+
+	[Fact]
+	public void MoveBackwardTurnsAndDoubleStepDoublesTheNextRoll()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 0, At(3, GBO.MoveBackward), At(2, GBO.ExtraOneTurn));
+		Start();
+		Roll(3);
+		Roll(2);
+		Assert.Equal("3 2", Tiles(g));
+		Assert.Contains("Ann,\nyou're standing on a 'Move Backward' sign.", Show());
+		Roll(1);
+		Assert.Contains("Bob,\nyou're standing on a 'Double Step' sign.", Show());
+		Roll(2);
+		Do("wait 2");
+		Assert.Equal("2 6", Tiles(g));
+		Assert.Contains("txtSteps \"4\"", Show());
+	}
+
+	[Fact]
+	public void ASwapTileExchangesThePieces()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 0, At(4, GBO.Swap));
+		Start();
+		Roll(2);
+		ClickWhenReady("pnlButtonInputs/btn4");
+		Do("wait 8");
+		Assert.Equal("4 2", Tiles(g));
+		Assert.Equal("Ann", InTurn(g));
+	}
+
+	[Fact]
+	public void ARewardOrPunishmentTileShowsASelectedTaskUntilOk()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		GameSettings.rewOrPuns.theList.Add(new RewardOrPunishment("Sing a song", true, 0, 1));
+		GameSettings.rewOrPuns.theList.Add(new RewardOrPunishment("Ten push-ups", false, 1, 1));
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 0, At(3, GBO.RewardOrPunishment));
+		Start();
+		Roll(3);
+		Assert.Contains("taskPanel/btnTextRewPun \" You are punished!\nTap here to see your punishment!\"", Show());
+		Assert.Contains("taskPanel/txtPlayerName \"ANN\"", Show());
+		Assert.Contains("taskPanel/btnOk (button) (disabled)", Show());
+		Do("wait 5");
+		Assert.Equal("Ann", Piece(g, g.curPlayerTurn).name);
+		Do("click btnTextRewPun");
+		Assert.Contains("btnTextRewPun \"Your punishment:\nSing a song\"", Show());
+		Do("click taskPanel/btnOk", "wait 4");
+		Assert.DoesNotContain("btnTextRewPun", Show());
+		Assert.Contains("txtPlayerName \"Bob\"", Show());
+	}
+
+	[Fact]
+	public void HealthRisesOnTheOwnColourFallsElsewhereAndAtZeroThePieceStartsOver()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		GameSettings.scoreSettings = new ScoreSettings(3, 0, 1, 2);
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 1, Colour(3, 0));
+		Start();
+		Roll(2);
+		Assert.Equal(1, Piece(g, 0).health);
+		Roll(1);
+		Roll(1);
+		Assert.Equal(2, Piece(g, 0).health);
+		Assert.Equal(3, Piece(g, 1).health);
+		Roll(1);
+		ClickWhenReady("pnlButtonInputs/btn1");
+		WaitFor("Ann dies.");
+		Roll(1);
+		Do("wait 2");
+		Assert.Equal("0 3", Tiles(g));
+		Assert.Equal(3, Piece(g, 0).health);
+		Assert.True(Piece(g, 0).GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal("Ann", InTurn(g));
+	}
+
+	[Fact]
+	public void UnderStrictFinishAnOvershootBouncesBack()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		GameSettings.strictFinishCrit = true;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 3);
+		Start();
+		Roll(5);
+		Roll(1);
+		Roll(5);
+		Roll(1);
+		Roll(4);
+		Do("wait 2");
+		Assert.Equal("8 2", Tiles(g));
+		Assert.False(Piece(g, 0).win);
+	}
+
+	[Fact]
+	public void AFinisherLeavesTheTurnsWithPointsAndItsPieceIsHidden()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 2, 3);
+		Start();
+		Roll(5);
+		Assert.True(Piece(g, 0).win);
+		Assert.Equal(2, Piece(g, 0).rank);
+		// Bob rolls while the finish is still celebrated
+		Roll(1);
+		Do("wait 2");
+		Assert.False(Piece(g, 0).GetComponent<SpriteRenderer>().enabled);
+		Assert.True(Piece(g, 1).GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal("Bob", InTurn(g));
+		Roll(4);
+		Assert.Equal(1, Piece(g, 1).rank);
+		Assert.Contains("Game Over", Show());
 	}
 }

@@ -335,4 +335,69 @@ public class MatchTests : HostTest
 		Assert.Equal(1, Piece(g, 1).rank);
 		Assert.Contains("Game Over", Show());
 	}
+
+	[Fact]
+	public void TheOptionsPanelPausesAndContinuesTheMatch()
+	{
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		Do("wait 1", "click btnOptions", "wait 0.1");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(g.animSidePanel.IsDisplayed());
+		Assert.Contains("btnDiceActivator (button) (disabled)", Show());
+		Do("click btnContinueGame", "wait 0.5");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(g.animSidePanel.IsDisplayed());
+		Assert.Contains("btnDiceActivator (button)" + Environment.NewLine, Show());
+		// Escape opens it as well
+		Do("key escape", "wait 0.1");
+		Assert.True(g.gamePaused);
+	}
+
+	[Fact]
+	public void GameInfoAndTheSignHintShowTheirTexts()
+	{
+		GameSettings.strictFinishCrit = true;
+		Game g = StartMatch(new[] { Ann, Cy }, 4, 5);
+		Start();
+		Do("click btnGameInfo", "wait 1");
+		string info = Show();
+		Assert.Contains("Number of players: <b>2</b>\n(Automatic: <b>1</b>)", info);
+		Assert.Contains("Name: <b>\"Track\"</b>\nDimension: <b>4x5</b>\nStrict finish criteria: <b>yes</b>", info);
+		Assert.Contains("(Max: <b>30</b>, Up: <b>1</b>, Down: <b>1</b>)", info);
+		Do("click btnSign", "wait 1");
+		Assert.Contains("\"Sign beneath active player\"", Show());
+	}
+
+	[Fact]
+	public void TheCameraScrollsByDragAndByTheUpAndDownButtons()
+	{
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 12);
+		Start();
+		Transform cam = g.cam1Obj.transform;
+		CameraEngine02 range = g.camMain.Engine;
+		Assert.Equal(range.minYCamPos, cam.position.y, 3);
+		Do("drag cameraSlider anchorBelow");
+		Assert.Equal(range.maxYCamPos, cam.position.y, 3);
+		Do("tap pushButtonNavVertDown");
+		Assert.Equal(range.maxYCamPos - 0.5f, cam.position.y, 3);
+		Do("tap pushButtonNavVertUpRight");
+		Assert.Equal(range.maxYCamPos, cam.position.y, 3);
+		Do("drag cameraSliderRight anchorUpper");
+		Assert.Equal(range.minYCamPos, cam.position.y, 3);
+	}
+
+	[Fact]
+	public void TappingAPlayerInTheQueueShowsThatPlayer()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann }, 4, 12, 0, At(1, GBO.Ladder, 24));
+		Start();
+		Roll(1);
+		Do("wait 2", "drag cameraSlider anchorUpper");
+		Transform cam = g.cam1Obj.transform;
+		Assert.Equal(g.camMain.Engine.minYCamPos, cam.position.y, 3);
+		Do("click PlayerQueue(Clone)/BtnImage", "wait 1.5");
+		Assert.Equal(Piece(g, 0).transform.position.y, cam.position.y, 3);
+	}
 }

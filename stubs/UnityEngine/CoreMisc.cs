@@ -194,7 +194,8 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public Rect rect = new Rect(0, 0, 1, 1);
+		// a copy, as the engine gives it: changing the copy changes nothing
+		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
 

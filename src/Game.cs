@@ -1886,7 +1886,7 @@ public class Game : MonoBehaviour {
 	             	OnBtnOptionsClicked();
 	             }
 	         } else {
-	             PanelEngine.SetAllCanvGroupParameters(cgExitConfirm, false);
+	             pnlYesNoExit.OnButtonCancelClicked(); // as Cancel does: its handlers hide cgExitConfirm and are cleared
 	         }
       	} else {
       		pnlRanking.btnBack.onClick.Invoke();

@@ -400,4 +400,59 @@ public class MatchTests : HostTest
 		Do("click PlayerQueue(Clone)/BtnImage", "wait 1.5");
 		Assert.Equal(Piece(g, 0).transform.position.y, cam.position.y, 3);
 	}
+
+	[Fact]
+	public void BackToMenuAsksFirstAndOpensTheMenuOnThePreview()
+	{
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		Do("click btnBackToMenu");
+		Assert.Contains("pnlYesNoExit/header \"Back To Menu?\"", Show());
+		Do("click pnlYesNoExit/btnCancel", "wait 0.5");
+		Assert.DoesNotContain("Back To Menu?", Show());
+		Assert.Same(g, Game.instance);
+		Do("click btnBackToMenu", "click pnlYesNoExit/btnOk", "wait 0.5");
+		Assert.True(g == null);
+		Assert.Equal(1f, Scene01.preview.GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(0f, Scene01.front.GetComponent<CanvasGroup>().alpha);
+	}
+
+	[Fact]
+	public void ReplayAsksFirstAndStartsTheMatchAgain()
+	{
+		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		Roll(3);
+		Do("click btnReplay");
+		Assert.Contains("pnlYesNoExit/header \"Replay Game?\"", Show());
+		Do("click pnlYesNoExit/btnOk", "wait 0.5");
+		Assert.True(g == null);
+		Game again = Game.instance;
+		Assert.Equal(2, GameSettings.gamePlayedCount);
+		Assert.Equal("0 0", Tiles(again));
+		Start();
+		Roll(2);
+		Assert.Equal("2 0", Tiles(again));
+	}
+
+	[Fact]
+	public void EscapeClosesTheExitDialogSoALaterReplayRunsOnlyTheReplay()
+	{
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
+		Start();
+		Do("click btnBackToMenu", "key escape");
+		Assert.DoesNotContain("Back To Menu?", Show());
+		Assert.Same(g, Game.instance);
+		Do("click btnReplay");
+		TextWriter log = Console.Error;
+		StringWriter seen = new StringWriter();
+		Console.SetError(seen);
+		try { Do("click pnlYesNoExit/btnOk"); }
+		finally { Console.SetError(log); }
+		// the back-to-menu handler logs the same words before it leaves for the menu
+		Assert.Single(seen.ToString().Split('\n'), l => l == "Button OK Clicked!");
+		Assert.NotNull(Game.instance);
+		Assert.Equal(2, GameSettings.gamePlayedCount);
+	}
 }

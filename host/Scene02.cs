@@ -52,13 +52,18 @@ public static partial class Scene02
 		queue.hudScore = hud;
 
 		// the dice button; its "display" clip makes it take input at its end, "hide" at once not
-		Button btnDice = Kit.Node("btnDiceActivator", canvas, typeof(Button), typeof(Animator), typeof(BtnDiceRollerController)).GetComponent<Button>();
+		Button btnDice = Kit.Node("btnDiceActivator", canvas, typeof(Button), typeof(Animator), typeof(BtnDiceRollerController), typeof(CanvasGroup), typeof(ClipFade)).GetComponent<Button>();
+		btnDice.GetComponent<CanvasGroup>().alpha = 0f;
 		dice.btnDiceActivator = btnDice;
 		dice.btnDiceAnim = btnDice.GetComponent<Animator>();
+		ClipEvent(dice.btnDiceAnim, "display", "FadeIn", 0f);
 		ClipEvent(dice.btnDiceAnim, "display", "MakeButtonDiceRollerInteractable", 0.3f);
+		ClipEvent(dice.btnDiceAnim, "instant_display", "FadeIn", 0f);
 		ClipEvent(dice.btnDiceAnim, "instant_display", "MakeButtonDiceRollerInteractable", 0f);
 		ClipEvent(dice.btnDiceAnim, "hide", "MakeButtonDiceRollerNotInteractable", 0f);
+		ClipEvent(dice.btnDiceAnim, "hide", "FadeOut", 0f);
 		ClipEvent(dice.btnDiceAnim, "instant_hide", "MakeButtonDiceRollerNotInteractable", 0f);
+		ClipEvent(dice.btnDiceAnim, "instant_hide", "FadeOut", 0f);
 		dice.cgRollInfo = Kit.Add<CanvasGroup>("cgRollInfo", canvas);
 		dice.cgRollInfo.alpha = 0f;
 		dice.txtRollInfo = Kit.Add<Text>("txtRollInfo", dice.cgRollInfo.transform);
@@ -94,11 +99,15 @@ public static partial class Scene02
 		PnlMovableLinear sliderSide = Kit.Node("slider_panelSideMenu", canvas, typeof(PnlMovableLinear)).GetComponent<PnlMovableLinear>();
 		sliderSide.dt = 0.3f;
 		sliderSide.btnController = Kit.Node("btnController", sliderSide.transform, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
-		PnlMovableLinearWithAnimator side = Kit.Node("animSidePanel", sliderSide.transform, typeof(Animator), typeof(PnlMovableLinearWithAnimator)).GetComponent<PnlMovableLinearWithAnimator>();
+		PnlMovableLinearWithAnimator side = Kit.Node("animSidePanel", sliderSide.transform, typeof(Animator), typeof(PnlMovableLinearWithAnimator), typeof(CanvasGroup), typeof(ClipFade)).GetComponent<PnlMovableLinearWithAnimator>();
+		side.GetComponent<CanvasGroup>().alpha = 0f;
 		side.panelAnim = side.GetComponent<Animator>();
 		// the clips end by telling the panel; they run while the game is paused
+		ClipEvent(side.panelAnim, "open", "FadeIn", 0f);
 		ClipEvent(side.panelAnim, "open", "SetDisplayStatusToTrue", 0f);
+		ClipEvent(side.panelAnim, "hide", "FadeOut", 0f);
 		ClipEvent(side.panelAnim, "hide", "SetDisplayStatusToFalse", 0f);
+		ClipEvent(side.panelAnim, "instant_hide", "FadeOut", 0f);
 		ClipEvent(side.panelAnim, "instant_hide", "SetDisplayStatusToFalse", 0f);
 		PnlGameOptions options = Kit.Node("pnlGameOptions", side.transform, typeof(PnlGameOptions)).GetComponent<PnlGameOptions>();
 		options.btnEmptySpace = Kit.Add<Button>("btnEmptySpace", options.transform);
@@ -190,4 +199,15 @@ public static partial class Scene02
 	{
 		anim.clipEvents.Add(new Animator.ClipEvent { parameter = parameter, method = method, delay = delay });
 	}
+}
+
+/// <summary>
+/// What a clip shows of its object, which the host does not draw: the clip that displays the
+/// object fades its canvas group in, the one that hides it fades it out.
+/// </summary>
+public class ClipFade : MonoBehaviour
+{
+	public void FadeIn() { GetComponent<CanvasGroup>().alpha = 1f; }
+
+	public void FadeOut() { GetComponent<CanvasGroup>().alpha = 0f; }
 }

@@ -81,11 +81,12 @@ public class MatchTests : HostTest
 		Assert.Contains(text, Show());
 	}
 
-	/// <summary>Starts the match and waits for the first player's turn.</summary>
+	/// <summary>Starts the match; the game counts as started a second later.</summary>
 	void Start()
 	{
 		Do("wait 6");
 		ClickWhenReady("btnStartGame");
+		Do("wait 1.1");
 	}
 
 	/// <summary>The player in turn picks the number on the manual dice; the piece moves and the turn is handed over.</summary>
@@ -344,7 +345,7 @@ public class MatchTests : HostTest
 		Do("wait 1", "click btnOptions", "wait 0.1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(g.animSidePanel.IsDisplayed());
-		Assert.Contains("btnDiceActivator (button) (disabled)", Show());
+		Assert.DoesNotContain("btnDiceActivator", Show());
 		Do("click btnContinueGame", "wait 0.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(g.animSidePanel.IsDisplayed());
@@ -360,7 +361,7 @@ public class MatchTests : HostTest
 		GameSettings.strictFinishCrit = true;
 		Game g = StartMatch(new[] { Ann, Cy }, 4, 5);
 		Start();
-		Do("click btnGameInfo", "wait 1");
+		Do("click btnOptions", "click btnGameInfo", "wait 1");
 		string info = Show();
 		Assert.Contains("Number of players: <b>2</b>\n(Automatic: <b>1</b>)", info);
 		Assert.Contains("Name: <b>\"Track\"</b>\nDimension: <b>4x5</b>\nStrict finish criteria: <b>yes</b>", info);
@@ -406,7 +407,7 @@ public class MatchTests : HostTest
 	{
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
 		Start();
-		Do("click btnBackToMenu");
+		Do("click btnOptions", "click btnBackToMenu");
 		Assert.Contains("pnlYesNoExit/header \"Back To Menu?\"", Show());
 		Do("click pnlYesNoExit/btnCancel", "wait 0.5");
 		Assert.DoesNotContain("Back To Menu?", Show());
@@ -424,7 +425,7 @@ public class MatchTests : HostTest
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
 		Start();
 		Roll(3);
-		Do("click btnReplay");
+		Do("click btnOptions", "click btnReplay");
 		Assert.Contains("pnlYesNoExit/header \"Replay Game?\"", Show());
 		Do("click pnlYesNoExit/btnOk", "wait 0.5");
 		Assert.True(g == null);
@@ -441,7 +442,7 @@ public class MatchTests : HostTest
 	{
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
 		Start();
-		Do("click btnBackToMenu", "key escape");
+		Do("click btnOptions", "click btnBackToMenu", "key escape");
 		Assert.DoesNotContain("Back To Menu?", Show());
 		Assert.Same(g, Game.instance);
 		Do("click btnReplay");

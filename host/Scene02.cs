@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -10,20 +9,18 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scene02
 {
-	public static Game game;
-
 	public static void Build()
 	{
 		Kit.Node("EventSystem", null, typeof(EventSystem));
 		GameObject audio = Kit.Node("GameAudio", null, typeof(AudioSource), typeof(GameAudio));
 		audio.tag = "audio";
 
+		// the split-screen clips of the main camera's animator call nothing back
 		GameObject cam1 = Kit.Node("Main Camera", null, typeof(Camera), typeof(Animator), typeof(CameraMainEngine));
 		cam1.tag = "MainCamera";
-		// the split-screen clips of the camera's animator are drawn only; nothing calls back
+		cam1.transform.position = new Vector3(0f, 0f, -10f);
 		GameObject cam2 = Kit.Node("Camera2", null, typeof(Camera), typeof(CameraSecondEngine));
 		cam2.transform.position = new Vector3(0f, 0f, -10f);
-		cam1.transform.position = new Vector3(0f, 0f, -10f);
 
 		// The first die carries Dice and takes the taps; the second its relay.
 		GameObject die1 = Kit.Node("Dice", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource), typeof(Dice));
@@ -51,7 +48,7 @@ public static partial class Scene02
 		queue.content.sizeDelta = new Vector2(600f, 80f);
 		queue.hudScore = hud;
 
-		// the dice button; its "display" clip makes it take input at its end, "hide" at once not
+		// the dice button: its clips show and hide it, and the one that shows it lets it take input at its end
 		Button btnDice = Kit.Node("btnDiceActivator", canvas, typeof(Button), typeof(Animator), typeof(BtnDiceRollerController), typeof(CanvasGroup), typeof(ClipFade)).GetComponent<Button>();
 		btnDice.GetComponent<CanvasGroup>().alpha = 0f;
 		dice.btnDiceActivator = btnDice;
@@ -139,8 +136,8 @@ public static partial class Scene02
 		PnlYesOrNoDialogBox yesNo = Kit.Panel("pnlYesNoExit", exit.transform, typeof(PnlYesOrNoDialogBox)).GetComponent<PnlYesOrNoDialogBox>();
 		PanelEngine.ShowPanelWithScaling(yesNo.GetComponent<CanvasGroup>(), false);
 
+		// Game last, so that its Start comes after the others' (the manual dice panel's)
 		Game g = game.AddComponent<Game>();
-		Scene02.game = g;
 		cam1.GetComponent<CameraMainEngine>().game = g;
 		dice.gm = g;
 		queue.gm = g;

@@ -68,6 +68,7 @@ public static partial class Scene02
 		dice.cgStepFactor.alpha = 0f;
 		Kit.Add<Text>("txtStepFactor", dice.cgStepFactor.transform).text = "x2";
 		dice.goScoreText = hud.txtSteps.gameObject;
+		dice.txtScore = hud.txtSteps;
 
 		// the manual dice: buttons 1..12, each sending its number less one
 		DiceManual manual = Kit.Panel("diceManual", canvas, typeof(DiceManual)).GetComponent<DiceManual>();

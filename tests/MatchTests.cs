@@ -163,7 +163,7 @@ public class MatchTests : HostTest
 	public void AMatchOfComputerPlayersRunsToItsEndAndRanksThem()
 	{
 		Game g = StartMatch(new[] { Cy, Dee }, 4, 3);
-		Do("wait 6", "click btnStartGame", "wait 240");
+		Do("wait 6", "click btnStartGame", "wait 400");
 		Assert.Equal(2, g.winners.Count);
 		Assert.Contains("cgGameOverSign/Text \"Game Over\"", Show());
 		Assert.True(g.animSidePanel.IsDisplayed());

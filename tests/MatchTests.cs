@@ -19,7 +19,7 @@ public class MatchTests : HostTest
 	}
 
 	/// <summary>
-	/// The menu's part: the players chosen (in turn order), a board of the given size with every
+	/// The menu's part: the players chosen (in turn order unless one is set), a board of the given size with every
 	/// tile of the given colour and the given objects (tile, kind, other end), and Play. The
 	/// settings callers change (dice, health, rules) are set on GameSettings before.
 	/// </summary>
@@ -29,7 +29,7 @@ public class MatchTests : HostTest
 			GameSettings.players.theList.Add(new Player(p.name, GameSettings.players.theList.Count, p.color, true, p.auto));
 		GameSettings.SavePlayers();
 		GameSettings.playersSelected = GameSettings.players.theList.FindAll(x => x.isSelected);
-		GameSettings.selectedPlayersTurnOrder = Enumerable.Range(0, players.Length).ToList();
+		if (GameSettings.selectedPlayersTurnOrder == null) GameSettings.selectedPlayersTurnOrder = Enumerable.Range(0, players.Length).ToList();
 
 		GameSettings.nTileX = width;
 		GameSettings.nTileY = height;
@@ -103,10 +103,12 @@ public class MatchTests : HostTest
 	[Fact]
 	public void SetUpLoadsTheBoardPlacesThePiecesAndShowsTheStartButton()
 	{
+		GameSettings.selectedPlayersTurnOrder = new List<int> { 2, 0, 1 };
 		Game g = StartMatch(new[] { Ann, Cy, Bob }, 4, 5);
 		Assert.Equal(20, g.gb.tilesObject.Length);
 		Assert.Equal("Track", g.gb.name);
-		Assert.Equal(new[] { "Ann", "Cy", "Bob" }, g.selectedGamePlayersOrderedByTurnOrder.Select(p => p.name));
+		Assert.Equal(new[] { "Bob", "Ann", "Cy" }, g.selectedGamePlayersOrderedByTurnOrder.Select(p => p.name));
+		Assert.Equal(new[] { 0, 1, 2 }, g.selectedGamePlayersOrderedByTurnOrder.Select(p => p.playerTurnOrder));
 		Assert.DoesNotContain("btnStartGame", Show());
 		Do("wait 6");
 		Assert.All(g.selectedGamePlayersOrderedByTurnOrder, p => {
@@ -283,14 +285,14 @@ public class MatchTests : HostTest
 		GameSettings.scoreSettings = new ScoreSettings(3, 0, 1, 2);
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 1, Colour(3, 0));
 		Start();
-		Roll(2);
+		Roll(2); // Ann on another colour: 3 - 2
 		Assert.Equal(1, Piece(g, 0).health);
-		Roll(1);
-		Roll(1);
+		Roll(1); // Bob on his own colour stays at the maximum
+		Roll(1); // Ann on her own colour: 1 + 1
 		Assert.Equal(2, Piece(g, 0).health);
 		Assert.Equal(3, Piece(g, 1).health);
 		Roll(1);
-		ClickWhenReady("pnlButtonInputs/btn1");
+		ClickWhenReady("pnlButtonInputs/btn1"); // Ann: 2 - 2
 		WaitFor("Ann dies.");
 		Roll(1);
 		Do("wait 2");

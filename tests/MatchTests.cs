@@ -19,9 +19,9 @@ public class MatchTests : HostTest
 	}
 
 	/// <summary>
-	/// The menu's part: the players chosen (in turn order unless one is set), a board of the given size with every
-	/// tile of the given colour and the given objects (tile, kind, other end), and Play. The
-	/// settings callers change (dice, health, rules) are set on GameSettings before.
+	/// The menu's part: the players chosen, and a board of the given size with every tile of the
+	/// given colour and the given objects (tile, kind, other end), saved; then what the test sets
+	/// in the hub and on the preview, and Play.
 	/// </summary>
 	protected Game StartMatch(P[] players, int width, int height, int color = 0, params int[][] objects)
 	{
@@ -29,7 +29,6 @@ public class MatchTests : HostTest
 			GameSettings.players.theList.Add(new Player(p.name, GameSettings.players.theList.Count, p.color, true, p.auto));
 		GameSettings.SavePlayers();
 		GameSettings.playersSelected = GameSettings.players.theList.FindAll(x => x.isSelected);
-		if (GameSettings.selectedPlayersTurnOrder == null) GameSettings.selectedPlayersTurnOrder = Enumerable.Range(0, players.Length).ToList();
 
 		GameSettings.nTileX = width;
 		GameSettings.nTileY = height;
@@ -52,11 +51,18 @@ public class MatchTests : HostTest
 		gbs.isSelected = true;
 		GameSettings.gameBoardsSummary.theList.Add(gbs);
 		GameSettings.SaveGameBoardsSummary();
-
-		UnityEngine.Application.LoadLevel("Scene02");
-		Do("wait 0.1");
+		Do("click btnSetting");
+		foreach (string c in inHub) Do(c);
+		Do("click btnSettingsPreview");
+		foreach (string c in inPreview) Do(c);
+		Do("click btn_Play", "wait 0.1");
 		return Game.instance;
 	}
+
+	/// <summary>What the user sets in the menu before Play: from the hub, and on the preview.</summary>
+	List<string> inHub = new List<string>(), inPreview = new List<string>();
+
+	void ManualDice() { inHub.AddRange(new[] { "click btnScore", "choose dropdown_DiceSource 1", "click pnlScore/btnBack" }); }
 
 	static int[] At(int tile, GBO kind, int other = -1) { return new[] { tile, (int)kind, other }; }
 
@@ -103,7 +109,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void SetUpLoadsTheBoardPlacesThePiecesAndShowsTheStartButton()
 	{
-		GameSettings.selectedPlayersTurnOrder = new List<int> { 2, 0, 1 };
+		inPreview.AddRange(new[] { "tap slot3", "drag slot3/Item slot1", "wait 0.5" });
 		Game g = StartMatch(new[] { Ann, Cy, Bob }, 4, 5);
 		Assert.Equal(20, g.gb.tilesObject.Length);
 		Assert.Equal("Track", g.gb.name);
@@ -149,7 +155,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void WithManualDiceThePickedNumberIsTheRoll()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
 		Start();
 		ClickWhenReady("pnlButtonInputs/btn5");
@@ -180,7 +186,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void TheHighestRollGivesOneMoreTurn()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
 		Start();
 		ClickWhenReady("pnlButtonInputs/btn6");
@@ -196,7 +202,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void ALadderTakesThePieceUpAndASnakeDown()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 3, 0, At(2, GBO.Ladder, 9), At(10, GBO.Snake, 3));
 		Start();
 		Roll(2);
@@ -212,8 +218,8 @@ public class MatchTests : HostTest
 	[Fact]
 	public void ChainsConnectedAsOneCarryOnFromTheFootButNotFromTheMiddle()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
-		GameSettings.connectedSLAsSingle = true;
+		ManualDice();
+		inPreview.Add("toggle togTreatInterconAsOne");
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 3, 0, At(1, GBO.Ladder, 5), At(5, GBO.Ladder, 10));
 		Start();
 		Roll(1);
@@ -229,7 +235,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void MoveBackwardTurnsAndDoubleStepDoublesTheNextRoll()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 0, At(3, GBO.MoveBackward), At(2, GBO.ExtraOneTurn));
 		Start();
 		Roll(3);
@@ -247,7 +253,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void ASwapTileExchangesThePieces()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 0, At(4, GBO.Swap));
 		Start();
 		Roll(2);
@@ -260,7 +266,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void ARewardOrPunishmentTileShowsASelectedTaskUntilOk()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		GameSettings.rewOrPuns.theList.Add(new RewardOrPunishment("Sing a song", true, 0, 1));
 		GameSettings.rewOrPuns.theList.Add(new RewardOrPunishment("Ten push-ups", false, 1, 1));
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 0, At(3, GBO.RewardOrPunishment));
@@ -281,8 +287,10 @@ public class MatchTests : HostTest
 	[Fact]
 	public void HealthRisesOnTheOwnColourFallsElsewhereAndAtZeroThePieceStartsOver()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
-		GameSettings.scoreSettings = new ScoreSettings(3, 0, 1, 2);
+		ManualDice();
+		inHub.AddRange(new[] { "click btnScore", "choose dropdown_GameDifficulty 3",
+			"click btnMaxHealth", "type pnlInput/content 3", "click pnlInput/btnOk",
+			"click btnHealthMinus", "type pnlInput/content 2", "click pnlInput/btnOk", "click pnlScore/btnBack" });
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5, 1, Colour(3, 0));
 		Start();
 		Roll(2); // Ann on another colour: 3 - 2
@@ -305,8 +313,8 @@ public class MatchTests : HostTest
 	[Fact]
 	public void UnderStrictFinishAnOvershootBouncesBack()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
-		GameSettings.strictFinishCrit = true;
+		ManualDice();
+		inPreview.Add("toggle togStrictFinish");
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 3);
 		Start();
 		Roll(5);
@@ -322,7 +330,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void AFinisherLeavesTheTurnsWithPointsAndItsPieceIsHidden()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 2, 3);
 		Start();
 		Roll(5);
@@ -360,14 +368,14 @@ public class MatchTests : HostTest
 	[Fact]
 	public void GameInfoAndTheSignHintShowTheirTexts()
 	{
-		GameSettings.strictFinishCrit = true;
+		inPreview.Add("toggle togStrictFinish");
 		Game g = StartMatch(new[] { Ann, Cy }, 4, 5);
 		Start();
 		Do("click btnOptions", "click btnGameInfo", "wait 1");
 		string info = Show();
 		Assert.Contains("Number of players: <b>2</b>\n(Automatic: <b>1</b>)", info);
 		Assert.Contains("Name: <b>\"Track\"</b>\nDimension: <b>4x5</b>\nStrict finish criteria: <b>yes</b>", info);
-		Assert.Contains("(Max: <b>30</b>, Up: <b>1</b>, Down: <b>1</b>)", info);
+		Assert.Contains("(Max: <b>" + GameSettings.scoreSettings.maxHealth + "</b>, Up: <b>1</b>, Down: <b>1</b>)", info);
 		Do("click btnSign", "wait 1");
 		Assert.Contains("\"Sign beneath active player\"", Show());
 	}
@@ -393,7 +401,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void TappingAPlayerInTheQueueShowsThatPlayer()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann }, 4, 12, 0, At(1, GBO.Ladder, 24));
 		Start();
 		Roll(1);
@@ -423,7 +431,7 @@ public class MatchTests : HostTest
 	[Fact]
 	public void ReplayAsksFirstAndStartsTheMatchAgain()
 	{
-		GameSettings.diceSource = GameSettings.DiceSource.Manual;
+		ManualDice();
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);
 		Start();
 		Roll(3);

@@ -216,8 +216,8 @@ public class BoardsTests : HostTest
 				|| u.pRow < t.pRow || u.pRow > t.pRow + 2 || System.Math.Abs(u.pCol - t.pCol) > 1)).tilePosID;
 		Do("drag " + ObjectOn(ladder) + " tile_" + to, "wait 0.5");
 		Assert.Equal(GBO.Ladder, Board.tilesData[to].gameBoardObject);
-		Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
 		top = Board.tilesData[to].friend_id;
+		if (top != ladder) Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
 		Assert.Equal(1, Row(top) - Row(to));
 
 		Do("tap " + ObjectOn(to), "wait 0.5");

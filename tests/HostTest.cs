@@ -22,8 +22,10 @@ public abstract class HostTest : IDisposable
 
 	protected string Show() { return session.Do("show"); }
 
+	/// <summary>No script has thrown in the frames of the test.</summary>
 	public void Dispose()
 	{
 		if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+		Xunit.Assert.Empty(UnityEngine.StandIn.Engine.errors);
 	}
 }

@@ -39,7 +39,7 @@ namespace UnityEngine.StandIn
 
 		public static void Reset()
 		{
-			roots.Clear(); awaiting.Clear(); starting.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
+			roots.Clear(); awaiting.Clear(); starting.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
 			assets.Clear(); sheets.Clear();
 			building = 0; sceneToLoad = null; quitRequested = false; frameCount = 0;
 			Time.Reset();
@@ -303,21 +303,34 @@ namespace UnityEngine.StandIn
 				foreach (MonoBehaviour mb in batch)
 					if (!mb.destroyed && !mb.started && mb.isActiveAndEnabled) {
 						mb.started = true;
-						Call(mb, "Start");
+						Guard(() => Call(mb, "Start"));
 					}
 			}
 			foreach (Invocation i in invokes.Where(i => Time.time >= i.time - 1e-4f).ToList()) {
 				if (i.repeat >= 0) i.time += Math.Max(i.repeat, frameTime);
 				else invokes.Remove(i);
-				if (!i.owner.destroyed) Call(i.owner, i.method);
+				if (!i.owner.destroyed) Guard(() => Call(i.owner, i.method));
 			}
 			List<MonoBehaviour> live = Live();
-			foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
-			foreach (Action hook in frameHooks.ToList()) hook();
-			foreach (Coroutine c in coroutines.ToList()) if (!c.done) Step(c);
-			foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+			foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled) Guard(() => Call(mb, "Update"));
+			foreach (Action hook in frameHooks.ToList()) Guard(hook);
+			foreach (Coroutine c in coroutines.ToList()) if (!c.done) Guard(() => Step(c));
+			foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled) Guard(() => Call(mb, "LateUpdate"));
 			Input.Clear();
 			EndOfFrame();
+		}
+
+		/// <summary>Exceptions thrown by the scripts in the frames since the last Reset.</summary>
+		public static List<Exception> errors = new List<Exception>();
+
+		// As the engine does, a script's exception is logged and the frame goes on without it.
+		static void Guard(Action act)
+		{
+			try { act(); }
+			catch (Exception e) {
+				errors.Add(e);
+				Debug.Log(e);
+			}
 		}
 
 		static List<MonoBehaviour> Live()

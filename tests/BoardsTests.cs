@@ -208,16 +208,16 @@ public class BoardsTests : HostTest
 		Assert.Equal(GBO.MoveBackward, Board.tilesData[free].gameBoardObject);
 		Assert.Equal(GBO.None, Board.tilesData[signs[0]].gameBoardObject);
 
-		// The ladder moves with its top, down to a row with nothing in the two rows above.
+		// The ladder moves with its top to another low tile with nothing in the two rows above.
 		int ladder = FirstTileWith(GBO.Ladder), top = Board.tilesData[ladder].friend_id;
 		int dCol = Board.tilesData[top].pCol - Board.tilesData[ladder].pCol;
-		int to = Board.tilesData.First(t => t.tilePosID > 0 && t.pRow <= 3 && t.pCol + dCol >= 1 && t.pCol + dCol <= 5
+		int to = Board.tilesData.First(t => t.tilePosID > 0 && t.tilePosID != ladder && t.pRow <= 3 && t.pCol + dCol >= 1 && t.pCol + dCol <= 5
 			&& Board.tilesData.All(u => u.gameBoardObject == GBO.None || u.tilePosID == ladder || u.tilePosID == top
 				|| u.pRow < t.pRow || u.pRow > t.pRow + 2 || System.Math.Abs(u.pCol - t.pCol) > 1)).tilePosID;
 		Do("drag " + ObjectOn(ladder) + " tile_" + to, "wait 0.5");
 		Assert.Equal(GBO.Ladder, Board.tilesData[to].gameBoardObject);
+		Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
 		top = Board.tilesData[to].friend_id;
-		if (top != ladder) Assert.Equal(GBO.None, Board.tilesData[ladder].gameBoardObject);
 		Assert.Equal(1, Row(top) - Row(to));
 
 		Do("tap " + ObjectOn(to), "wait 0.5");

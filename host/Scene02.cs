@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -40,7 +41,7 @@ public static partial class Scene02
 		hud.txtSteps = Kit.Add<Text>("txtSteps", hud.cgScoringInfo.transform);
 		dice.hudScore = hud;
 
-		HUDQueueController queue = Kit.Node("hudQC", hud.transform, typeof(HUDQueueController)).GetComponent<HUDQueueController>();
+		HUDQueueController queue = Kit.Node("hudQC", hud.transform, typeof(HUDQueueController), typeof(QueueNames)).GetComponent<HUDQueueController>();
 		queue.GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 80f);
 		queue.btnLeft = Kit.Node("btnLeft", queue.transform, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
 		queue.btnRight = Kit.Node("btnRight", queue.transform, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
@@ -208,4 +209,17 @@ public class ClipFade : MonoBehaviour
 	public void FadeIn() { GetComponent<CanvasGroup>().alpha = 1f; }
 
 	public void FadeOut() { GetComponent<CanvasGroup>().alpha = 0f; }
+}
+
+/// <summary>
+/// Names the entries of the players' queue queue1, queue2, ... in turn order, so that a typed path
+/// reaches one; the engine would leave every copy named after its prefab.
+/// </summary>
+public class QueueNames : MonoBehaviour
+{
+	void LateUpdate()
+	{
+		List<GameObject> entries = GetComponent<HUDQueueController>().playerQueueList;
+		for (int i = 0; i < entries.Count; i++) entries[i].name = "queue" + (i + 1);
+	}
 }

@@ -402,13 +402,13 @@ public class MatchTests : HostTest
 	public void TappingAPlayerInTheQueueShowsThatPlayer()
 	{
 		ManualDice();
-		Game g = StartMatch(new[] { Ann }, 4, 12, 0, At(1, GBO.Ladder, 24));
+		Game g = StartMatch(new[] { Ann, Bob }, 4, 12, 0, At(1, GBO.Ladder, 24));
 		Start();
 		Roll(1);
 		Do("wait 2", "drag cameraSlider anchorUpper");
 		Transform cam = g.cam1Obj.transform;
 		Assert.Equal(g.camMain.Engine.minYCamPos, cam.position.y, 3);
-		Do("click PlayerQueue(Clone)/BtnImage", "wait 1.5");
+		Do("click queue1/BtnImage", "wait 1.5");
 		Assert.Equal(Piece(g, 0).transform.position.y, cam.position.y, 3);
 	}
 

@@ -82,6 +82,10 @@ public class PnlNewPlayerSettingsController : MonoBehaviour {
 
 	}
 
+	void OnDestroy(){
+		PanelEngine.EscapeKeyPressedOnPanelNewPlayerSettings -= OnEscapeKeyPressedOnPanelNewPlayerSettings;
+	}
+
 	public int GetColorID(){
 		return colorID;
 	}

@@ -426,6 +426,10 @@ public class MatchTests : HostTest
 		Assert.True(g == null);
 		Assert.Equal(1f, Scene01.preview.GetComponent<CanvasGroup>().alpha);
 		Assert.Equal(0f, Scene01.front.GetComponent<CanvasGroup>().alpha);
+
+		// Escape on the new player's form reaches the form of this menu, not the one of the first
+		Do("click pnlSettingsPreview/btnBack", "click btnPlayers", "click btnCreateNew", "key escape");
+		Assert.DoesNotContain("pnlNewPlayer", Show());
 	}
 
 	[Fact]

@@ -39,6 +39,8 @@ namespace UnityEngine.StandIn
 
 		public static void Reset()
 		{
+			// the objects of a session before go as at the end of a run: their OnDestroy is called
+			foreach (GameObject r in roots.ToList()) Guard(() => DestroyNow(r));
 			roots.Clear(); awaiting.Clear(); starting.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
 			assets.Clear(); sheets.Clear();
 			building = 0; sceneToLoad = null; quitRequested = false; frameCount = 0;

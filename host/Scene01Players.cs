@@ -123,11 +123,8 @@ public static partial class Scene01
 	/// <summary>A hint text, hidden under the given object until it blinks beside a target.</summary>
 	static BlinkText Hint(Transform parent)
 	{
-		GameObject go = Kit.Node("infoText", parent, typeof(CanvasGroup), typeof(BlinkText));
-		go.GetComponent<CanvasGroup>().alpha = 0f;
-		Kit.Add<Text>("txtInfo", go.transform);
-		BlinkText hint = go.GetComponent<BlinkText>();
-		hint.parentDefault = hint.targetParent = parent;
+		BlinkText hint = Blink("infoText", parent);
+		hint.targetParent = parent;
 		hint.targetObject = parent.gameObject;
 		return hint;
 	}

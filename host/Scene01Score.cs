@@ -30,11 +30,11 @@ public static partial class Scene01
 		s.pnlGameSettings = hub;
 		s.pnlInputForm = input.gameObject;
 		s.panBtnList = list;
-		s.dropdown_GameDifficulty = ScoreDropdown("dropdown_GameDifficulty", p, "Easy", "Normal", "Hard", "User-defined");
-		s.dropdown_DiceType = ScoreDropdown("dropdown_DiceType", p, "Single Dice", "Double Dice");
-		s.dropdown_DiceSource = ScoreDropdown("dropdown_DiceSource", p, "Computer", "Manual");
-		s.infoText = ScoreBlinkText("infoText", p);
-		s.infoText2 = ScoreBlinkTextClickable("infoText2", p);
+		s.dropdown_GameDifficulty = Choice("dropdown_GameDifficulty", p, "Easy", "Normal", "Hard", "User-defined");
+		s.dropdown_DiceType = Choice("dropdown_DiceType", p, "Single Dice", "Double Dice");
+		s.dropdown_DiceSource = Choice("dropdown_DiceSource", p, "Computer", "Manual");
+		s.infoText = Blink("infoText", p);
+		s.infoText2 = BlinkClickable("infoText2", p);
 		s.cgLeavesOrnament = ornament;
 		s.cgOneDiceIllustration = Kit.Add<CanvasGroup>("cgOneDiceIllustration", p);
 		s.txtDiceSrcSingle = Kit.Add<Text>("txtDiceSrcSingle", s.cgOneDiceIllustration.transform);
@@ -51,7 +51,7 @@ public static partial class Scene01
 		c.gAud = GameObject.Find("GameAudio").GetComponent<GameAudio>();
 		c.cgLeavesOrnament = ornament;
 		c.panEditGb = editGameBoard.GetComponent<PnlEditGameBoard>();
-		c.infoText2 = ScoreBlinkTextClickable("infoText2", p);
+		c.infoText2 = BlinkClickable("infoText2", p);
 
 		// The play-turn slots, one from the slot prefab per selected player.
 		c.container_PlayerTurn = Kit.Node("container_PlayerTurn", p, typeof(LayoutElement));
@@ -108,33 +108,5 @@ public static partial class Scene01
 		Kit.Add<Text>("header", info.transform).text = header;
 		PanelEngine.ShowPanelWithScaling(info.GetComponent<CanvasGroup>(), false);
 		return info;
-	}
-
-	static Dropdown ScoreDropdown(string name, Transform parent, params string[] options)
-	{
-		Dropdown d = Kit.Add<Dropdown>(name, parent);
-		foreach (string o in options) d.options.Add(new Dropdown.OptionData(o));
-		return d;
-	}
-
-	/// <summary>A hint that fades in beside its target: a canvas group with its text.</summary>
-	static BlinkText ScoreBlinkText(string name, Transform parent)
-	{
-		BlinkText b = Kit.Node(name, parent, typeof(CanvasGroup), typeof(BlinkText)).GetComponent<BlinkText>();
-		b.GetComponent<CanvasGroup>().alpha = 0f;
-		Kit.Add<Text>("Text", b.transform);
-		b.parentDefault = parent;
-		return b;
-	}
-
-	/// <summary>A hint over a surrounding button that closes it: the text sits in a child canvas group.</summary>
-	static BlinkTextClickable ScoreBlinkTextClickable(string name, Transform parent)
-	{
-		BlinkTextClickable b = Kit.Node(name, parent, typeof(Image), typeof(Button), typeof(BlinkTextClickable))
-			.GetComponent<BlinkTextClickable>();
-		CanvasGroup text = Kit.Add<CanvasGroup>("text", b.transform);
-		text.alpha = 0f;
-		Kit.Add<Text>("Text", text.transform);
-		return b;
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 /// <summary>A test that starts the host on a data folder of its own and types commands into it.</summary>
@@ -21,6 +22,30 @@ public abstract class HostTest : IDisposable
 	}
 
 	protected string Show() { return session.Do("show"); }
+
+	/// <summary>
+	/// A board made and saved with the board model, as the editor saves one, and selected: its
+	/// colours in the pattern, then the objects that place puts on it.
+	/// </summary>
+	protected static void SaveSelectedBoard(string name, int width, int height, List<int> colors,
+		GameSettings.TileColorPattern pattern, Action<GameBoard> place = null)
+	{
+		GameBoard gb = new GameBoard(width, height, GameSettings.tileWidth, GameSettings.tileWidth, new UnityEngine.GameObject("gbParent").transform);
+		gb.SetGameBoardId(GameSettings.gameBoardsSummary.theList.Count);
+		gb.SetColorList(colors);
+		gb.SetColorPattern(pattern);
+		gb.AutoGenerateTileColor(true);
+		gb.InstantiateTiles();
+		gb.ClearGameBoardObject();
+		if (place != null) place(gb);
+		gb.RenameGameBoard(name);
+		gb.SaveGameBoard();
+		gb.UpdateGbSumTileColorNumber();
+		GameBoardSummary gbs = gb.GetGameBoardSummary();
+		gbs.isSelected = true;
+		GameSettings.gameBoardsSummary.theList.Add(gbs);
+		GameSettings.SaveGameBoardsSummary();
+	}
 
 	/// <summary>No script has thrown in the frames of the test.</summary>
 	public void Dispose()

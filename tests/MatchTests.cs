@@ -32,25 +32,14 @@ public class MatchTests : HostTest
 
 		GameSettings.nTileX = width;
 		GameSettings.nTileY = height;
-		GameBoard gb = new GameBoard(width, height, GameSettings.tileWidth, GameSettings.tileWidth, new GameObject("gbParent").transform);
-		gb.SetGameBoardId(GameSettings.gameBoardsSummary.theList.Count);
-		gb.SetColorList(new List<int> { color });
-		gb.SetColorPattern(GameSettings.TileColorPattern.AlternatingSuccessively);
-		gb.AutoGenerateTileColor(true);
-		gb.InstantiateTiles();
-		gb.ClearGameBoardObject();
-		foreach (int[] o in objects) {
-			GBO kind = (GBO)o[1];
-			if (kind == GBO.Ladder || kind == GBO.Snake) gb.AddTransporter(kind, o[0], o[2], null, false);
-			else if (kind == GBO.None) gb.SetTileColorInTileData(o[0], o[2]);
-			else gb.AddBat(kind, o[0], false);
-		}
-		gb.RenameGameBoard("Track");
-		gb.SaveGameBoard();
-		GameBoardSummary gbs = gb.GetGameBoardSummary();
-		gbs.isSelected = true;
-		GameSettings.gameBoardsSummary.theList.Add(gbs);
-		GameSettings.SaveGameBoardsSummary();
+		SaveSelectedBoard("Track", width, height, new List<int> { color }, GameSettings.TileColorPattern.AlternatingSuccessively, gb => {
+			foreach (int[] o in objects) {
+				GBO kind = (GBO)o[1];
+				if (kind == GBO.Ladder || kind == GBO.Snake) gb.AddTransporter(kind, o[0], o[2], null, false);
+				else if (kind == GBO.None) gb.SetTileColorInTileData(o[0], o[2]);
+				else gb.AddBat(kind, o[0], false);
+			}
+		});
 		Do("click btnSetting");
 		foreach (string c in inHub) Do(c);
 		Do("click btnSettingsPreview");

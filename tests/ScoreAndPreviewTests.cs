@@ -18,20 +18,7 @@ public class ScoreAndPreviewTests : HostTest
 		for (int i = 0; i < names.Length; i++)
 			GameSettings.players.theList.Add(new Player(names[i], i, i, true, names[i] == "Bob"));
 		GameSettings.SavePlayers();
-		if (board) {
-			GameBoard gb = new GameBoard(6, 8, GameSettings.tileWidth, GameSettings.tileWidth, new GameObject("gbParent").transform);
-			gb.SetGameBoardId(0);
-			gb.SetColorList(new List<int> { 0, 1, 2 });
-			gb.SetColorPattern(GameSettings.TileColorPattern.Random);
-			gb.AutoGenerateTileColor(true);
-			gb.RenameGameBoard("Hill");
-			gb.SaveGameBoard();
-			gb.UpdateGbSumTileColorNumber();
-			GameBoardSummary gbs = gb.GetGameBoardSummary();
-			gbs.isSelected = true;
-			GameSettings.gameBoardsSummary.theList.Add(gbs);
-			GameSettings.SaveGameBoardsSummary();
-		}
+		if (board) SaveSelectedBoard("Hill", 6, 8, new List<int> { 0, 1, 2 }, GameSettings.TileColorPattern.Random);
 		Restart();
 	}
 

@@ -74,12 +74,14 @@ public static class Assets
 		// ---- Scene02 ----
 
 		// A piece per colour id: its sprite, and above it a canvas with the health change it shows.
+		Sprite[] pieces = Resources.LoadAll<Sprite>("players02_071015");
 		for (int i = 0; i < 6; i++)
 		{
 			string name = "player_" + i;
+			Sprite art = pieces[i];
 			Engine.RegisterAsset(name, Engine.MakeAsset(() => {
 				GameObject piece = new GameObject(name);
-				piece.AddComponent<SpriteRenderer>();
+				piece.AddComponent<SpriteRenderer>().sprite = art;
 				GamePlayer gp = piece.AddComponent<GamePlayer>();
 				Transform canvas = Kit.Node("Canvas", piece.transform, typeof(Canvas)).transform;
 				gp.cgScore = Kit.Add<CanvasGroup>("cgScore", canvas);

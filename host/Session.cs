@@ -181,13 +181,21 @@ public class Session
 		return s == null || s.interactable;
 	}
 
+	/// <summary>The tile object nearest to the object's position.</summary>
+	static string TileAt(GameObject go, List<GameObject> tiles)
+	{
+		GameObject nearest = tiles.OrderBy(t => Vector3.Distance(t.transform.position, go.transform.position)).FirstOrDefault();
+		return nearest == null ? "" : " on " + nearest.name;
+	}
+
 	/// <summary>The screen: each visible element by its path, with its content.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
+		List<GameObject> tiles = Engine.SceneObjects().Where(t => t.GetComponent<TileObjectMethod>() != null && Visible(t)).ToList();
 		foreach (GameObject go in Engine.SceneObjects()) {
 			if (!Visible(go)) continue;
-			string content = null;
+			string content = null, tile = "";
 			if (go.GetComponent<Text>() != null) content = "\"" + go.GetComponent<Text>().text + "\"";
 			else if (go.GetComponent<Toggle>() != null) content = go.GetComponent<Toggle>().isOn ? "[on]" : "[off]";
 			else if (go.GetComponent<InputField>() != null) content = "<" + go.GetComponent<InputField>().text + ">";
@@ -196,14 +204,18 @@ public class Session
 				content = "{" + (d.value < d.options.Count ? d.options[d.value].text : d.value.ToString()) + "}";
 			}
 			else if (go.GetComponent<Button>() != null) content = "(button)";
-			else if (go.GetComponent<Collider2D>() != null) {
-				// a world object the mouse may reach, by the art it shows
-				Sprite sprite = go.GetComponent<SpriteRenderer>() == null ? null : go.GetComponent<SpriteRenderer>().sprite;
+			else if (go.GetComponent<Collider2D>() != null || go.GetComponent<GamePlayer>() != null) {
+				// a world object the mouse may reach, or a piece whose sprite is on, by the art it
+				// shows and where it stands
+				SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+				if (go.GetComponent<GamePlayer>() != null && !renderer.enabled) continue;
+				Sprite sprite = renderer == null ? null : renderer.sprite;
 				content = "<" + (sprite == null ? "" : sprite.name) + ">" + (TakesMouse(go) ? "" : " (disabled)");
+				if (go.GetComponent<TileObjectMethod>() == null) tile = TileAt(go, tiles);
 			}
 			if (content == null) continue;
 			if (!TakesInput(go)) content += " (disabled)";
-			sb.AppendLine(Engine.PathOf(go) + " " + content);
+			sb.AppendLine(Engine.PathOf(go) + " " + content + tile);
 		}
 		return sb.ToString();
 	}

@@ -128,6 +128,7 @@ public class MatchTests : HostTest
 		Assert.Contains("txtSteps \"" + roll + "\"", Show());
 		Do("wait 4");
 		Assert.Equal(roll, Piece(g, 0).currentTileID);
+		Assert.Contains("Ann <players02_071015_0> on tile_" + roll + Environment.NewLine, Show());
 		// a six gives the same player one more roll
 		string next = roll == 6 ? "Ann" : "Bob";
 		Assert.Contains("txtPlayerName \"" + next + "\"", Show());

@@ -188,10 +188,12 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 	}
 
 	void UpdateStrictFinishCritSetting (bool val) {
+		strictFinish = val;
 		GameSettings.strictFinishCrit = val;
 	}
 
 	void UpdateConnectedSLAsSingleSetting (bool val) {
+		treatInterconAsOne = val;
 		GameSettings.connectedSLAsSingle = val;
 	}
 

@@ -139,7 +139,10 @@ public class ScoreAndPreviewTests : HostTest
 		Do("toggle togStrictFinish", "toggle togTreatInterconAsOne");
 		Assert.True(GameSettings.strictFinishCrit);
 		Assert.True(GameSettings.connectedSLAsSingle);
-		Do("click pnlSettingsPreview/btnBack");
+		// Closing and opening the panel again keeps the rules the toggles show.
+		Do("click pnlSettingsPreview/btnBack", "click btnSettingsPreview", "click pnlSettingsPreview/btnBack");
+		Assert.True(GameSettings.strictFinishCrit);
+		Assert.True(GameSettings.connectedSLAsSingle);
 
 		Restart();
 		Assert.True(GameSettings.strictFinishCrit);

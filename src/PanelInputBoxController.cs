@@ -43,16 +43,15 @@ public class PanelInputBoxController : MonoBehaviour, IPanelInputBox, IPanelYesN
 	}
 
 	public string GetContent() {
-		// Content is trimmed here, but the empty check in OnButtonOkClicked uses the untrimmed
-		// text.
+		// Content is trimmed here, and the empty check in OnButtonOkClicked uses the same text.
 		return content.text.Trim();
 	}
 
 	public void OnButtonOkClicked() {
-		bool checkEmptyString = string.IsNullOrEmpty(content.text);
-		// FilterInput must be set, as the five-argument OpenPanel does, or this call throws; true
-		// means valid.
-		bool checkInvalidInputFilter = FilterInput(GetContent());
+		// With no filter (the yes/no and warning use) OK closes whatever the content; true means
+		// valid.
+		bool checkEmptyString = FilterInput != null && string.IsNullOrEmpty(GetContent());
+		bool checkInvalidInputFilter = FilterInput == null || FilterInput(GetContent());
 
 		// Only valid input closes the dialog; empty or invalid input keeps it open and raises its
 		// handler.
@@ -103,10 +102,11 @@ public class PanelInputBoxController : MonoBehaviour, IPanelInputBox, IPanelYesN
 
 	// This is use for IPanelYesNoDialogBox & IPanelWarningDialBox 
 	public void OpenPanel(PanelStandAloneController master, string h, MasterPanelMode mp) {
-		// This overload leaves the content and filter from the previous use unchanged.
+		// This overload leaves the content from the previous use unchanged and clears the filter.
 		displayed = true;
 
 		SetHeaderText(h);
+		SetFilter(null);
 
 		PanelEngine.ShowPanelWithScaling(GetComponent<CanvasGroup>(), true);
 		if (mp == MasterPanelMode.Freezed) {

@@ -71,12 +71,11 @@ public class ObjectPlayerItemController : ObjectItemController
 	// Set the AUTO / MANUAL toggle value
 	public void SetTogAutoValue(bool val)
 	{
-		// Set the toggle
+		// Set the toggle; a change fires onValueChanged, which raises TogAutoChanged
+		bool unchanged = togAuto.isOn == val;
 		togAuto.isOn = val;
-		// Trigger the toggle changed event
-		if (TogAutoChanged != null) {
-			// Setting isOn may already fire onValueChanged, so listeners can get the event twice
-			// for one change.
+		// Trigger the toggle changed event, unless the change above already did
+		if (unchanged && TogAutoChanged != null) {
 			TogAutoChanged(val, ID);
 		}
 	}

@@ -27,9 +27,9 @@ public class PanelWithMultipleOutdoor : MonoBehaviour {
 				pan.OpenPanel( panNav, panNav.id );
 			});
 			btnDoors[i].onClick.AddListener( () => {
-				// Closes this panel again after OpenPanel closed it as the caller, so PanelClosed
-				// fires twice per door click.
-				panNav.ClosePanel();
+				// OpenPanel has already closed this panel as the caller, so it is closed only if still
+				// open and PanelClosed fires once per door click.
+				if( panNav.isOpen ) panNav.ClosePanel();
 			});
 		}
 	}

@@ -67,8 +67,8 @@ public class PnlDialogInputBox : MonoBehaviour {
 
     public static string GetInputFieldText()
     {
-        // Reads the displayed text component, not inpf.text.
-        return inpf.textComponent.text;
+        // Reads the entered text, not the displayed text component.
+        return inpf.text;
     }
 
 }

@@ -211,6 +211,8 @@ public class AdManager : MonoBehaviour
                 {
                     tvid = 0f;
                     showVideoAd = false;
+                    // A shown interstitial is used up; clearing the flag lets the next tick load another.
+                    videoAdLoadStatus = false;
                     interstitialAd.Show();
                 }
 

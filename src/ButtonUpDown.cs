@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class ButtonUpDown : MonoBehaviour {
+public class ButtonUpDown : MonoBehaviour, IPointerDownHandler {
 
 	private GameObject cam1Obj;
 	private CameraMainEngine camMain;
@@ -15,8 +15,8 @@ public class ButtonUpDown : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves this object's own transform, not the camera, one frame step at 15 units per second,
-	/// then clamps it to the camera's y limits.
+	/// Moves the camera one frame step at 15 units per second, then clamps it to the camera's y
+	/// limits.
 	/// </summary>
 	public void OnPointerDown(PointerEventData eventData) {
 
@@ -29,25 +29,25 @@ public class ButtonUpDown : MonoBehaviour {
 		if (name == "ButtonUp") {
 			dir = 1;
 			limit = camMain.Engine.maxYCamPos;
-			if (transform.position.y < camMain.Engine.maxYCamPos)
+			if (cam1Obj.transform.position.y < camMain.Engine.maxYCamPos)
 				boundCheck = true;
 		}
 		else if (name == "ButtonDown") {
 			dir = -1;
 			limit = camMain.Engine.minYCamPos;
-			if (transform.position.y > camMain.Engine.minYCamPos)
+			if (cam1Obj.transform.position.y > camMain.Engine.minYCamPos)
 				boundCheck = true;
 		}
 
 		if (boundCheck == true) {
-			transform.Translate(new Vector3(0, Time.deltaTime * dir *camSpeed, 0));
+			cam1Obj.transform.Translate(new Vector3(0, Time.deltaTime * dir *camSpeed, 0));
 		}
 
 		// Clamps after the move so one step cannot overshoot the limit.
-		if (transform.position.y > camMain.Engine.maxYCamPos)
-			transform.position = new Vector3(transform.position.x, camMain.Engine.maxYCamPos, transform.position.z);
+		if (cam1Obj.transform.position.y > camMain.Engine.maxYCamPos)
+			cam1Obj.transform.position = new Vector3(cam1Obj.transform.position.x, camMain.Engine.maxYCamPos, cam1Obj.transform.position.z);
 
-		if (transform.position.y < camMain.Engine.minYCamPos)
-			transform.position = new Vector3(transform.position.x, camMain.Engine.minYCamPos, transform.position.z);
+		if (cam1Obj.transform.position.y < camMain.Engine.minYCamPos)
+			cam1Obj.transform.position = new Vector3(cam1Obj.transform.position.x, camMain.Engine.minYCamPos, cam1Obj.transform.position.z);
 	}
 }

@@ -386,6 +386,14 @@ public class MatchTests : HostTest
 		Assert.Equal(range.maxYCamPos, cam.position.y, 3);
 		Do("drag cameraSliderRight anchorUpper");
 		Assert.Equal(range.minYCamPos, cam.position.y, 3);
+		// buttons named ButtonUp and ButtonDown that carry the ButtonUpDown script
+		Kit.Node("ButtonUp", null, typeof(ButtonUpDown));
+		Kit.Node("ButtonDown", null, typeof(ButtonUpDown));
+		Do("wait 0.1");
+		Do("tap ButtonUp");
+		Assert.Equal(range.minYCamPos + 0.5f, cam.position.y, 3);
+		Do("tap ButtonDown");
+		Assert.Equal(range.minYCamPos, cam.position.y, 3);
 	}
 
 	[Fact]

@@ -43,7 +43,7 @@ public class PnlMovableLinear : MonoBehaviour
 			cg_btnController = btnController.gameObject.GetComponent<CanvasGroup>();
 			if(bcAutoMode)
 			{
-				DisplayButtonController(false);
+				DisplayButtonController(true);
 			}
 		}
 	}
@@ -175,6 +175,10 @@ public class PnlMovableLinear : MonoBehaviour
 
 	void OnPanelClosed()
 	{
+		if(btnController != null && bcAutoMode)
+		{
+			DisplayButtonController(true);
+		}
 		if(PanelClosed != null) 
 		{
 			PanelClosed();

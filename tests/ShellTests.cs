@@ -66,6 +66,21 @@ public class ShellTests : HostTest
 	}
 
 	[Fact]
+	public void InAutoModeASlidingPanelsButtonShowsWhileThePanelIsClosed()
+	{
+		Transform canvas = GameObject.Find("Canvas").transform;
+		PnlMovableLinear slider = Kit.Add<PnlMovableLinear>("pnlSliding", canvas);
+		slider.objPos1 = Kit.Node("pos1", canvas);
+		slider.objPos2 = Kit.Node("pos2", canvas);
+		slider.btnController = Kit.Node("btnOpen", canvas, typeof(Button), typeof(CanvasGroup)).GetComponent<Button>();
+		slider.bcAutoMode = true;
+		Kit.Hook(Kit.Add<Button>("btnClose", slider.transform), slider.HidePanel);
+		Assert.Contains("Canvas/btnOpen (button)", Do("wait 0.1", "show"));
+		Assert.DoesNotContain("btnOpen", Do("click btnOpen", "show"));
+		Assert.Contains("Canvas/btnOpen (button)", Do("click btnClose", "show"));
+	}
+
+	[Fact]
 	public void SoundSwitchIsKeptAfterARestart()
 	{
 		Do("click btnSetting", "click btnOtherSettings", "toggle togSoundOnOff");

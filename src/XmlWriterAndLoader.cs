@@ -10,7 +10,7 @@ public class XmlWriterAndLoader
 		// Uses the runtime type, so a derived object is written as its own type, not as T.
 		XmlSerializer serializer = new XmlSerializer(targetWriter.GetType());
 		// FileMode.Create replaces any existing file.
-		FileStream stream = new FileStream(path, FileMode.Create);
+		using FileStream stream = new FileStream(path, FileMode.Create);
 		serializer.Serialize(stream, targetWriter);
 		stream.Close();
 	}
@@ -18,7 +18,7 @@ public class XmlWriterAndLoader
 	public static T LoadFromXml<T>(string path) where T : class 
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
-		FileStream stream = new FileStream(path, FileMode.Open);
+		using FileStream stream = new FileStream(path, FileMode.Open);
 		// "as" gives null if the result isn't a T.
 		T obj = serializer.Deserialize(stream) as T;
 		stream.Close();

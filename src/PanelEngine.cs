@@ -222,8 +222,8 @@ public class PanelEngine : MonoBehaviour
 			// Set up canvGroup to 1
 			LeanTween.value(rect.gameObject, 0f, 1f, duration).setOnUpdate((float x) => {
 				canvGroup.alpha = x;
-			});
-		}).setOnComplete(act);
+			}).setOnComplete(act);
+		});
 
 		// Scale slightly over 100%
 		LeanTween.delayedCall(delay, () => {

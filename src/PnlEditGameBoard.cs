@@ -642,9 +642,8 @@ public class PnlEditGameBoard : MonoBehaviour
 	// Linearly scale the ad dependent objects
 	private void UpdateAdDependentObjectPosition()
 	{
-		// The exact value 0 selects the no-ad layout. Any other fraction, even below the 0.01 used
-		// to hide the banner, selects the ad layout.
-		if (adUpFrac == 0f)
+		// A fraction below the 0.01 used to hide the banner selects the no-ad layout.
+		if (adUpFrac < 0.01f)
 		{
 			btnHelpSlider.objPos1 = helpSliderAnchorNoAd_A;
 			btnHelpSlider.objPos2 = helpSliderAnchorNoAd_B;

@@ -26,6 +26,8 @@ public class TextAssetsExperiments : MonoBehaviour {
 
 				if (string.IsNullOrEmpty (www.error)) {
 					File.WriteAllBytes (newPath, www.bytes);
+				} else {
+					Debug.Log ("ERROR: the file DB named " + xmlName + " could not be read from the StreamingAssets Folder: " + www.error);
 				}
 
 			} else {

@@ -222,7 +222,7 @@ public class PanelEngine : MonoBehaviour
 			// Set up canvGroup to 1
 			LeanTween.value(rect.gameObject, 0f, 1f, duration).setOnUpdate((float x) => {
 				canvGroup.alpha = x;
-			}).setOnComplete(act);
+			});
 		});
 
 		// Scale slightly over 100%
@@ -230,9 +230,9 @@ public class PanelEngine : MonoBehaviour
 			LeanTween.scale(rect, new Vector2(1.1f, 1.1f), duration);
 		});
 
-		// Scale to 100%
+		// Scale to 100%, then the action
 		LeanTween.delayedCall(duration + delay, () => {
-			LeanTween.scale(rect, new Vector2(1f, 1f), 0.2f);
+			LeanTween.scale(rect, new Vector2(1f, 1f), 0.2f).setOnComplete(act);
 		});
 
 		// Allow raycast & interactable, so the buttons are responsive to clicks

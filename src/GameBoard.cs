@@ -656,7 +656,7 @@ public class GameBoard
 									else
 									{
 										// Check if transporter is circular (transporter list sequence finds self as the head)
-										if(!IsTransportersCircular(tid, finalPossibleTail, -1))
+										if(!IsTransportersCircular(finalPossibleTail, tid, -1))
 										{
 											keepTrying = false;
 											foundPotenTails = true;
@@ -689,7 +689,7 @@ public class GameBoard
 								finalPossibleTail = friend + possibleTailsCopy[randTry];
 								possiblePair[0] = tid;
 								possiblePair[1] = finalPossibleTail;
-								if(!IsTransportersCircular(tid, finalPossibleTail, -1))
+								if(!IsTransportersCircular(finalPossibleTail, tid, -1))
 								{
 									keepTrying = false;
 									Point src = new Point(tileXCoord[tid], tileYCoord[tid]);
@@ -1183,9 +1183,10 @@ public class GameBoard
     public void InstantiateAllLadders()
 	{
         int ln = laddersNodePair.Count;
-        // This assigns a new list to the field. transpObjDict[Ladder] still refers to the list
-        // created in InitializeField.
-        laddersObject = new List<GameObject>();
+        // Old objects are destroyed and the same list is cleared, so transpObjDict[Ladder] and the
+        // field keep sharing one list instance.
+        GameSettings.DestroyGameObjects(laddersObject);
+        laddersObject.Clear();
         for (int i = 0; i < ln; i++)
         {
             GameObject newLadder = new GameObject();
@@ -1227,6 +1228,10 @@ public class GameBoard
                 newLadder.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
             }
             newLadder.transform.position = tilesObject[laddersNodePair[i][0]].transform.position;
+            GameBoardObjectMethod gbom = newLadder.AddComponent<GameBoardObjectMethod>();
+            gbom.tileID = laddersNodePair[i][0];
+            gbom.friend_id = laddersNodePair[i][1];
+            gbom.gboType = GameSettings.GameBoardObject.Ladder;
             newLadder.name = "ladder_" + i;
             laddersObject.Add(newLadder);
         }
@@ -1235,7 +1240,8 @@ public class GameBoard
 	public void InstantiateAllSnakes()
 	{
         int ns = snakesNodePair.Count;
-        snakesObject = new List<GameObject>();
+        GameSettings.DestroyGameObjects(snakesObject);
+        snakesObject.Clear();
         for (int i = 0; i < ns; i++)
         {
             GameObject newSnake = new GameObject();
@@ -1275,6 +1281,10 @@ public class GameBoard
                 newSnake.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
             }
             newSnake.transform.position = tilesObject[snakesNodePair[i][0]].transform.position;
+            GameBoardObjectMethod gbom = newSnake.AddComponent<GameBoardObjectMethod>();
+            gbom.tileID = snakesNodePair[i][0];
+            gbom.friend_id = snakesNodePair[i][1];
+            gbom.gboType = GameSettings.GameBoardObject.Snake;
             newSnake.name = "snake_" + i;
             snakesObject.Add(newSnake);
         }
@@ -1983,6 +1993,7 @@ public class GameBoard
                         {
                             break;
                         }
+                        potenTail = -1;
                     }
                     else
                     {
@@ -2082,8 +2093,8 @@ public class GameBoard
     }
 
     /// <summary>
-    /// Follows the friend_id chain that starts at the head's current friend. It returns true if the
-    /// walk reaches tailID, which would mean that linking head to tail closes a loop. The walk ends
+    /// Follows the friend_id chain that starts at headID's current friend. It returns true if the
+    /// walk reaches tailID, which would mean that linking tailID to headID closes a loop. The walk ends
     /// at -1, at tailID, or at oldHeadID, so a chain that passes through the transporter being
     /// replaced is not counted as a loop.
     /// </summary>
@@ -2091,7 +2102,7 @@ public class GameBoard
     {
         bool isCircuit = false;
         // When headID has no friend yet (friend_id is -1), the loop never runs and the result is
-        // false. This is always the case for a freshly picked free tile during random generation.
+        // false.
         int currentHeadID = tilesData[headID].friend_id;
         while(currentHeadID != -1)
         {

@@ -273,6 +273,21 @@ public class BoardsTests : HostTest
 	}
 
 	[Fact]
+	public void AddModeBuildsNoLadderOntoSnakesThatComeBackToItsTile()
+	{
+		OpenList();
+		Do("click btnCreateNew", "click btn_ZeroTransp", "click btn_ZeroBat", "choose drpdwn_GbWidth 0", "click btn_Generate", "wait 1.5");
+		// On four columns tile 7 is the left end of row 2, and tiles 8 and 9 are above it and its neighbour.
+		Do("toggle togModeAdd", "wait 0.5", "toggle togSnake", "tap tile_8", "wait 0.5", "tap tile_9", "wait 0.5");
+		Do("click btnFinishEdit", "wait 0.5", "toggle togModeAdd", "wait 0.5", "tap " + ObjectOn(9), "wait 0.5", "tap " + ObjectOn(9), "wait 0.5");
+		Assert.Equal(new[] { 7, 7 }, new[] { Board.tilesData[8].friend_id, Board.tilesData[9].friend_id });
+
+		Do("click btnFinishEdit", "wait 0.5", "toggle togModeAdd", "wait 0.5", "toggle togLadder", "tap tile_7", "wait 0.5");
+		Assert.Equal(GBO.None, Board.tilesData[7].gameBoardObject);
+		Assert.Empty(Board.laddersObject);
+	}
+
+	[Fact]
 	public void SaveNamesANewBoardThenOverwritesOrSavesAsNew()
 	{
 		OpenList();

@@ -269,7 +269,7 @@ public class Line
 	public bool IsOnExtendedLine(Point p)
 	{
 		float check = a * p.x + b * p.y - k;
-		if (Mathf.Abs(check) < e)
+		if (Mathf.Abs(check) < e * (1 + Mathf.Abs(a * p.x) + Mathf.Abs(b * p.y) + Mathf.Abs(k)))
 		{
 			return true;
 		}

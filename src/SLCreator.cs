@@ -110,8 +110,8 @@ public class SLCreator {
 				int tID = 0;
 				if (sorl == "snake" || sorl == "ladder") {
 					// Tile id 0 doubles as "not found", so the start tile is never picked; this
-					// loop spins until a free tile is hit.
-					while (tID == 0) {
+					// loop spins until a free tile is hit or the maxLoops guard is used up.
+					while (tID == 0 && loopCount++ < maxLoops) {
 						//generate a random tileID
 						int rndRowIndex = Random.Range (1, height + 1);
 						int rndColIndex = Random.Range (1, GameSettings.nTileX + 1);
@@ -124,7 +124,7 @@ public class SLCreator {
 						}
 					}
 				} else {
-					while (tID == 0) {
+					while (tID == 0 && loopCount++ < maxLoops) {
 						//generate a random tileID
 						int rndRowIndex2 = Random.Range (1, height + 1);
 						int rndColIndex2 = Random.Range (1, GameSettings.nTileX + 1);
@@ -304,7 +304,7 @@ public class SLCreator {
 								Point p2 = new Point (tileXCoord[t4ID], tileYCoord[t4ID]);
 								tempLine = new Line (p1, p2);
 								isF2 = false;
-								if (num_obj > 0) {
+								if (SnakeAndLadder.Count > 0) {
 									foreach (Line line in SnakeAndLadder) {
 										if (line.isSegmentIntersecting(tempLine)) {
 											isF2 = true;
@@ -351,7 +351,7 @@ public class SLCreator {
 
 							if (sorl == "snake" || sorl == "ladder") {
 								//add new ladder, add new ladder length offset, tail tile remove from freetile and add to gridarray
-								freeTiles2.RemoveAt (index);
+								freeTiles2.Remove (info [0, 1]);
 
 								// isOnLadderOb records which way the end shifted on screen; left
 								// or right flips with the end row's parity.

@@ -280,6 +280,8 @@ public class Dice : MonoBehaviour {
             dice2.GetComponent<Animator>().ResetTrigger("rollDice");
             ShowDiceWithDelay(dice2.gameObject, false, delay);
         }
+        // However the roll stopped, the dice take no tap until they hide, so it is stopped once.
+        diceTapped=true;
         LeanTween.delayedCall(delay, ()=>{
             diceTapped=false;
         });

@@ -138,8 +138,10 @@ public class MatchTests : HostTest
 		ClickWhenReady("btnDiceActivator");
 		Do("wait 10.5");
 		Assert.DoesNotContain("Time left", Show());
-		Do("wait 2");
+		// a tap on the dice, still shown after the time out, stops no second roll
+		Do("tap Dice", "wait 2");
 		Assert.InRange(p.targetTileID - before, 1, 6);
+		Assert.Equal(2, g.selectedGamePlayersOrderedByTurnOrder.Sum(x => x.numberOfTurnTaken));
 	}
 
 	[Fact]

@@ -486,14 +486,11 @@ public class Game : MonoBehaviour {
        ShowBannerAd();
        Debug.Log("Banner ad is shown.");
 
-       // The ad callbacks are subscribed only in the first game of the session. They are
-       // unsubscribed before returning to the menu, and this guard keeps a replay from adding them
-       // twice.
-       if (GameSettings.gamePlayedCount == 1) {
-	   	 AdManager.instance.bannerAdBottom.OnAdLoaded += HandleOnAdLoaded;
-	   	 AdManager.instance.bannerAdBottom.OnAdFailedToLoad += HandleOnAdLoaded;
-         AdManager.instance.BannerAdBottomFailedToLoadDueToInternetConnectionProblem += AdjustMaxMinYCamPosForAdPlacement;
-       }
+       // The ad callbacks are subscribed in every game. They are unsubscribed before returning to
+       // the menu or replaying, so the ad manager, which outlives the scene, reaches only this game.
+       AdManager.instance.bannerAdBottom.OnAdLoaded += HandleOnAdLoaded;
+       AdManager.instance.bannerAdBottom.OnAdFailedToLoad += HandleOnAdLoaded;
+       AdManager.instance.BannerAdBottomFailedToLoadDueToInternetConnectionProblem += AdjustMaxMinYCamPosForAdPlacement;
 
        animSidePanel.PanelBeginClosed += () => {
        		gAud.PlayBoardSlidingDownSound(0);
@@ -1970,6 +1967,9 @@ public class Game : MonoBehaviour {
        // Handlers are added each time the dialog opens.
        pnlYesNoExit.ButtonOkClicked += () => {
           Debug.Log("Button OK Clicked!");
+          AdManager.instance.bannerAdBottom.OnAdLoaded -= HandleOnAdLoaded;
+          AdManager.instance.bannerAdBottom.OnAdFailedToLoad -= HandleOnAdLoaded;
+          AdManager.instance.BannerAdBottomFailedToLoadDueToInternetConnectionProblem -= AdjustMaxMinYCamPosForAdPlacement;
           ReplayGame();
        };
        pnlYesNoExit.ButtonCancelClicked += () => {

@@ -444,6 +444,36 @@ public class MatchTests : HostTest
 	}
 
 	[Fact]
+	public void AfterAReplayAndABackToMenuTheNewMatchStillFitsItsCameraToTheBanner()
+	{
+		StartMatch(new[] { Ann, Bob }, 4, 12);
+		Start();
+		Do("click btnOptions", "click btnReplay", "click pnlYesNoExit/btnOk", "wait 0.5");
+		BannerReportReachesTheMatch();
+		Start();
+		Do("click btnOptions", "click btnBackToMenu", "click pnlYesNoExit/btnOk", "wait 0.5", "click btn_Play", "wait 0.1");
+		BannerReportReachesTheMatch();
+	}
+
+	/// <summary>
+	/// The ad service reports on the banner every 30 s; the match in play fits its camera to it
+	/// again, and no match before it is told.
+	/// </summary>
+	void BannerReportReachesTheMatch()
+	{
+		CameraEngine02 range = Game.instance.camMain.Engine;
+		float min = range.minYCamPos;
+		range.SetOffsetLowerFrac(0.3f);
+		TextWriter log = Console.Error;
+		StringWriter seen = new StringWriter();
+		Console.SetError(seen);
+		try { Do("wait 30"); }
+		finally { Console.SetError(log); }
+		Assert.Equal(min, range.minYCamPos, 3);
+		Assert.Single(seen.ToString().Split('\n'), l => l.StartsWith("Adjust MaxMinYCamPos"));
+	}
+
+	[Fact]
 	public void EscapeClosesTheExitDialogSoALaterReplayRunsOnlyTheReplay()
 	{
 		Game g = StartMatch(new[] { Ann, Bob }, 4, 5);

@@ -47,9 +47,8 @@ public class PnlMovableLinearWithAnimator : MonoBehaviour
 
 	public void HidePanel()
 	{
-		// The opposite triggers cleared here are "display" and "instant_display", not "open", so a
-		// queued "open" is left set.
-		panelAnim.ResetTrigger("display");
+		// Pending opposite triggers are cleared first so a queued open cannot undo this hide.
+		panelAnim.ResetTrigger("open");
 		panelAnim.ResetTrigger("instant_display");
 		panelAnim.SetTrigger("hide");
 		isInTheMiddleOfOpeningOrClosing = true;

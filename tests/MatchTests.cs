@@ -351,6 +351,7 @@ public class MatchTests : HostTest
 		Do("click btnContinueGame", "wait 0.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(g.animSidePanel.IsDisplayed());
+		Assert.False(g.animSidePanel.panelAnim.IsTriggerSet("open"));
 		Assert.Contains("btnDiceActivator (button)" + Environment.NewLine, Show());
 		// Escape opens it as well
 		Do("key escape", "wait 0.1");

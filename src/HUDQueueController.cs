@@ -169,13 +169,13 @@ public class HUDQueueController : MonoBehaviour {
     }
 
 	/// <summary>
-	/// playerInFocus is set here from clickedPlayerOrderID, not pid; the coroutine overwrites it
-	/// after the delay when there are more than three players.
+	/// playerInFocus is set here to pid; the coroutine overwrites it with the clamped index after
+	/// the delay when there are more than three players.
 	/// </summary>
 	public void FocusContentToPlayer(float delay, int pid)
 	{
 		StartCoroutine(Cor_FocusContentToPlayer(delay, pid));
-		playerInFocus = clickedPlayerOrderID;
+		playerInFocus = pid;
 	}
 	
 	public IEnumerator Cor_FocusContentToPlayer(float delay, int pid)

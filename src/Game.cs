@@ -1545,7 +1545,7 @@ public class Game : MonoBehaviour {
                    go.transform.position.y - 0.5f * absdiffy;
                 Vector3 newPos = new Vector3 (cam1Obj.transform.position.x, targetYCamPos, cam1Obj.transform.position.z);
                 camMain.Engine.MoveCameraToTarget(0f, targetYCamPos, dt, 1);
-                cameraSplitted = true;
+                cameraDisplaced = true;
 	        } else { //Cam Splitting is triggered
                    Debug.Log("Swapped players dist > max dist. Cam splitting is triggered.");
 	               cameraSplitted = true;

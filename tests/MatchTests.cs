@@ -464,7 +464,7 @@ public class MatchTests : HostTest
 	{
 		CameraEngine02 range = Game.instance.camMain.Engine;
 		float min = range.minYCamPos;
-		range.SetOffsetLowerFrac(0.3f);
+		range.SetOffsetLowerFrac(0.3f); // as a banner that has since gone would have left it
 		TextWriter log = Console.Error;
 		StringWriter seen = new StringWriter();
 		Console.SetError(seen);

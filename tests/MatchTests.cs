@@ -138,8 +138,10 @@ public class MatchTests : HostTest
 		ClickWhenReady("btnDiceActivator");
 		Do("wait 10.5");
 		Assert.DoesNotContain("Time left", Show());
-		Do("wait 2");
+		// a tap on the dice, still shown after the time out, stops no second roll
+		Do("tap Dice", "wait 2");
 		Assert.InRange(p.targetTileID - before, 1, 6);
+		Assert.Equal(2, g.selectedGamePlayersOrderedByTurnOrder.Sum(x => x.numberOfTurnTaken));
 	}
 
 	[Fact]
@@ -349,6 +351,7 @@ public class MatchTests : HostTest
 		Do("click btnContinueGame", "wait 0.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(g.animSidePanel.IsDisplayed());
+		Assert.False(g.animSidePanel.panelAnim.IsTriggerSet("open"));
 		Assert.Contains("btnDiceActivator (button)" + Environment.NewLine, Show());
 		// Escape opens it as well
 		Do("key escape", "wait 0.1");
@@ -447,6 +450,36 @@ public class MatchTests : HostTest
 		Start();
 		Roll(2);
 		Assert.Equal("2 0", Tiles(again));
+	}
+
+	[Fact]
+	public void AfterAReplayAndABackToMenuTheNewMatchStillFitsItsCameraToTheBanner()
+	{
+		StartMatch(new[] { Ann, Bob }, 4, 12);
+		Start();
+		Do("click btnOptions", "click btnReplay", "click pnlYesNoExit/btnOk", "wait 0.5");
+		BannerReportReachesTheMatch();
+		Start();
+		Do("click btnOptions", "click btnBackToMenu", "click pnlYesNoExit/btnOk", "wait 0.5", "click btn_Play", "wait 0.1");
+		BannerReportReachesTheMatch();
+	}
+
+	/// <summary>
+	/// The ad service reports on the banner every 30 s; the match in play fits its camera to it
+	/// again, and no match before it is told.
+	/// </summary>
+	void BannerReportReachesTheMatch()
+	{
+		CameraEngine02 range = Game.instance.camMain.Engine;
+		float min = range.minYCamPos;
+		range.SetOffsetLowerFrac(0.3f); // as a banner that has since gone would have left it
+		TextWriter log = Console.Error;
+		StringWriter seen = new StringWriter();
+		Console.SetError(seen);
+		try { Do("wait 30"); }
+		finally { Console.SetError(log); }
+		Assert.Equal(min, range.minYCamPos, 3);
+		Assert.Single(seen.ToString().Split('\n'), l => l.StartsWith("Adjust MaxMinYCamPos"));
 	}
 
 	[Fact]

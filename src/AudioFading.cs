@@ -27,7 +27,9 @@ public static class AudioFading
 
             yield return null;
         }
-        // After reaching silence, the starting volume is restored.
+        // After reaching silence, the source stops and the starting volume is restored for its
+        // next play.
+        audioSource.Stop();
         audioSource.volume = startVolume;
     }
 

@@ -128,6 +128,8 @@ public class Game : MonoBehaviour {
 	public GameBoard gb;
 	public GameAudio gAud;
 	public AudioSource gAudSrc;
+	private Coroutine musicFadeOut; //the music's fade-out while "Back To Menu?" is asked
+	private float musicVolume; //the music's volume before that fade-out
 	
 	public GameObject cam1Obj;
 	public Camera cam1;
@@ -314,6 +316,10 @@ public class Game : MonoBehaviour {
        };
        pnlYesNoExit.ButtonCancelClicked += () => {
           PanelEngine.SetAllCanvGroupParameters (cgExitConfirm, false);
+          // The music faded out while asking plays on at its volume.
+          StopCoroutine(musicFadeOut);
+          gAudSrc.volume = musicVolume;
+          if (!gAudSrc.isPlaying) PlaySound();
           Debug.Log("Button Cancel Clicked!");
        };
     }
@@ -335,7 +341,8 @@ public class Game : MonoBehaviour {
        pushButtonNavVertDownRight.PointerDownHandler += MoveCameraDownWithConstantVelocity;
 
        btnBackToMenu.onClick.AddListener(() => {
-            StartCoroutine(AudioFading.FadeOut(gAudSrc, 3));
+            musicVolume = gAudSrc.volume;
+            musicFadeOut = StartCoroutine(AudioFading.FadeOut(gAudSrc, 3));
        });
        btnBackToMenu.onClick.AddListener(OpenBackToMenuConfirmation);
        btnGameInfo.onClick.AddListener(DisplayGameInfo);

@@ -420,9 +420,16 @@ public class MatchTests : HostTest
 		Start();
 		Do("click btnOptions", "click btnBackToMenu");
 		Assert.Contains("pnlYesNoExit/header \"Back To Menu?\"", Show());
+		float volume = g.gAudSrc.volume;
 		Do("click pnlYesNoExit/btnCancel", "wait 0.5");
 		Assert.DoesNotContain("Back To Menu?", Show());
 		Assert.Same(g, Game.instance);
+		// after Cancel the music goes on at its volume as the match goes on
+		Do("click btnContinueGame", "wait 1.5");
+		Assert.Equal(volume, g.gAudSrc.volume);
+		Do("wait 2", "click btnOptions");
+		Assert.True(g.gAudSrc.isPlaying);
+		Assert.Equal(volume, g.gAudSrc.volume);
 		Do("click btnBackToMenu", "click pnlYesNoExit/btnOk", "wait 0.5");
 		Assert.True(g == null);
 		Assert.Equal(1f, Scene01.preview.GetComponent<CanvasGroup>().alpha);

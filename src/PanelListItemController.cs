@@ -274,7 +274,7 @@ public class PanelListItemController : MonoBehaviour, IPanelListItemController {
 		// Destroy is deferred to the end of the frame, so the object still exists while RemoveAt
 		// and the deleted event run.
 		Destroy( objectList[id] );
-		objectList.RemoveAt( (int)id );
+		objectList.RemoveAt( id );
 
 		// Refreshing the graphics to prevent misalignment.
 		Canvas.ForceUpdateCanvases();

@@ -218,7 +218,7 @@ public class PanelListItemController : MonoBehaviour, IPanelListItemController {
 		OnItemAdded( item, objectItemController );
 	}
 
-	protected void OnItemAdded( SelectableObjectWithIdentifier item, ObjectItemController obj ) {
+	protected void OnItemAdded( SelectableObjectWithIdentifier item, ObjectItemController itemController ) {
 		// Adding always leaves deletion mode, but togDelete.isOn is not changed here.
 		deleteMode = false;
 		listChanged = true;
@@ -239,7 +239,7 @@ public class PanelListItemController : MonoBehaviour, IPanelListItemController {
 		}
 
 		if( ItemAdded != null ) {
-			ItemAdded( item, obj );
+			ItemAdded( item, itemController );
 		}
 
 	}

@@ -120,7 +120,7 @@ public class PanelPlayerListItemController : PanelListItemController {
 		}
 	}
 
-	void OnPlayerAdded( SelectableObjectWithIdentifier item, ObjectItemController obj ) {
+	void OnPlayerAdded( SelectableObjectWithIdentifier item, ObjectItemController itemController ) {
 		// Connect event regarding automation toggle.
 		objectList.Last().GetComponent<ObjectPlayerItemController>().TogAutoChanged += OnItemAutomationChanged;
 

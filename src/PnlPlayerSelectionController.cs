@@ -130,14 +130,14 @@ public class PnlPlayerSelectionController : MonoBehaviour {
 
 	///this is to create new
 	public void CreateNewItem () {
-		string str = inpForm.GetContent ();
+		string playerName = inpForm.GetContent ();
 		///this passes the current active index
 		int i = GameSettings.players.theList.Count;
 
 		int pcid = playerSetting.GetColorID();
 		bool auto = playerSetting.GetAuto();
 
-		Player p = new Player (str, i, pcid, true, auto);
+		Player p = new Player (playerName, i, pcid, true, auto);
 
 		panList.AddItemObject (p, true, false);
 
@@ -311,11 +311,11 @@ public class PnlPlayerSelectionController : MonoBehaviour {
 
 
 	void EditPlayer(){
-		string str = inpForm.GetContent ();
+		string playerName = inpForm.GetContent ();
 		int pcid = playerSetting.GetColorID ();
 		bool auto = playerSetting.GetAuto ();
 
-		panList.ChangeItemName (panList.clickedItemID, str);
+		panList.ChangeItemName (panList.clickedItemID, playerName);
 		panList.ChangePlayerColor (panList.clickedItemID, pcid);
 		panList.ChangePlayerAuto (panList.clickedItemID, auto);
 
@@ -354,18 +354,18 @@ public class PnlPlayerSelectionController : MonoBehaviour {
 	/// </summary>
 	public void UpdateSelectedPlayersColor(){
 
-		int[] colorID = new int[6];
+		int[] colorUsed = new int[6];
 		for (int i = 0; i < GameSettings.playersSelected.Count; i++) {
-			int j = GameSettings.playersSelected [i].playerColorID;
-			if (colorID [j] == 0) {
-				colorID [j] = 1;
+			int colorID = GameSettings.playersSelected [i].playerColorID;
+			if (colorUsed [colorID] == 0) {
+				colorUsed [colorID] = 1;
 			}
 
-			if (colorID.Sum () == 6) {
+			if (colorUsed.Sum () == 6) {
 				break;
 			}
 		}
-		playersColor = colorID;
+		playersColor = colorUsed;
 
 	}
 
@@ -377,9 +377,9 @@ public class PnlPlayerSelectionController : MonoBehaviour {
 		infoText.SetTargetObject (headerTitleBackg);
 		var pAll = GameSettings.players.theList.Count;
 		var pSel = GameSettings.players.theList.FindAll(x => x.isSelected == true).Count;
-		string a = "Number of players: " + pAll.ToString ();
-		string b = "(selected: " + pSel.ToString () + ")";
-		infoText.DisplayText (a + "\n" + b);
+		string infoTotPlayers = "Number of players: " + pAll.ToString ();
+		string infoSelected = "(selected: " + pSel.ToString () + ")";
+		infoText.DisplayText (infoTotPlayers + "\n" + infoSelected);
 	}
 
 

@@ -82,12 +82,11 @@ public class PnlRewOrPunSelectionController : MonoBehaviour
         this.panNav.PanelFreed += this.OnPanelFreed;
         
         // click-event
-        EventTrigger.Entry entry_EndDrag = new EventTrigger.Entry();
-        // Despite the entry's name, this fires on a click of the header background and shows the
-        // item count.
-        entry_EndDrag.eventID = EventTriggerType.PointerClick;
-        entry_EndDrag.callback.AddListener(this.DisplayNumberOfTaskInfo);
-        this.eventTrigger_headerTitleBackgr.triggers.Add(entry_EndDrag);
+        EventTrigger.Entry entry_PointerClick = new EventTrigger.Entry();
+        // Fires on a click of the header background and shows the item count.
+        entry_PointerClick.eventID = EventTriggerType.PointerClick;
+        entry_PointerClick.callback.AddListener(this.DisplayNumberOfTaskInfo);
+        this.eventTrigger_headerTitleBackgr.triggers.Add(entry_PointerClick);
     }
 
     public void CreateNewItem()
@@ -232,7 +231,7 @@ public class PnlRewOrPunSelectionController : MonoBehaviour
         this.infoText.StopBlinkAnimation();
     }
     
-    private void OnPanelOpened(PanelStandAloneController cg, int i)
+    private void OnPanelOpened(PanelStandAloneController ps, int i)
     {
         this.cgLeavesOrnament.alpha = 1f;
 

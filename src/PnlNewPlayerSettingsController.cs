@@ -114,9 +114,9 @@ public class PnlNewPlayerSettingsController : MonoBehaviour {
 	/// i is the player's index in GameSettings.players.theList, or -1 for a new player, which
 	/// resets the form to colour 0 with automation off.
 	/// </summary>
-	public void OpenPanel(int i, PanelStandAloneController ps, string s, string h, InputFilter f){
+	public void OpenPanel(int i, PanelStandAloneController ps, string header, string content, InputFilter f){
 		pnlInput.SetCharacterLimit (GameSettings.charLimPlayerName);
-		pnlInput.OpenPanel(ps, s, h, PanelInputBoxController.MasterPanelMode.Closed, f);
+		pnlInput.OpenPanel(ps, header, content, PanelInputBoxController.MasterPanelMode.Closed, f);
 
 		infoText.SetTargetObject (btnPlayerColorInput.gameObject);
 		infoText.DisplayText ("Tap the player's image\nto change the player's color", 0.3f, BlinkText.TextAnchoredPos.above);

@@ -51,11 +51,11 @@ public class PanelInputBoxController : MonoBehaviour, IPanelInputBox, IPanelYesN
 		// With no filter (the yes/no and warning use) OK closes whatever the content; true means
 		// valid.
 		bool checkEmptyString = FilterInput != null && string.IsNullOrEmpty(GetContent());
-		bool checkInvalidInputFilter = FilterInput == null || FilterInput(GetContent());
+		bool passesFilter = FilterInput == null || FilterInput(GetContent());
 
 		// Only valid input closes the dialog; empty or invalid input keeps it open and raises its
 		// handler.
-		if (!checkEmptyString && checkInvalidInputFilter) {
+		if (!checkEmptyString && passesFilter) {
 			ok = true;
 			if (ButtonOkClicked != null) {
 				ButtonOkClicked();

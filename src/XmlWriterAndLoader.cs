@@ -5,13 +5,13 @@ using UnityEngine;
 public class XmlWriterAndLoader
 {
 	//write to xml
-	public static void WriteToXml<T>(string path, T targetWriter)
+	public static void WriteToXml<T>(string path, T data)
 	{
 		// Uses the runtime type, so a derived object is written as its own type, not as T.
-		XmlSerializer serializer = new XmlSerializer(targetWriter.GetType());
+		XmlSerializer serializer = new XmlSerializer(data.GetType());
 		// FileMode.Create replaces any existing file.
 		using FileStream stream = new FileStream(path, FileMode.Create);
-		serializer.Serialize(stream, targetWriter);
+		serializer.Serialize(stream, data);
 		stream.Close();
 	}
 
@@ -20,10 +20,10 @@ public class XmlWriterAndLoader
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
 		using FileStream stream = new FileStream(path, FileMode.Open);
 		// "as" gives null if the result isn't a T.
-		T obj = serializer.Deserialize(stream) as T;
+		T data = serializer.Deserialize(stream) as T;
 		stream.Close();
 
-		return obj;
+		return data;
 	}
 
 	public static T LoadFromResourceXml<T>(string path) where T : class
@@ -32,9 +32,9 @@ public class XmlWriterAndLoader
 		TextAsset xmlAsset = Resources.Load<TextAsset>(path);
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
 		StringReader reader = new StringReader(xmlAsset.ToString());
-		T obj = serializer.Deserialize(reader) as T;
+		T data = serializer.Deserialize(reader) as T;
 		reader.Close();
 
-		return obj;
+		return data;
 	}
 }

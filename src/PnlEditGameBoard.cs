@@ -359,7 +359,7 @@ public class PnlEditGameBoard : MonoBehaviour
 		gbVertDist = Math.Abs(gb.maxYPosObj - gb.minYPosObj);
 	}
 
-	public void OpenPanel(PanelStandAloneController cg, int cid, int gbID, DisplayMode dm)
+	public void OpenPanel(PanelStandAloneController caller, int cid, int gbID, DisplayMode dm)
 	{
 		showHandScrollingAnim = true;
 		dispMode = dm;
@@ -395,7 +395,7 @@ public class PnlEditGameBoard : MonoBehaviour
 		// Open panel only when it is closed
 		if (!panNav.isOpen)
 		{
-			panNav.OpenPanel(cg, cid);
+			panNav.OpenPanel(caller, cid);
 		}
 	}
 
@@ -487,36 +487,36 @@ public class PnlEditGameBoard : MonoBehaviour
 
 			// Object types are built in the order given by PnlOrderedObjects.objOrder, so earlier
 			// types get first pick of free tiles.
-			GameSettings.GameBoardObject so = GameSettings.gmBoardObjBuildOrder[PnlOrderedObjects.objOrder[i]];
+			GameSettings.GameBoardObject gboType = GameSettings.gmBoardObjBuildOrder[PnlOrderedObjects.objOrder[i]];
 
-			if (so == GameSettings.GameBoardObject.Ladder)
+			if (gboType == GameSettings.GameBoardObject.Ladder)
 			{
 				// Level-2 snakes and ladders are generated before level-1 ones within each type,
 				// so the larger pairs get first choice of free tiles.
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NLadderLevel2]];
-				tid = gb.GenerateTransporterPosition(so, 2, numOfObj, buildAssistObjFromOutside);
+				tid = gb.GenerateTransporterPosition(gboType, 2, numOfObj, buildAssistObjFromOutside);
 
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NLadderLevel1]];
-				tid = gb.GenerateTransporterPosition(so, 1, numOfObj, buildAssistObjFromOutside);
+				tid = gb.GenerateTransporterPosition(gboType, 1, numOfObj, buildAssistObjFromOutside);
 			}
-			else if (so == GameSettings.GameBoardObject.Snake)
+			else if (gboType == GameSettings.GameBoardObject.Snake)
 			{
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NSnakeLevel2]];
-				tid = gb.GenerateTransporterPosition(so, 2, numOfObj, buildAssistObjFromOutside);
+				tid = gb.GenerateTransporterPosition(gboType, 2, numOfObj, buildAssistObjFromOutside);
 
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NSnakeLevel1]];
-				tid = gb.GenerateTransporterPosition(so, 1, numOfObj, buildAssistObjFromOutside);
+				tid = gb.GenerateTransporterPosition(gboType, 1, numOfObj, buildAssistObjFromOutside);
 			}
 			else
 			{
 				// For sign objects, the count setting is found at objOrder[i] + 5 in
 				// inputNumberOrderDict. Transporters use their named NLadder/NSnake cases instead.
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[PnlOrderedObjects.objOrder[i] + 5]];
-				tid = gb.GenerateBatLocation(so, numOfObj);
+				tid = gb.GenerateBatLocation(gboType, numOfObj);
 			}
 		}
 
@@ -527,7 +527,7 @@ public class PnlEditGameBoard : MonoBehaviour
 	/// <summary>
 	///  VISIBILITY FUNCTIONS
 	/// </summary>
-	private void OnPanelOpened(PanelStandAloneController ps, int i)
+	private void OnPanelOpened(PanelStandAloneController caller, int cid)
 	{
 
 		oldGbName = gb.name;
@@ -614,7 +614,7 @@ public class PnlEditGameBoard : MonoBehaviour
 		}
 
 		// prevPanelID == 4 means the coming panel is SelectOrCreateInEdit
-		prevPanelID = i;
+		prevPanelID = cid;
 		// Panel id 4 is the previous panel that returns to panSelGb and panNewGbSet. Any other
 		// caller becomes both the next and the previous panel.
 		if (prevPanelID == 4)
@@ -625,10 +625,10 @@ public class PnlEditGameBoard : MonoBehaviour
 		else
 		{
 			// Set the next panel when the forward button clicked (next_pan)
-			panNav.SetNextPanel(ps);
+			panNav.SetNextPanel(caller);
 
 			// Set the previous panel when the back button on panel clicked (back_pan)
-			panNav.SetPreviousPanel(ps);
+			panNav.SetPreviousPanel(caller);
 		}
 
         // A failed load also runs HandleOnAdLoaded, so the layout is recomputed from the reported
@@ -1639,10 +1639,10 @@ public class PnlEditGameBoard : MonoBehaviour
 	// displayed on the screen
 	private bool isAnyDialogBoxDisplayed()
 	{
-		bool boxAActivated = inpYesNo.displayed;
-		bool boxBActivated = inpNameForm.displayed;
+		bool yesNoBoxDisplayed = inpYesNo.displayed;
+		bool nameBoxDisplayed = inpNameForm.displayed;
 
-		if (boxAActivated || boxBActivated)
+		if (yesNoBoxDisplayed || nameBoxDisplayed)
 		{
 			Debug.Log("There is at least one dialog box opened.");
 		}
@@ -1651,7 +1651,7 @@ public class PnlEditGameBoard : MonoBehaviour
 			Debug.Log("There is no dialog box opened.");
 		}
 
-		return boxAActivated || boxBActivated;
+		return yesNoBoxDisplayed || nameBoxDisplayed;
 	}
 
 	private void DeleteSingleGbo()
@@ -1894,10 +1894,10 @@ public class PnlEditGameBoard : MonoBehaviour
 							// If the partner would land on another snake or ladder, the move is
 							// refused in two cases: when it would close a loop of transporters, or
 							// when that transporter already points back at the drop tile.
-							bool newLoc1 = gb.IsTransportersCircular(tmpFriendTID, newTileID, tid);
-							bool newLoc2 = gb.tilesData[tmpFriendTID].friend_id == newTileID;
+							bool isCircular = gb.IsTransportersCircular(tmpFriendTID, newTileID, tid);
+							bool pointsBackToNewTile = gb.tilesData[tmpFriendTID].friend_id == newTileID;
 
-							if (newLoc1 || newLoc2)
+							if (isCircular || pointsBackToNewTile)
 							{
 								// Move the object back to its origin position
 								LeanTween.move(go, goOrigin, 1f).setEaseOutElastic();
@@ -2001,12 +2001,12 @@ public class PnlEditGameBoard : MonoBehaviour
 	// (Adjusting shape of panel)
 	private void UpdateMaxMinYCamPos()
 	{
-		// The nTile in each scene is not always 11, therefore the maxPosY is also changed when
+		// The nTileY in each scene is not always 11, therefore the maxPosY is also changed when
 		// each scene is loaded
-		int nTile = gb.GetNTileY();
+		int nTileY = gb.GetNTileY();
 		// Example: tileWidth 1 and 11 rows give a top camera limit of 11. The upper offset is
 		// reset to 0 here and set again by AdjustMaxMinYCamPosForAdPlacement.
-		float yLocalCamPos = GameSettings.tileWidth*nTile;
+		float yLocalCamPos = GameSettings.tileWidth*nTileY;
 
 		camObj.GetComponent<CameraSecondEngine>().Engine.SetMaxYPosObj(yLocalCamPos);
 		camObj.GetComponent<CameraSecondEngine>().Engine.SetOffsetUpperFrac(0f);

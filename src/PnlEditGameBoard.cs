@@ -2362,7 +2362,7 @@ public class PnlEditGameBoard : MonoBehaviour
 				GenerateNewGameBoardObjects();
 				SetWhichObjectsListenToMouseClick();
 				AddEditActionOnMouseClickEventToAllGbo();
-				PlaySwingSoundThrice();
+				PlaySpringBouncedSoundThrice();
 
 				Debug.Log("New Gameobjects is Generated");
 			}
@@ -2386,14 +2386,14 @@ public class PnlEditGameBoard : MonoBehaviour
 			{
 				gb.AutoGenerateTileColor(true);
 				gb.UpdateTileObjectColor();
-				PlaySwingSoundThrice();
+				PlaySpringBouncedSoundThrice();
 
 				Debug.Log("New Color is Generated");
 			}
 		}
 	}
 
-	private void PlaySwingSoundThrice()
+	private void PlaySpringBouncedSoundThrice()
 	{
 		gAud.PlaySpringBouncedSound(0f, 1f);
 		// Three plays staggered 0.15 s apart.

@@ -483,7 +483,6 @@ public class PnlEditGameBoard : MonoBehaviour
 		for (int i = 0; i < GameSettings.gmBoardObjBuildOrder.Count; i++)
 		{
 			int numOfObj = 0;
-			int tid = 0;
 
 			// Object types are built in the order given by PnlOrderedObjects.objOrder, so earlier
 			// types get first pick of free tiles.
@@ -495,28 +494,28 @@ public class PnlEditGameBoard : MonoBehaviour
 				// so the larger pairs get first choice of free tiles.
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NLadderLevel2]];
-				tid = gb.GenerateTransporterPosition(gboType, 2, numOfObj, buildAssistObjFromOutside);
+				gb.GenerateTransporterPosition(gboType, 2, numOfObj, buildAssistObjFromOutside);
 
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NLadderLevel1]];
-				tid = gb.GenerateTransporterPosition(gboType, 1, numOfObj, buildAssistObjFromOutside);
+				gb.GenerateTransporterPosition(gboType, 1, numOfObj, buildAssistObjFromOutside);
 			}
 			else if (gboType == GameSettings.GameBoardObject.Snake)
 			{
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NSnakeLevel2]];
-				tid = gb.GenerateTransporterPosition(gboType, 2, numOfObj, buildAssistObjFromOutside);
+				gb.GenerateTransporterPosition(gboType, 2, numOfObj, buildAssistObjFromOutside);
 
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[
 					(int) PnlNewGameBoardSettingController.NumberVarsInNewGbPanel.NSnakeLevel1]];
-				tid = gb.GenerateTransporterPosition(gboType, 1, numOfObj, buildAssistObjFromOutside);
+				gb.GenerateTransporterPosition(gboType, 1, numOfObj, buildAssistObjFromOutside);
 			}
 			else
 			{
 				// For sign objects, the count setting is found at objOrder[i] + 5 in
 				// inputNumberOrderDict. Transporters use their named NLadder/NSnake cases instead.
 				numOfObj = panNewGbSet.GboNumberSettings[panNewGbSet.inputNumberOrderDict[PnlOrderedObjects.objOrder[i] + 5]];
-				tid = gb.GenerateBatLocation(gboType, numOfObj);
+				gb.GenerateBatLocation(gboType, numOfObj);
 			}
 		}
 

@@ -160,15 +160,15 @@ public class TileMouseListener : MonoBehaviour {
 				if (timer > delay) {
 					// The tile keeps its offset from the cursor; this offset is measured from the
 					// position cached in OnMouseDown.
-					Vector3 goPos = Camera.main.ScreenToWorldPoint (Input.mousePosition) - mouseOrigin;
-					transform.position = goOrigin + goPos;
+					Vector3 dragOffset = Camera.main.ScreenToWorldPoint (Input.mousePosition) - mouseOrigin;
+					transform.position = goOrigin + dragOffset;
 					if (mouseDragDelayActionHandler != null) {
 						mouseDragDelayActionHandler();
 					}
 				}
 			} else {
-				Vector3 goPos = Camera.main.ScreenToWorldPoint (Input.mousePosition) - mouseOrigin;
-				transform.position = goOrigin + goPos;
+				Vector3 dragOffset = Camera.main.ScreenToWorldPoint (Input.mousePosition) - mouseOrigin;
+				transform.position = goOrigin + dragOffset;
 				if (mouseDragActionHandler != null) {
 					mouseDragActionHandler();
 				}

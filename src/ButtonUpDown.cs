@@ -20,7 +20,6 @@ public class ButtonUpDown : MonoBehaviour, IPointerDownHandler {
 	/// </summary>
 	public void OnPointerDown(PointerEventData eventData) {
 
-		float limit;
 		int dir = 0;
 		bool boundCheck = false;
 
@@ -28,13 +27,11 @@ public class ButtonUpDown : MonoBehaviour, IPointerDownHandler {
 		// runs.
 		if (name == "ButtonUp") {
 			dir = 1;
-			limit = camMain.Engine.maxYCamPos;
 			if (cam1Obj.transform.position.y < camMain.Engine.maxYCamPos)
 				boundCheck = true;
 		}
 		else if (name == "ButtonDown") {
 			dir = -1;
-			limit = camMain.Engine.minYCamPos;
 			if (cam1Obj.transform.position.y > camMain.Engine.minYCamPos)
 				boundCheck = true;
 		}

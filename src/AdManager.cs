@@ -28,7 +28,7 @@ public class AdManager : MonoBehaviour
 
    // UPDATE FLAGS
     private bool testing = false;
-    private float tvid = 0f; //timoutVideoAdDial
+    private float videoAdWaitElapsed = 0f; //timoutVideoAdDial
 
     // FLAGS CALLED BY PLAYER
     private bool showVideoAd;
@@ -202,14 +202,14 @@ public class AdManager : MonoBehaviour
     {
         if(showVideoAd)
         {
-            // tvid counts only while a show is pending. It is reset on both paths, so each request
+            // videoAdWaitElapsed counts only while a show is pending. It is reset on both paths, so each request
             // gets the full 10 s window to load.
-            tvid += Time.deltaTime;
-            if (tvid < maxWaitTime)
+            videoAdWaitElapsed += Time.deltaTime;
+            if (videoAdWaitElapsed < maxWaitTime)
             {
                 if (interstitialAd.IsLoaded())
                 {
-                    tvid = 0f;
+                    videoAdWaitElapsed = 0f;
                     showVideoAd = false;
                     // A shown interstitial is used up; clearing the flag lets the next tick load another.
                     videoAdLoadStatus = false;
@@ -217,7 +217,7 @@ public class AdManager : MonoBehaviour
                 }
 
             } else {
-                tvid = 0f;
+                videoAdWaitElapsed = 0f;
                 showVideoAd = false;
             }
         }

@@ -261,8 +261,7 @@ public class AdManager : MonoBehaviour
     public float GetSmartBannerAdHeightRelToScreenHeight()
     {
         // This goes through the static instance rather than this object.
-        int smartBannerAdHeight = instance.GetSmartBannerAdHeight();
-        return (float)smartBannerAdHeight / (float)Screen.height;
+        return (float)instance.GetSmartBannerAdHeight() / Screen.height;
     }
     public int GetSmartBannerAdWidth()
     {

@@ -89,8 +89,7 @@ public class PanelEngine : MonoBehaviour
 		SetAllCanvGroupParameters(cg, show);
 
 		// Zero scale hides the panel even where alpha is restored elsewhere.
-		Vector3 final = show ? new Vector3(1f, 1f, 1f) : new Vector3(0f, 0f, 0f);
-		cg.GetComponent<RectTransform>().localScale = final;
+		cg.GetComponent<RectTransform>().localScale = show ? new Vector3(1f, 1f, 1f) : new Vector3(0f, 0f, 0f);
 	}
 
 	public static void SetCGInteractibility(CanvasGroup cg, bool val)
@@ -106,8 +105,7 @@ public class PanelEngine : MonoBehaviour
 	public static void SetCGAlpha(CanvasGroup cg, bool val)
 	{
 		// Alpha is only ever 0 or 1, which the Escape handler's equality checks depend on.
-		int a = val ? 1 : 0;
-		cg.alpha = a;
+		cg.alpha = val ? 1 : 0;
 	}
 
 	public static void SetCGAlphaAndInteractibility(CanvasGroup cg, bool val)

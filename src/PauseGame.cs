@@ -24,7 +24,7 @@ public class PauseGame : MonoBehaviour {
 
 		// val true pauses (timeScale 0); false restores normal speed 1, not any earlier custom
 		// scale.
-		Time.timeScale = (float)f;
+		Time.timeScale = f;
 
 	}
 }

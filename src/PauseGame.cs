@@ -17,14 +17,14 @@ public class PauseGame : MonoBehaviour {
 
 	public void Pause( bool val ) {
 		
-		int f = 0;
+		int timeScale = 0;
 		if( ! val ) {
-			f = 1;
+			timeScale = 1;
 		}
 
 		// val true pauses (timeScale 0); false restores normal speed 1, not any earlier custom
 		// scale.
-		Time.timeScale = f;
+		Time.timeScale = timeScale;
 
 	}
 }

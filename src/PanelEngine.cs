@@ -35,10 +35,10 @@ public class PanelEngine : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			// Press back button on dialogs from top to bottom
-			int ib = cgDialogs.FindIndex(x => x.alpha == 1); // We only have one panel available on querying on cgDialogs
+			int dialogIndex = cgDialogs.FindIndex(x => x.alpha == 1); // We only have one panel available on querying on cgDialogs
 			// Dialogs take priority, so Escape closes the top dialog before any panel.
-			if (ib != -1) { // ib != -1 means that there is one visible dialog which means panels are not visible
-				dbackButtons[ib].onClick.Invoke();
+			if (dialogIndex != -1) { // dialogIndex != -1 means that there is one visible dialog which means panels are not visible
+				dbackButtons[dialogIndex].onClick.Invoke();
 			} else {
 				// Press back buttons on panels from bottom to top
 				int i = cgPanels.FindIndex(x => x.alpha == 1);

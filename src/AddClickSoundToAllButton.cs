@@ -22,14 +22,14 @@ public class AddClickSoundToAllButton : MonoBehaviour
         // Needs an object tagged "audio" that carries GameAudio; without one, this line throws.
         gAud = GameObject.FindGameObjectWithTag("audio").GetComponent<GameAudio>();
 
-        GameObject[] arrayB = GameObject.FindGameObjectsWithTag("btnSound01");
-        buttons = new Button[arrayB.Length];
+        GameObject[] goButtons = GameObject.FindGameObjectsWithTag("btnSound01");
+        buttons = new Button[goButtons.Length];
         for (int j = 0; j < buttons.Length; j++)
         {
-            buttons[j] = arrayB[j].GetComponent<Button>();
+            buttons[j] = goButtons[j].GetComponent<Button>();
             if (buttons[j] == null)
             {
-                Debug.Log(arrayB[j].name);
+                Debug.Log(goButtons[j].name);
             }
         }
         foreach (Button btn in buttons)
@@ -37,23 +37,23 @@ public class AddClickSoundToAllButton : MonoBehaviour
             btn.onClick.AddListener(() => { gAud.PlayClick01Sound(0f, 1f); });
         }
 
-        GameObject[] arrayB2 = GameObject.FindGameObjectsWithTag("btnSound02");
-        buttons2 = arrayB2.Select(b => b.GetComponent<Button>()).ToArray();
+        GameObject[] goButtons2 = GameObject.FindGameObjectsWithTag("btnSound02");
+        buttons2 = goButtons2.Select(b => b.GetComponent<Button>()).ToArray();
         foreach (Button btn in buttons2)
         {
             btn.onClick.AddListener(() => { gAud.PlayClick02Sound(0f, 1f); });
         }
 
-        GameObject[] arrayB3 = GameObject.FindGameObjectsWithTag("blopSound");
+        GameObject[] goBlobButtons = GameObject.FindGameObjectsWithTag("blopSound");
         // Reusing buttons2 does not detach the btnSound02 listeners already added.
-        buttons2 = arrayB3.Select(b => b.GetComponent<Button>()).ToArray();
+        buttons2 = goBlobButtons.Select(b => b.GetComponent<Button>()).ToArray();
         foreach (Button btn in buttons2)
         {
             btn.onClick.AddListener(() => { gAud.PlayBlobSound(0f, 1f); });
         }
 
-        GameObject[] arrayT = GameObject.FindGameObjectsWithTag("toggleSound01");
-        toggles = arrayT.Select(t => t.GetComponent<Toggle>()).ToArray();
+        GameObject[] goToggles = GameObject.FindGameObjectsWithTag("toggleSound01");
+        toggles = goToggles.Select(t => t.GetComponent<Toggle>()).ToArray();
         foreach (Toggle tog in toggles)
         {
             tog.onValueChanged.AddListener(delegate { gAud.PlayClick02Sound(0f, 1f); });
@@ -65,14 +65,14 @@ public class AddClickSoundToAllButton : MonoBehaviour
         entry.eventID = EventTriggerType.PointerClick; 
         entry.callback.AddListener(delegate { gAud.PlayClick02Sound(0f, 1f); });
 
-        GameObject[] arrayD = GameObject.FindGameObjectsWithTag("dropDownSound01");
-        dropdEventTriggers = arrayD.Select(t => t.GetComponent<EventTrigger>()).ToArray();
+        GameObject[] goDropdowns = GameObject.FindGameObjectsWithTag("dropDownSound01");
+        dropdEventTriggers = goDropdowns.Select(t => t.GetComponent<EventTrigger>()).ToArray();
         foreach (EventTrigger tri in dropdEventTriggers)
         {
             tri.triggers.Add(entry);
         }
 
-        dropdowns = arrayD.Select(t => t.GetComponent<Dropdown>()).ToArray();
+        dropdowns = goDropdowns.Select(t => t.GetComponent<Dropdown>()).ToArray();
         foreach (Dropdown dd in dropdowns)
         {
             dd.onValueChanged.AddListener(delegate { gAud.PlayClick02Sound(0f, 1f); });

@@ -19,7 +19,7 @@ public class PnlGameSettingController : MonoBehaviour
 		panNav.PanelOpened += OnPanelOpened;		
 	}
 
-	void OnPanelOpened(PanelStandAloneController cg, int i)
+	void OnPanelOpened(PanelStandAloneController ps, int i)
 	{
 		// Each open scrolls the settings back to the top and hides the ornament and both banners.
 		scr.verticalNormalizedPosition = 1f;

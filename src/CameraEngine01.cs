@@ -23,7 +23,6 @@ public class CameraEngine01 : CameraEngine00 {
 			// filtering target y pos
 			targetYPos = FilterTargetYPos(targetYPos, filterType);
 
-			Vector3 fromPos = new Vector3(camObj.transform.position.x, camObj.transform.position.y, camObj.transform.position.z);
 			Vector3 toPos = new Vector3(camObj.transform.position.x, targetYPos, camObj.transform.position.z);
 						
 

@@ -400,110 +400,110 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
         {
             if (panBtnList.btnClickedID == 1)
             {
-                int numOfSnakeB = int.Parse(panBtnList.GetButtonText(2));
-                int sumOfSnake = int.Parse(panBtnList.GetButtonText(3));
+                int numOfLadderB = int.Parse(panBtnList.GetButtonText(2));
+                int sumOfLadder = int.Parse(panBtnList.GetButtonText(3));
 
                 if (selTogLadderLocks.togSelections[1].isOn)
                 {
-                    sumOfSnake = num + numOfSnakeB;
-                    panBtnList.SetButtonText(3, sumOfSnake.ToString());
+                    sumOfLadder = num + numOfLadderB;
+                    panBtnList.SetButtonText(3, sumOfLadder.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
 
 
                 else if (selTogLadderLocks.togSelections[2].isOn)
                 {
-                    if (num <= sumOfSnake)
+                    if (num <= sumOfLadder)
                     {
-                        int newSnakeB = sumOfSnake - num;
-                        panBtnList.SetButtonText(2, newSnakeB.ToString());
+                        int newLadderB = sumOfLadder - num;
+                        panBtnList.SetButtonText(2, newLadderB.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(2, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfSnake.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfLadder.ToString());
                     }
                 }
 
                 else
                 {
-                    sumOfSnake = num + numOfSnakeB;
-                    panBtnList.SetButtonText(3, sumOfSnake.ToString());
+                    sumOfLadder = num + numOfLadderB;
+                    panBtnList.SetButtonText(3, sumOfLadder.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
             }
 
             else if (panBtnList.btnClickedID == 2)
             {
-                int numOfSnakeA = int.Parse(panBtnList.GetButtonText(1));
-                int sumOfSnake = int.Parse(panBtnList.GetButtonText(3));
+                int numOfLadderA = int.Parse(panBtnList.GetButtonText(1));
+                int sumOfLadder = int.Parse(panBtnList.GetButtonText(3));
 
                 if (selTogLadderLocks.togSelections[0].isOn)
                 {
-                    sumOfSnake = num + numOfSnakeA;
-                    panBtnList.SetButtonText(3, sumOfSnake.ToString());
+                    sumOfLadder = num + numOfLadderA;
+                    panBtnList.SetButtonText(3, sumOfLadder.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
 
                 else if (selTogLadderLocks.togSelections[2].isOn)
                 {
-                    if (num <= sumOfSnake)
+                    if (num <= sumOfLadder)
                     {
-                        int newSnakeA = sumOfSnake - num;
-                        panBtnList.SetButtonText(1, newSnakeA.ToString());
+                        int newLadderA = sumOfLadder - num;
+                        panBtnList.SetButtonText(1, newLadderA.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(1, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfSnake.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfLadder.ToString());
                     }
                 }
 
                 else
                 {
-                    sumOfSnake = num + numOfSnakeA;
-                    panBtnList.SetButtonText(3, sumOfSnake.ToString());
+                    sumOfLadder = num + numOfLadderA;
+                    panBtnList.SetButtonText(3, sumOfLadder.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
             }
 
             else if (panBtnList.btnClickedID == 3)
             {
-                int numOfSnakeA = int.Parse(panBtnList.GetButtonText(1));
-                int numOfSnakeB = int.Parse(panBtnList.GetButtonText(2));
+                int numOfLadderA = int.Parse(panBtnList.GetButtonText(1));
+                int numOfLadderB = int.Parse(panBtnList.GetButtonText(2));
 
                 // Level 1 is locked, so the new total can't go below it. With level 1 at 8,
                 // entering 5 stores a total of 8 and 0 in level 2.
                 if (selTogLadderLocks.togSelections[0].isOn)
                 {
-                    if (num >= numOfSnakeA)
+                    if (num >= numOfLadderA)
                     {
-                        int newSnakeB = num - numOfSnakeA;
-                        panBtnList.SetButtonText(2, newSnakeB.ToString());
+                        int newLadderB = num - numOfLadderA;
+                        panBtnList.SetButtonText(2, newLadderB.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(2, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfSnakeA.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfLadderA.ToString());
                     }
                 }
 
                 else if (selTogLadderLocks.togSelections[1].isOn)
                 {
-                    if (num >= numOfSnakeB)
+                    if (num >= numOfLadderB)
                     {
-                        int newSnakeA = num - numOfSnakeB;
-                        panBtnList.SetButtonText(1, newSnakeA.ToString());
+                        int newLadderA = num - numOfLadderB;
+                        panBtnList.SetButtonText(1, newLadderA.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         
                         panBtnList.SetButtonText(1, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfSnakeB.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfLadderB.ToString());
                     }
                 }
 
@@ -512,11 +512,11 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
                     // Random.Range with ints excludes its upper bound, so num + 1 lets level 1 be
                     // anything from 0 to num inclusive. For example, num 10 could give 3 and 7.
                     // The two levels always add up to the entered total.
-                    int newSnakeA = Random.Range(0, num + 1);
-                    int newSnakeB = num - newSnakeA;
+                    int newLadderA = Random.Range(0, num + 1);
+                    int newLadderB = num - newLadderA;
 
-                    panBtnList.SetButtonText(1, newSnakeA.ToString());
-                    panBtnList.SetButtonText(2, newSnakeB.ToString());
+                    panBtnList.SetButtonText(1, newLadderA.ToString());
+                    panBtnList.SetButtonText(2, newLadderB.ToString());
                     
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
@@ -528,106 +528,106 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
         {
             if (panBtnList.btnClickedID == 4)
             {
-                int numOfLaderB = int.Parse(panBtnList.GetButtonText(5));
-                int sumOfLadder = int.Parse(panBtnList.GetButtonText(6));
+                int numOfSnakeB = int.Parse(panBtnList.GetButtonText(5));
+                int sumOfSnake = int.Parse(panBtnList.GetButtonText(6));
 
                 if (seltogSnakeLocks.togSelections[1].isOn)
                 {
-                    sumOfLadder = num + numOfLaderB;
-                    panBtnList.SetButtonText(6, sumOfLadder.ToString());
+                    sumOfSnake = num + numOfSnakeB;
+                    panBtnList.SetButtonText(6, sumOfSnake.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
 
                 else if (seltogSnakeLocks.togSelections[2].isOn)
                 {
-                    if (num <= sumOfLadder)
+                    if (num <= sumOfSnake)
                     {
-                        int newLadderB = sumOfLadder - num;
-                        panBtnList.SetButtonText(5, newLadderB.ToString());
+                        int newSnakeB = sumOfSnake - num;
+                        panBtnList.SetButtonText(5, newSnakeB.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(5, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfLadder.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfSnake.ToString());
                     }
                 }
 
                 else
                 {
-                    sumOfLadder = num + numOfLaderB;
-                    panBtnList.SetButtonText(6, sumOfLadder.ToString());
+                    sumOfSnake = num + numOfSnakeB;
+                    panBtnList.SetButtonText(6, sumOfSnake.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
             }
 
             else if (panBtnList.btnClickedID == 5)
             {
-                int numOfLaderA = int.Parse(panBtnList.GetButtonText(4));
-                int sumOfLadder = int.Parse(panBtnList.GetButtonText(6));
+                int numOfSnakeA = int.Parse(panBtnList.GetButtonText(4));
+                int sumOfSnake = int.Parse(panBtnList.GetButtonText(6));
 
                 if (seltogSnakeLocks.togSelections[0].isOn)
                 {
-                    sumOfLadder = num + numOfLaderA;
-                    panBtnList.SetButtonText(6, sumOfLadder.ToString());
+                    sumOfSnake = num + numOfSnakeA;
+                    panBtnList.SetButtonText(6, sumOfSnake.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
 
                 else if (seltogSnakeLocks.togSelections[2].isOn)
                 {
-                    if (num <= sumOfLadder)
+                    if (num <= sumOfSnake)
                     {
-                        int newLadderA = sumOfLadder - num;
-                        panBtnList.SetButtonText(4, newLadderA.ToString());
+                        int newSnakeA = sumOfSnake - num;
+                        panBtnList.SetButtonText(4, newSnakeA.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(4, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfLadder.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, sumOfSnake.ToString());
                     }
                 }
 
                 else
                 {
-                    sumOfLadder = num + numOfLaderA;
-                    panBtnList.SetButtonText(6, sumOfLadder.ToString());
+                    sumOfSnake = num + numOfSnakeA;
+                    panBtnList.SetButtonText(6, sumOfSnake.ToString());
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }
             }
 
             else if (panBtnList.btnClickedID == 6)
             {
-                int numOfLaderA = int.Parse(panBtnList.GetButtonText(4));
-                int numOfLaderB = int.Parse(panBtnList.GetButtonText(5));
+                int numOfSnakeA = int.Parse(panBtnList.GetButtonText(4));
+                int numOfSnakeB = int.Parse(panBtnList.GetButtonText(5));
 
                 if (seltogSnakeLocks.togSelections[0].isOn)
                 {
-                    if (num >= numOfLaderA)
+                    if (num >= numOfSnakeA)
                     {
-                        int newLaderB = num - numOfLaderA;
-                        panBtnList.SetButtonText(5, newLaderB.ToString());
+                        int newSnakeB = num - numOfSnakeA;
+                        panBtnList.SetButtonText(5, newSnakeB.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(5, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfLaderA.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfSnakeA.ToString());
                     }
                 }
 
                 else if (seltogSnakeLocks.togSelections[1].isOn)
                 {
-                    if (num >= numOfLaderB)
+                    if (num >= numOfSnakeB)
                     {
-                        int newLaderA = num - numOfLaderB;
-                        panBtnList.SetButtonText(4, newLaderA.ToString());
+                        int newSnakeA = num - numOfSnakeB;
+                        panBtnList.SetButtonText(4, newSnakeA.ToString());
                         panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                     }
                     else
                     {
                         panBtnList.SetButtonText(4, "0");
-                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfLaderB.ToString());
+                        panBtnList.SetButtonText(panBtnList.btnClickedID, numOfSnakeB.ToString());
                     }
                 }
 
@@ -635,11 +635,11 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
                 {
                     // Same inclusive random split as for the ladder group. Any value from 0 to num
                     // can go to level 1, and level 2 gets the remainder.
-                    int newLaderA = Random.Range(0, num + 1);
-                    int newLaderB = num - newLaderA;
+                    int newSnakeA = Random.Range(0, num + 1);
+                    int newSnakeB = num - newSnakeA;
 
-                    panBtnList.SetButtonText(4, newLaderA.ToString());
-                    panBtnList.SetButtonText(5, newLaderB.ToString());
+                    panBtnList.SetButtonText(4, newSnakeA.ToString());
+                    panBtnList.SetButtonText(5, newSnakeB.ToString());
 
                     panBtnList.SetButtonText(panBtnList.btnClickedID, num.ToString());
                 }

@@ -280,7 +280,7 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
 
     }
 
-    private void OnPanelOpened(PanelStandAloneController cg, int cid)
+    private void OnPanelOpened(PanelStandAloneController ps, int cid)
     {
         // 1 is the top of the scroll area, so the panel always opens scrolled to the top.
         scrollRect.verticalNormalizedPosition = 1;
@@ -302,9 +302,9 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
 
     public void OnButtonInputClicked(int bid)
     {
-        string filterInput = panBtnList.btnInfo[bid] + ":"; 
-        string ophText = panBtnList.GetButtonText(bid);
-        inpForm.OpenPanel(panNav, filterInput, ophText, PanelInputBoxController.MasterPanelMode.Freezed, FilterNumberInput);
+        string header = panBtnList.btnInfo[bid] + ":"; 
+        string currentText = panBtnList.GetButtonText(bid);
+        inpForm.OpenPanel(panNav, header, currentText, PanelInputBoxController.MasterPanelMode.Freezed, FilterNumberInput);
         // On OK, the entered value goes through SetButtonText, which applies the lock rules for
         // the clicked button.
         inpForm.ButtonOkClicked += SetButtonText;

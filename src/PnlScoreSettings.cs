@@ -175,11 +175,11 @@ public class PnlScoreSettings : MonoBehaviour
     // listener
     public void OnButtonInputClicked(int bid)
     {
-        string s = "Enter " + this.panBtnList.btnInfo[bid] + ":";
-        string c = this.panBtnList.GetButtonText(bid);
+        string header = "Enter " + this.panBtnList.btnInfo[bid] + ":";
+        string currentText = this.panBtnList.GetButtonText(bid);
         // Only non-negative integers are accepted, so the Int32.Parse calls in GetInputs do not
         // fail on text entered here.
-        this.inpForm.OpenPanel(this.panNav, s, c, PanelInputBoxController.MasterPanelMode.Freezed, this.FilterNumberInput);
+        this.inpForm.OpenPanel(this.panNav, header, currentText, PanelInputBoxController.MasterPanelMode.Freezed, this.FilterNumberInput);
         this.inpForm.InvalidInputHandler += this.ThrowInvalidInputWarning;
         this.inpForm.EmptyInputHandler += this.ThrowEmptyInputWarning;
         this.inpForm.ButtonOkClicked += this.SetButtonText;
@@ -329,7 +329,7 @@ public class PnlScoreSettings : MonoBehaviour
     private void ShowScorePresetsInfo()
     {
         this.infoText2.SetTargetObject(this.subtrHealthInfoParent);
-        GameBoardSummary x = GameSettings.gameBoardsSummary.theList.Find(g => g.isSelected == true);
+        GameBoardSummary gbSelected = GameSettings.gameBoardsSummary.theList.Find(g => g.isSelected == true);
         string infoText = "\n<b>Health Scoring Presets</b>\n" +
         "\nThe health scoring values associated\nwith each of the preset are calculated\n" +
         "based on the dimension (total number of\ntiles) of the currently selected game-\n" +
@@ -338,9 +338,9 @@ public class PnlScoreSettings : MonoBehaviour
         "name of the preset doesn't necessarily\n" +
         "imply the true level of difficulty of\na game played with the corresponding\n" +
         "preset.\n";
-        if(x != null)
+        if(gbSelected != null)
         {
-            infoText += "\nCurrently selected gameboard:\n"+ x.name + " (" + x.height.ToString() + "x" + x.width.ToString() + ")\n";
+            infoText += "\nCurrently selected gameboard:\n"+ gbSelected.name + " (" + gbSelected.height.ToString() + "x" + gbSelected.width.ToString() + ")\n";
         } else
         {
             infoText += "\nCurrently selected gameboard: <None>\n";

@@ -765,8 +765,7 @@ public class PnlNewGameBoardSettingController : MonoBehaviour {
             //exclude players which cannot be selected. (i.e. chatmode players)
             GameSettings.playersSelected = GameSettings.players.theList.FindAll(x => 
             {
-                bool condition = true;
-                return (x.isSelected == condition);
+                return (x.isSelected == true);
             });
 
             PanelEngine.SetCGInteractibilityAndRaycastBlockability(cg_TogsParent, false);

@@ -388,7 +388,7 @@ public class PnlScoreSettings : MonoBehaviour
             this.SetButtonScoreText(maxh, hplus, hmins);
         } else
         {
-            GameBoardSummary gbs = GameSettings.gameBoardsSummary.theList.Find(delegate (GameBoardSummary x) { bool y = true; return x.isSelected == y;});
+            GameBoardSummary gbs = GameSettings.gameBoardsSummary.theList.Find(delegate (GameBoardSummary x) { return x.isSelected == true;});
             // With no selected board the buttons keep their old values.
             if (gbs!=null)
             {

@@ -80,7 +80,7 @@ public class SlotsController : MonoBehaviour {
             if (destTransID != -1)
             {
                 // progresse the direction of movemetn from and to
-                int moveDir = (int)Math.Sign(destTransID - srcTransID);
+                int moveDir = Math.Sign(destTransID - srcTransID);
 
                 // all the empty slot is going to be filled with content in the adjecaent immediate slot with the order 
                 // strictly in the increasing or decreasing sequence
@@ -188,7 +188,7 @@ public class SlotsController : MonoBehaviour {
     public void AddItem(Sprite img, string t)
     {
 
-        GameObject _slot = Instantiate(itemPrototype) as GameObject;
+        GameObject _slot = Instantiate(itemPrototype);
         GameObject _item = _slot.transform.Find("Item").gameObject;
 
         _slot.transform.SetParent(slotsContainer.transform);

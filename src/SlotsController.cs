@@ -136,8 +136,8 @@ public class SlotsController : MonoBehaviour {
         {
             // GetComponentInChildren returns null for an empty slot, and .gameObject would then
             // throw.
-            GameObject obj = slots[i].GetComponentInChildren<ObjectItemDragHandler>().gameObject; // it is possile to be null after the object is destroyed - careful!
-            itemsInSlots[i] = obj;
+            GameObject item = slots[i].GetComponentInChildren<ObjectItemDragHandler>().gameObject; // it is possile to be null after the object is destroyed - careful!
+            itemsInSlots[i] = item;
         }
     }
 
@@ -185,7 +185,7 @@ public class SlotsController : MonoBehaviour {
         // This is done in the ItemDragHandler EndDrag function
     }
 
-    public void AddItem(Sprite img, string t)
+    public void AddItem(Sprite img, string itemName)
     {
 
         GameObject _slot = Instantiate(itemPrototype);
@@ -200,14 +200,14 @@ public class SlotsController : MonoBehaviour {
         }
 
         _item.transform.Find("Image").GetComponent<Image>().sprite = img;
-        _item.transform.Find("Text").GetComponent<Text>().text = t; // for debug
+        _item.transform.Find("Text").GetComponent<Text>().text = itemName; // for debug
 
         // register the events 
-        ObjectItemSlot osm = _slot.GetComponent<ObjectItemSlot>();
+        ObjectItemSlot itemSlot = _slot.GetComponent<ObjectItemSlot>();
 
         // The ID equals the default position; SetItemNameAndImage and order depend on this.
-        osm.ID = nSlots; // - debugging
-        osm.ItemDropHandler += OnItemDropped; // public event Action ItemDropHandler
+        itemSlot.ID = nSlots; // - debugging
+        itemSlot.ItemDropHandler += OnItemDropped; // public event Action ItemDropHandler
 
         ObjectItemDragHandler odh = _item.GetComponentInChildren<ObjectItemDragHandler>();
         odh.ID = nSlots; // for debugging 
@@ -308,11 +308,11 @@ public class SlotsController : MonoBehaviour {
         }
     }
 
-    public void SetItemNameAndImage(int defOrder, Sprite img, string t)
+    public void SetItemNameAndImage(int defOrder, Sprite img, string itemName)
     {
         //fetch the item object 
         GameObject _item = itemsInFixedDefaultOrder[defOrder]; // defOrder = original position when initialized
         _item.transform.Find("Image").GetComponent<Image>().sprite = img;
-        _item.transform.Find("Text").GetComponent<Text>().text = t; // for debug
+        _item.transform.Find("Text").GetComponent<Text>().text = itemName; // for debug
     }
 }

@@ -210,13 +210,13 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 
 	void DisplayNoPlayerSelectedStatusText (bool val) {
 		// Shows or hides by alpha only, without touching interactivity.
-		int inv = (val) ? 1 : 0;
-		cg_txtPlayerSelectionStatus.alpha = inv;
+		int alpha = (val) ? 1 : 0;
+		cg_txtPlayerSelectionStatus.alpha = alpha;
 	}
 
 	void DisplayNoGbSelectedStatusText (bool val) {
-		int inv = (val) ? 1 : 0;
-		cg_txtGbSelectionStatus.alpha = inv;
+		int alpha = (val) ? 1 : 0;
+		cg_txtGbSelectionStatus.alpha = alpha;
 	}
 
 	/// <summary>
@@ -295,9 +295,9 @@ public class PnlSettingsPreviewController : MonoBehaviour {
     }
 
 	void OnGbItemAdded (SelectableObjectWithIdentifier s, ObjectItemController o) {
-		ObjectGbItemController oTemp = (ObjectGbItemController)o;
-		oTemp.EnableToggleSelection(false);
-		oTemp.SetHighlightVisibility(false);
+		ObjectGbItemController gbItem = (ObjectGbItemController)o;
+		gbItem.EnableToggleSelection(false);
+		gbItem.SetHighlightVisibility(false);
 	}
 
 	/// <summary>
@@ -568,11 +568,11 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 	/// ID becomes 2.
 	/// </summary>
 	void FixItemsInFixedDefaultOrder() {
-		List<GameObject> order = new List<GameObject>(playerSlotsContr.itemsInFixedDefaultOrder);
+		List<GameObject> items = new List<GameObject>(playerSlotsContr.itemsInFixedDefaultOrder);
 		playerSlotsContr.order = GameSettings.selectedPlayersTurnOrder;
-		for (int x = 0; x < order.Count; x++) {
+		for (int x = 0; x < items.Count; x++) {
 			int id = GameSettings.selectedPlayersTurnOrder[x];
-			playerSlotsContr.itemsInFixedDefaultOrder[id] = order[x];
+			playerSlotsContr.itemsInFixedDefaultOrder[id] = items[x];
 			ObjectItemDragHandler handler = playerSlotsContr.itemsInFixedDefaultOrder[id].GetComponent<ObjectItemDragHandler>();
 			handler.ID = id;
 		}
@@ -582,9 +582,9 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 	/// Opens the selected board in view mode; the clicked index i is not used.
 	/// </summary>
 	void OpenSelectedGameBoard (int i) {
-		int j = GameSettings.gameBoardsSummary.theList
+		int selectedIndex = GameSettings.gameBoardsSummary.theList
 				.FindIndex(x => x.isSelected == true);
-		panEditGb.OpenPanel(panNav, panNav.id, j,
+		panEditGb.OpenPanel(panNav, panNav.id, selectedIndex,
 						PnlEditGameBoard.DisplayMode.View);
 	}
 
@@ -634,8 +634,8 @@ public class PnlSettingsPreviewController : MonoBehaviour {
 	/// Plays the reset sound only if the order is not already 0..n-1.
 	/// </summary>
 	void ResetSound () {
-		List<int> order2 = Enumerable.Range(0, playerSlotsContr.order.Count).ToList<int>();
-		bool isDefault = playerSlotsContr.order.SequenceEqual(order2);
+		List<int> defaultOrder = Enumerable.Range(0, playerSlotsContr.order.Count).ToList<int>();
+		bool isDefault = playerSlotsContr.order.SequenceEqual(defaultOrder);
 		if(!isDefault) { PlaySwingSoundTwice(); }
 	}
 

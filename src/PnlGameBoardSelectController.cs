@@ -92,9 +92,9 @@ public class PnlGameBoardSelectController : MonoBehaviour
 
 		btnPlayersColor.onClick.AddListener(DisplayInfoForActivePlayersColors);
 
-		EventTrigger.Entry e1 = new EventTrigger.Entry();
-		e1.eventID = EventTriggerType.PointerDown; e1.callback.AddListener(DisplayNumberOfGameBoardInfo);
-		eventTrigger_headerTitleBackgr.triggers.Add(e1);
+		EventTrigger.Entry pointerDownEntry = new EventTrigger.Entry();
+		pointerDownEntry.eventID = EventTriggerType.PointerDown; pointerDownEntry.callback.AddListener(DisplayNumberOfGameBoardInfo);
+		eventTrigger_headerTitleBackgr.triggers.Add(pointerDownEntry);
 	}
 
 	void OnModeDeleteActivated(bool val)
@@ -142,12 +142,12 @@ public class PnlGameBoardSelectController : MonoBehaviour
 	void OnItemDeleted(int i)
 	{
 		// The name is read before RemoveAt, because the XML file is deleted by name afterwards.
-		string tmpName = GameSettings.gameBoardsSummary.theList[i].name;
+		string gbName = GameSettings.gameBoardsSummary.theList[i].name;
 		GameSettings.gameBoardsSummary.theList.RemoveAt(i);
 		// Ids are renumbered before saving so the saved summary keeps ids equal to list indices.
 		GameSettings.gameBoardsSummary.RenumberID();
 		GameSettings.SaveGameBoardsSummary();
-		GameSettings.DeleteGameBoardXMLFile(tmpName);
+		GameSettings.DeleteGameBoardXMLFile(gbName);
 		ShakeBin();
 		PlayItemDeletedSound();
 	}
@@ -294,13 +294,13 @@ public class PnlGameBoardSelectController : MonoBehaviour
 	/// players or by neither; the counts need not be equal. Both arrays need at least six entries.
 	/// Example: board {1,0,2,0,0,0} and players {1,0,1,0,0,0} match.
 	/// </summary>
-	public bool CheckIfGameBoardAndPlayersColorMatch(GameBoardSummary gbs, int[] plc)
+	public bool CheckIfGameBoardAndPlayersColorMatch(GameBoardSummary gbs, int[] playersColor)
 	{
 		int[] gbColor = gbs.nColor;
 		bool isMatched = true;
 		for (int i = 0; i < 6; i++) 
 		{
-			if ((gbColor[i] == 0 && plc[i] > 0) || (gbColor[i] > 0 && plc[i] == 0)) 
+			if ((gbColor[i] == 0 && playersColor[i] > 0) || (gbColor[i] > 0 && playersColor[i] == 0)) 
 			{
 				isMatched = false;
 				break;

@@ -61,8 +61,8 @@ public class PnlOrderedObjects : MonoBehaviour {
 	void PlaySwingSoundTwice(){
 		// The reset sound plays only when the order differs from the default 0 to 5, i.e. only
 		// when reset actually changes something.
-		bool b = slc.order.SequenceEqual(new int[]{ 0, 1, 2, 3, 4, 5 });
-		if (!b) {
+		bool isDefault = slc.order.SequenceEqual(new int[]{ 0, 1, 2, 3, 4, 5 });
+		if (!isDefault) {
 			gAud.PlaySpringBouncedSound (0f, 1f);
 			// The second bounce is delayed by 0.2 s so the two sounds are heard one after the
 			// other.

@@ -93,14 +93,14 @@ public class Dice : MonoBehaviour {
             switch (diceStyle) {
                 case GameSettings.DiceStyle.SingleDice:
                     dice1.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, dice1.transform.position.z);
-                    int veidx = PlayRollAnimNonAutoDice(dice1, delay);
+                    PlayRollAnimNonAutoDice(dice1, delay);
                     break;
                 case GameSettings.DiceStyle.DoubleDice:
                     // The two dice sit 3 units either side of the camera centre, and the second
                     // starts 0.4 seconds later.
                     dice1.transform.position = new Vector3(Camera.main.transform.position.x - 3f, Camera.main.transform.position.y, dice1.transform.position.z);
                     dice2.transform.position = new Vector3(Camera.main.transform.position.x + 3f, Camera.main.transform.position.y, dice2.transform.position.z);
-                    int veidx1 = PlayRollAnimNonAutoDice(dice1, delay);
+                    PlayRollAnimNonAutoDice(dice1, delay);
                     delay += 0.4f;
                     dice2RollLTDescrID = PlayRollAnimNonAutoDice(dice2, delay);
                     break;

@@ -204,10 +204,10 @@ public class Dice : MonoBehaviour {
                 }
                 // Ceiling keeps the countdown from showing 0 while time remains; for example 10
                 // minus 9.2 is shown as 1.
-                int tTemp=(int)Math.Ceiling(rollTimeLimit-tRoll);
+                int secondsLeft=(int)Math.Ceiling(rollTimeLimit-tRoll);
                 cgRollInfo.alpha=1f;
-                if(tTemp>1){
-                    txtRollInfo.text="Tap the dice to stop the roll.\n"+"Time left: "+tTemp.ToString()+" seconds.";
+                if(secondsLeft>1){
+                    txtRollInfo.text="Tap the dice to stop the roll.\n"+"Time left: "+secondsLeft.ToString()+" seconds.";
                 }
                 else{
                     txtRollInfo.text="Tap the dice to stop the roll.\n"+"Time left: "+"1 second.";
@@ -286,18 +286,18 @@ public class Dice : MonoBehaviour {
             diceTapped=false;
         });
         // The outcome is taken from the last faces drawn in Update before diceRolling was cleared.
-        int tempOutIdx = SetDiceNonAutoOutcome();
-        StartCoroutine(UpdatePlayerData(delay, tempOutIdx));
+        int outcome = SetDiceNonAutoOutcome();
+        StartCoroutine(UpdatePlayerData(delay, outcome));
         SetDiceReadynessWithDelay(delay, true);
         // A 6 on one die or 12 on two grants the extra turn, but only with more than one player in
         // the game.
-        if(((diceStyle == GameSettings.DiceStyle.SingleDice && tempOutIdx == 6)
-            || (diceStyle == GameSettings.DiceStyle.DoubleDice && tempOutIdx == 12))
+        if(((diceStyle == GameSettings.DiceStyle.SingleDice && outcome == 6)
+            || (diceStyle == GameSettings.DiceStyle.DoubleDice && outcome == 12))
             && gm.playersInGame.Count>1){
                 gm.maxDiceOutcome = true;
-                string str = gm.pl.name + ",\nyou get max dice outcome!\nOne extra turn is awarded!";
+                string msg = gm.pl.name + ",\nyou get max dice outcome!\nOne extra turn is awarded!";
                 gm.infoText.SetTargetObject(gm.anchorUpper);
-                gm.infoText.DisplayText(str, 0f, 3.5f, BlinkText.TextAnchoredPos.center);
+                gm.infoText.DisplayText(msg, 0f, 3.5f, BlinkText.TextAnchoredPos.center);
         }
         else {
             gm.maxDiceOutcome = false;

@@ -16,7 +16,7 @@ public class HUDQueueController : MonoBehaviour {
 	public Button btnLeft;
 	public Button btnRight;
 
-	private GameObject queuingPlayer = null;
+	private GameObject playerQueuePrefab = null;
 
 	/// <summary>
 	/// Set only when the panel is dragged or a focus coroutine runs; GetDistance2CenterRef reads
@@ -48,7 +48,7 @@ public class HUDQueueController : MonoBehaviour {
 
     void Awake()
     {
-        queuingPlayer = Resources.Load<GameObject>("PlayerQueue");
+        playerQueuePrefab = Resources.Load<GameObject>("PlayerQueue");
         playerQueueList = new List<GameObject>();
 
         //compute the infomration required for jumping to center effect
@@ -75,16 +75,16 @@ public class HUDQueueController : MonoBehaviour {
         {
             Player p = GameSettings.playersSelected[GameSettings.selectedPlayersTurnOrder[i]];
 
-            GameObject qp = Instantiate(queuingPlayer) as GameObject;
+            GameObject qp = Instantiate(playerQueuePrefab) as GameObject;
             qp.transform.SetParent(content); // content of  the panel 
             qp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-            PlayerQueue sqr = qp.GetComponent<PlayerQueue>();
+            PlayerQueue playerQueue = qp.GetComponent<PlayerQueue>();
 
-            sqr.orderID = i;
-            sqr.txtName.text = p.name;
-            sqr.imgPlayer.sprite = GameSettings.playersSprite[p.playerColorID];
-            sqr.togActive.group = tgActive;
-            sqr.togHighlight.group = tgHighLight;
+            playerQueue.orderID = i;
+            playerQueue.txtName.text = p.name;
+            playerQueue.imgPlayer.sprite = GameSettings.playersSprite[p.playerColorID];
+            playerQueue.togActive.group = tgActive;
+            playerQueue.togHighlight.group = tgHighLight;
 
             playerQueueList.Add(qp); // store it in the list
 

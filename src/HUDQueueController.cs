@@ -75,7 +75,7 @@ public class HUDQueueController : MonoBehaviour {
         {
             Player p = GameSettings.playersSelected[GameSettings.selectedPlayersTurnOrder[i]];
 
-            GameObject qp = Instantiate(playerQueuePrefab) as GameObject;
+            GameObject qp = Instantiate(playerQueuePrefab);
             qp.transform.SetParent(content); // content of  the panel 
             qp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             PlayerQueue playerQueue = qp.GetComponent<PlayerQueue>();
@@ -192,9 +192,6 @@ public class HUDQueueController : MonoBehaviour {
 
             // compute distance to center
             GetDistance2CenterRef();
-
-            // Computed but never read.
-            float c2crdist = content.anchoredPosition.x - centerRef.anchoredPosition.x;
 
             // The first and last entries cannot sit at the center, so focus is clamped to the
             // second or second-to-last; for example with 5 players, 0 becomes 1 and 4 becomes 3.

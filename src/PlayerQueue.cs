@@ -30,14 +30,14 @@ public class PlayerQueue : MonoBehaviour {
 
 		// Expects child objects named Highlight, Active, Name with a Text child, and BtnImage; a
 		// missing one throws during Awake.
-		Transform t1 = transform.Find("Highlight");
-		Transform t2 = transform.Find("Active");
+		Transform tHighlight = transform.Find("Highlight");
+		Transform tActive = transform.Find("Active");
 
-		cgActive = t2.GetComponent<CanvasGroup>();
-		togActive = t2.GetComponent<Toggle>();
+		cgActive = tActive.GetComponent<CanvasGroup>();
+		togActive = tActive.GetComponent<Toggle>();
 
-		cgHighlight = t1.GetComponent<CanvasGroup>();
-		togHighlight = t1.GetComponent<Toggle>();
+		cgHighlight = tHighlight.GetComponent<CanvasGroup>();
+		togHighlight = tHighlight.GetComponent<Toggle>();
 
 		txtName = transform.Find("Name").Find("Text").GetComponent<Text>();
 		imgPlayer = transform.Find("BtnImage").GetComponent<Image>();

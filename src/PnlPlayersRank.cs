@@ -35,9 +35,9 @@ public class PnlPlayersRank : MonoBehaviour {
 	void SetDataForAllItem(){
 		// Sorted by rank in descending order; the list must hold at least nTot players, or the
 		// loop runs past its end.
-		List<GamePlayer> p = Game.instance.selectedGamePlayersOrderedByTurnOrder.OrderByDescending (x => x.rank).ToList();
+		List<GamePlayer> playersByRank = Game.instance.selectedGamePlayersOrderedByTurnOrder.OrderByDescending (x => x.rank).ToList();
 		for (int i = 0; i < nTot; i++) {
-			SetIndividualItemData (i, p [i], i);
+			SetIndividualItemData (i, playersByRank [i], i);
 		}
 	}
 

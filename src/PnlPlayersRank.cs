@@ -48,7 +48,7 @@ public class PnlPlayersRank : MonoBehaviour {
 		nTot = nPlayer;
 
 		for (int i = 0; i < nPlayer; i++) {
-			GameObject item = (GameObject)Instantiate (itemPrototype);
+			GameObject item = Instantiate (itemPrototype);
 			item.transform.SetParent (container);
 			// Scale is reset to 1 after reparenting, since SetParent keeps the world scale by
 			// default.

@@ -420,13 +420,13 @@ public class Game : MonoBehaviour {
           // therefore becomes the player whose playerTurnOrder is a.
           Player selectedPlayerInfo = GameSettings.playersSelected[GameSettings.selectedPlayersTurnOrder[a]];
           // Every piece starts on tile 0.
-          GameObject t = Instantiate(playerCharacters[selectedPlayerInfo.playerColorID], gb.tilesObject[0].transform.position, Quaternion.identity) as GameObject;
-          GamePlayer tt = t.GetComponent<GamePlayer>();
-          tt.name = selectedPlayerInfo.name;
-          tt.playerTurnOrder = a;
-          tt.playerColorID = selectedPlayerInfo.playerColorID;
-          tt.automatic = selectedPlayerInfo.automatic;
-          selectedPlayersObjectOrderedByTurnOrder[a] = t;
+          GameObject plgo = Instantiate(playerCharacters[selectedPlayerInfo.playerColorID], gb.tilesObject[0].transform.position, Quaternion.identity) as GameObject;
+          GamePlayer gp = plgo.GetComponent<GamePlayer>();
+          gp.name = selectedPlayerInfo.name;
+          gp.playerTurnOrder = a;
+          gp.playerColorID = selectedPlayerInfo.playerColorID;
+          gp.automatic = selectedPlayerInfo.automatic;
+          selectedPlayersObjectOrderedByTurnOrder[a] = plgo;
 
           playersInGame.Add (a);
        }
@@ -461,8 +461,8 @@ public class Game : MonoBehaviour {
 
        for (int a = 0; a < selectedPlayersObjectOrderedByTurnOrder.Length; a++) {
           // Players are spawned in reverse turn order, so the player who moves first lands last.
-          GamePlayer tg = selectedGamePlayersOrderedByTurnOrder[numberOfPlayer - 1 - a];
-          StartCoroutine(tg.PlayerAppearing(dt_spawn * a, new Vector3(0f, 3f), dt_hover));
+          GamePlayer gp = selectedGamePlayersOrderedByTurnOrder[numberOfPlayer - 1 - a];
+          StartCoroutine(gp.PlayerAppearing(dt_spawn * a, new Vector3(0f, 3f), dt_hover));
        }
     }
 
@@ -632,9 +632,9 @@ public class Game : MonoBehaviour {
        animSidePanel.HidePanelInstantly();
        
        for (int a = 0; a < numberOfPlayer; a++) {
-           GamePlayer pl = selectedGamePlayersOrderedByTurnOrder[a];
-           pl.ResetPlayer();
-           pl.HidePlayer();
+           GamePlayer gp = selectedGamePlayersOrderedByTurnOrder[a];
+           gp.ResetPlayer();
+           gp.HidePlayer();
        }
        
        Canvas.ForceUpdateCanvases();

@@ -1370,11 +1370,11 @@ public class Game : MonoBehaviour {
 	               // also ends another is in the middle of a chain. A normal landing there does
 	               // not move the piece on. Arriving by a slide does continue the chain, which
 	               // prevMoveStraightSL marks.
-	               bool meetsCriteriaToMovStrighForward = false;
+	               bool inMiddleOfChain = false;
 	               if (ladderHitID != -1) {
-	               	   if (ladderEndHitID != -1) { meetsCriteriaToMovStrighForward = true; }
-	                   if (snakeEndHitID != -1) { meetsCriteriaToMovStrighForward = true; }
-	               	   if (!meetsCriteriaToMovStrighForward || pl.prevMoveStraightSL) { //1st condition: no chain (ladder-only hit), 2nd condition: prev move sl.
+	               	   if (ladderEndHitID != -1) { inMiddleOfChain = true; }
+	                   if (snakeEndHitID != -1) { inMiddleOfChain = true; }
+	               	   if (!inMiddleOfChain || pl.prevMoveStraightSL) { //1st condition: no chain (ladder-only hit), 2nd condition: prev move sl.
 		                   goTo = laddersEndTileID[ladderHitID];
 		                   pl.prevTargetTileID = pl.targetTileID;
 		                   pl.targetTileID = goTo;
@@ -1385,26 +1385,26 @@ public class Game : MonoBehaviour {
                				infoText.DisplayText(txt, 0f, 3f, BlinkText.TextAnchoredPos.center);
 
                				Debug.Log("================================");
-               				List<int> cu = new List<int>();
-               				cu.Add(pl.currentTileID);
-               				List<int> outres = gb.FindChainOfSnakesAndLadders(cu, new List<int>());
-               				Debug.Log("Chain count: " + outres.Count);
+               				List<int> startTiles = new List<int>();
+               				startTiles.Add(pl.currentTileID);
+               				List<int> chain = gb.FindChainOfSnakesAndLadders(startTiles, new List<int>());
+               				Debug.Log("Chain count: " + chain.Count);
                				Debug.Log("================================");
                				
-               				if (outres.Count > 0) {
-               					foreach(int a in outres) {
+               				if (chain.Count > 0) {
+               					foreach(int a in chain) {
                						Debug.Log("Chain: " + a);
-               						GameObject go = gb.GetSnakeOrLadderInTile(a);
-               						GameBoardObjectMethod gbm = go.GetComponent<GameBoardObjectMethod>();
+               						GameObject gbo = gb.GetSnakeOrLadderInTile(a);
+               						GameBoardObjectMethod gbm = gbo.GetComponent<GameBoardObjectMethod>();
                						gbm.HighlightByColor();
                						Debug.Log(gbm.gboType);
                					}
                				}
 				        }
 	               } else if (snakeHitID != -1) {
-	               		if (ladderEndHitID != -1) { meetsCriteriaToMovStrighForward = true; }
-	                    if (snakeEndHitID != -1) { meetsCriteriaToMovStrighForward = true; }
-	                if (!meetsCriteriaToMovStrighForward || pl.prevMoveStraightSL) {
+	               		if (ladderEndHitID != -1) { inMiddleOfChain = true; }
+	                    if (snakeEndHitID != -1) { inMiddleOfChain = true; }
+	                if (!inMiddleOfChain || pl.prevMoveStraightSL) {
 	                   goTo = snakesEndTileID[snakeHitID];
 	                   pl.prevTargetTileID = pl.targetTileID;
 	                   pl.targetTileID = goTo;
@@ -1414,17 +1414,17 @@ public class Game : MonoBehaviour {
 	               	  	infoText.SetTargetObject(anchorUpper);
                				infoText.DisplayText(txt, 0f, 3f, BlinkText.TextAnchoredPos.center);
                				Debug.Log("================================");
-               				List<int> cu = new List<int>();
-               				cu.Add(pl.currentTileID);
-               				List<int> outres = gb.FindChainOfSnakesAndLadders(cu, new List<int>());
-               				Debug.Log("Chain count: " + outres.Count);
+               				List<int> startTiles = new List<int>();
+               				startTiles.Add(pl.currentTileID);
+               				List<int> chain = gb.FindChainOfSnakesAndLadders(startTiles, new List<int>());
+               				Debug.Log("Chain count: " + chain.Count);
                				Debug.Log("================================");
                				
-               				if (outres.Count > 0) {
-               					foreach(int a in outres) {
+               				if (chain.Count > 0) {
+               					foreach(int a in chain) {
                						Debug.Log("Chain: " + a);
-               						GameObject go = gb.GetSnakeOrLadderInTile(a);
-               						GameBoardObjectMethod gbm = go.GetComponent<GameBoardObjectMethod>();
+               						GameObject gbo = gb.GetSnakeOrLadderInTile(a);
+               						GameBoardObjectMethod gbm = gbo.GetComponent<GameBoardObjectMethod>();
                						gbm.HighlightByColor();
                						Debug.Log(gbm.gboType);
                					}

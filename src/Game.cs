@@ -1600,15 +1600,15 @@ public class Game : MonoBehaviour {
        // a slide.
        laddersnakeAnim = true;
        
-       float timexmp = 0f;
+       float delay = 0f;
        if (cameraSplitted || cameraDisplaced) {
-           timexmp = waitTimeWhenCamSplitted; cameraDisplaced = false;
+           delay = waitTimeWhenCamSplitted; cameraDisplaced = false;
        } else {
-           timexmp = waitTimeWhenSwappedPlayerInView;
+           delay = waitTimeWhenSwappedPlayerInView;
        }
-       StartCoroutine (pl.HighlightPlayerByScaling (.5f * timexmp));
-       StartCoroutine (pl2.HighlightPlayerByScaling (.5f * timexmp));
-       StartCoroutine(pl2.MovePlayer(timexmp));
+       StartCoroutine (pl.HighlightPlayerByScaling (.5f * delay));
+       StartCoroutine (pl2.HighlightPlayerByScaling (.5f * delay));
+       StartCoroutine(pl2.MovePlayer(delay));
    }
    
    private void CameraFollowsPlayer() { //called from > Update()
@@ -1802,31 +1802,31 @@ public class Game : MonoBehaviour {
        HudController.HighlightTextScoreByScaling(0f);
        curPlayerTurn = playerTurn.Peek();
        pl = selectedGamePlayersOrderedByTurnOrder[curPlayerTurn];
-       float deviddedBy_y_comp_by = .5f;
+       float delay = .5f;
        // On a double-step tile the move waits 2.0 s instead of 0.5 s so the multiplier can be
        // shown. For example, the doubled total appears at 0.58 * 2 = 1.16 s.
        if (pl.stepMultiplier != 1) {
-           deviddedBy_y_comp_by += 1.5f;
+           delay += 1.5f;
            if (GameSettings.diceStyle == GameSettings.DiceStyle.DoubleDice) { //we process the value between 2 and 12
-               LeanTween.delayedCall (.58f * deviddedBy_y_comp_by, () => {
+               LeanTween.delayedCall (.58f * delay, () => {
                    	HudController.SetSteps (pl.stepMultiplier * rollOutcome);
                });
            } else { //we process the value between 1 and 6
-               LeanTween.delayedCall (.58f * deviddedBy_y_comp_by, () => {
+               LeanTween.delayedCall (.58f * delay, () => {
                    	HudController.SetSteps (pl.stepMultiplier * rollOutcome);
                });
            }
-               LeanTween.delayedCall (.58f * deviddedBy_y_comp_by, () => {
+               LeanTween.delayedCall (.58f * delay, () => {
 				  HudController.HighlightTextScoreByScaling(0f);
                });
-               PanelEngine.ShowPanelWithScaleAnimNoBounceFadeIn(.3f * deviddedBy_y_comp_by, dice.cgStepFactor.gameObject.GetComponent<RectTransform>(), dice.cgStepFactor);
-		       LeanTween.delayedCall(.42f * deviddedBy_y_comp_by, () => {
+               PanelEngine.ShowPanelWithScaleAnimNoBounceFadeIn(.3f * delay, dice.cgStepFactor.gameObject.GetComponent<RectTransform>(), dice.cgStepFactor);
+		       LeanTween.delayedCall(.42f * delay, () => {
                    LeanTween.scale(dice.cgStepFactor.gameObject.GetComponent<RectTransform>(), new Vector2(0f, 0f), 0.5f);
                });
-               LeanTween.delayedCall(.42f * deviddedBy_y_comp_by, () => {
+               LeanTween.delayedCall(.42f * delay, () => {
                    LeanTween.move(dice.cgStepFactor.gameObject, dice.goScoreText.transform.position, .35f);
                });
-               LeanTween.delayedCall (.58f * deviddedBy_y_comp_by, () => {
+               LeanTween.delayedCall (.58f * delay, () => {
                		gAud.PlayBlobSound(0f);
                });
        }
@@ -1850,8 +1850,8 @@ public class Game : MonoBehaviour {
               maxDiceOutcome = false;
           }
        
-       StartCoroutine(dice.UpdatePlayerData(deviddedBy_y_comp_by, rollOutcome));
-       Debug.Log("Delay time before move: " + deviddedBy_y_comp_by);
+       StartCoroutine(dice.UpdatePlayerData(delay, rollOutcome));
+       Debug.Log("Delay time before move: " + delay);
        
        if (!HudController.scoreMode) {
            HudController.SwitchHUDModeToPlayerScoringInfo();
@@ -1899,9 +1899,9 @@ public class Game : MonoBehaviour {
       }
    }
    
-   private string ListToString<T>(IEnumerable<T> t) {
+   private string ListToString<T>(IEnumerable<T> items) {
       string result = string.Empty;
-      foreach (T a in t) {
+      foreach (T a in items) {
          result += a.ToString() + " ";
       }
       return result;

@@ -870,9 +870,9 @@ public class Game : MonoBehaviour {
                                }
                            } else {
                                if (actionHit) {
-                                   string txt = pl.name + ",\nthere is no punishment selected.\nYou are free to stay!";
+                                   string msg = pl.name + ",\nthere is no punishment selected.\nYou are free to stay!";
                                    infoText.SetTargetObject(anchorUpper);
-                                   infoText.DisplayText(txt, 0f, 3f, BlinkText.TextAnchoredPos.center);
+                                   infoText.DisplayText(msg, 0f, 3f, BlinkText.TextAnchoredPos.center);
                                }
                                time = FinalAction(time);
                            }
@@ -1067,9 +1067,9 @@ public class Game : MonoBehaviour {
             
             StartCoroutine(pl.PlayerDisappearingAnim(tc)); //player disappearing time 
             LeanTween.delayedCall (tc, () => {
-            	string txt = pl.name + " dies.";
+            	string msg = pl.name + " dies.";
             	infoText.SetTargetObject(anchorBelow);
-            	infoText.DisplayText(txt, 0f, 1f, BlinkText.TextAnchoredPos.center);
+            	infoText.DisplayText(msg, 0f, 1f, BlinkText.TextAnchoredPos.center);
             });
             
             // The dead player's tile is recorded as 0, because it reappears at the start.
@@ -1110,9 +1110,9 @@ public class Game : MonoBehaviour {
               if (pl.health != 0) tc += 1;
               StartCoroutine (swappedPlayer.PlayerDisappearingAnim (tc + 0.2f));
               LeanTween.delayedCall (tc + 0.2f, () => {
-              	  string txt = swappedPlayer.name + " dies.";
+              	  string msg = swappedPlayer.name + " dies.";
             	  infoText.SetTargetObject(anchorBelow);
-            	  infoText.DisplayText(txt, 0f, 1f, BlinkText.TextAnchoredPos.center);
+            	  infoText.DisplayText(msg, 0f, 1f, BlinkText.TextAnchoredPos.center);
            	  });
               tilesOccupied[playersInGame.IndexOf(swappedPlayerID)] = 0;
               playerDies.Add (swappedPlayerID);
@@ -1380,9 +1380,9 @@ public class Game : MonoBehaviour {
 		                   pl.targetTileID = goTo;
 		                   hitLadOrSnake = true;
 		               } else {
-		               	  	string txt = pl.name + ",\nyou've just landed on the middle part\nof a chain of snakes/ladders. No follow-\nup motion ensued.";
+		               	  	string msg = pl.name + ",\nyou've just landed on the middle part\nof a chain of snakes/ladders. No follow-\nup motion ensued.";
 		               	  	infoText.SetTargetObject(anchorUpper);
-               				infoText.DisplayText(txt, 0f, 3f, BlinkText.TextAnchoredPos.center);
+               				infoText.DisplayText(msg, 0f, 3f, BlinkText.TextAnchoredPos.center);
 
                				Debug.Log("================================");
                				List<int> startTiles = new List<int>();
@@ -1410,9 +1410,9 @@ public class Game : MonoBehaviour {
 	                   pl.targetTileID = goTo;
 	                   hitLadOrSnake = true;
 	                } else {
-	                	string txt = pl.name + ",\nyou've just landed on the middle part\nof a chain of snakes/ladders. No follow-\nup motion ensued.";
+	                	string msg = pl.name + ",\nyou've just landed on the middle part\nof a chain of snakes/ladders. No follow-\nup motion ensued.";
 	               	  	infoText.SetTargetObject(anchorUpper);
-               				infoText.DisplayText(txt, 0f, 3f, BlinkText.TextAnchoredPos.center);
+               				infoText.DisplayText(msg, 0f, 3f, BlinkText.TextAnchoredPos.center);
                				Debug.Log("================================");
                				List<int> startTiles = new List<int>();
                				startTiles.Add(pl.currentTileID);

@@ -420,7 +420,7 @@ public class Game : MonoBehaviour {
           // therefore becomes the player whose playerTurnOrder is a.
           Player selectedPlayerInfo = GameSettings.playersSelected[GameSettings.selectedPlayersTurnOrder[a]];
           // Every piece starts on tile 0.
-          GameObject plgo = Instantiate(playerCharacters[selectedPlayerInfo.playerColorID], gb.tilesObject[0].transform.position, Quaternion.identity) as GameObject;
+          GameObject plgo = Instantiate(playerCharacters[selectedPlayerInfo.playerColorID], gb.tilesObject[0].transform.position, Quaternion.identity);
           GamePlayer gp = plgo.GetComponent<GamePlayer>();
           gp.name = selectedPlayerInfo.name;
           gp.playerTurnOrder = a;
@@ -906,7 +906,7 @@ public class Game : MonoBehaviour {
            float xr = UnityEngine.Random.Range(0f, 1f);
            float yr = UnityEngine.Random.Range(0.4f, 1f);
            Vector3 firePos = Camera.main.ViewportToWorldPoint(new Vector3(xr, yr, Camera.main.nearClipPlane)); 
-           fireworks[fi] = Instantiate(firework, firePos, Quaternion.identity) as GameObject;
+           fireworks[fi] = Instantiate(firework, firePos, Quaternion.identity);
            yield return new WaitForSeconds(timeIntervalToLaunchAnotherFirework);
        }
    }
@@ -1921,7 +1921,7 @@ public class Game : MonoBehaviour {
       if (cg_verticalNav.interactable && gameStarted) {
          // The speed is 15 world units per second, scaled by frame time. With the time scale at 0
          // while paused this does not move.
-         cam1Obj.transform.Translate(new Vector3(0f, (Time.deltaTime * (float)dir) * camSpeed, 0f));
+         cam1Obj.transform.Translate(new Vector3(0f, (Time.deltaTime * dir) * camSpeed, 0f));
          
          float maxRange = camMain.Engine.maxYCamPos;
          float minRange = camMain.Engine.minYCamPos;

@@ -364,7 +364,7 @@ public class Game : MonoBehaviour {
        // The penalty is forced negative whatever sign is stored in the settings, so adding it
        // always lowers health.
        healthMinus = -Mathf.Abs(GameSettings.scoreSettings.healthMinus);
-       List<RewardOrPunishment> selectedRewOrPuns = GameSettings.rewOrPuns.theList.FindAll(y => y.isSelected == true);
+       GameSettings.rewOrPuns.theList.FindAll(y => y.isSelected == true);
        actionToDo = GameSettings.rewOrPuns.theList.Where(rewp => rewp.isSelected == true).Select(rewp => rewp.name).ToList().ToList();
 
        firework = Resources.Load<GameObject>("Explosion");
@@ -962,7 +962,6 @@ public class Game : MonoBehaviour {
        // falls relative to the view decides whether the camera moves down, splits, or stays as it
        // is.
        if (playerDies.Count > 0) {
-           float dt = 1f;
            float txdt = 1f;
            Vector3 pos = Vector3.zero;
            if ((cameraSplitted && camSplitDir == "down") || (!cameraSplitted)) {
@@ -1046,7 +1045,7 @@ public class Game : MonoBehaviour {
            healthGain = healthMinus;
         }
         
-        bool playerDie = pl.AddHealth(healthGain);
+        pl.AddHealth(healthGain);
         StartCoroutine(pl.AddScoreAnim(healthGain, tc));
         
         float deltaTtoHideHUD = 0.4f;
@@ -1172,7 +1171,6 @@ public class Game : MonoBehaviour {
        // Expanding back from a split takes two steps 1.2 s apart. Mode 2 undoes an upward split
        // and mode 5 a downward one, and both end in mode 0. The caller gets one second added.
        if (cameraSplitted) {
-           float dtX2 = 1f; // another factor for time adjustment.
            lastCamYPosBeforeExpanding = cam1Obj.transform.position.y;
            if (camSplitDir == "up") {
                camMain.Engine.SplitScreen(tc, 2);
@@ -1509,8 +1507,7 @@ public class Game : MonoBehaviour {
        if (swapCandidate.Count == 1) {
            swappedPlayerID = swapCandidate[0];
        } else {
-           int rr = rndNum.Next(swapCandidate.Count);
-           swappedPlayerID = swapCandidate[rr];
+           swappedPlayerID = swapCandidate[rndNum.Next(swapCandidate.Count)];
        }
        
        GamePlayer pl2 = selectedGamePlayersOrderedByTurnOrder[swappedPlayerID];
@@ -1550,7 +1547,6 @@ public class Game : MonoBehaviour {
                 }
                 float targetYCamPos = diffy > 0f ? go.transform.position.y + 0.5f * absdiffy : 
                    go.transform.position.y - 0.5f * absdiffy;
-                Vector3 newPos = new Vector3 (cam1Obj.transform.position.x, targetYCamPos, cam1Obj.transform.position.z);
                 camMain.Engine.MoveCameraToTarget(0f, targetYCamPos, dt, 1);
                 cameraDisplaced = true;
 	        } else { //Cam Splitting is triggered

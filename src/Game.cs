@@ -962,7 +962,7 @@ public class Game : MonoBehaviour {
        // falls relative to the view decides whether the camera moves down, splits, or stays as it
        // is.
        if (playerDies.Count > 0) {
-           float txdt = 1f;
+           float moveDuration = 1f;
            Vector3 pos = Vector3.zero;
            if ((cameraSplitted && camSplitDir == "down") || (!cameraSplitted)) {
                pos = cam1.WorldToViewportPoint (new Vector3 (0f, - 0.5f * tileWidth, 0f)); //shift the depiction of a player 0.5 tile to the bottom-most
@@ -976,7 +976,7 @@ public class Game : MonoBehaviour {
            			// a single view show both, so the camera just moves down. Otherwise the view
            			// splits and the lower half shows the respawn.
            			if (playerDies.Count == playersInGame.Count || plgo.transform.position.y < camMain.Engine.minYCamPos + camMain.Engine.GetHalfScreenHeightInWorldSpace()) {
-           				camMain.Engine.MoveCameraToTarget(tc, camMain.Engine.minYCamPos, txdt, 0);
+           				camMain.Engine.MoveCameraToTarget(tc, camMain.Engine.minYCamPos, moveDuration, 0);
            			} else {
            				cameraSplitted = true;
            				camSplitDir = "up"; // why? because the top part is always followed; hence the camera for appearing players is displayed in the lower part
@@ -989,7 +989,7 @@ public class Game : MonoBehaviour {
            			   StartCoroutine(selectedGamePlayersOrderedByTurnOrder[playerDies[rp]].PlayerAppearing(tc + deltaT * (rp + 1), new Vector3(0f, 3f), 0.5f));
            			}
            		} else if (cameraSplitted && camSplitDir == "down") { //this part is triggered for the case of playerTurn.Peek() == last player in the list hence its respawn triggers one level of camera splitting.
-           			camMain.Engine.MoveCameraToTarget(tc, camMain.Engine.minYCamPos_Splitted, txdt, 0);
+           			camMain.Engine.MoveCameraToTarget(tc, camMain.Engine.minYCamPos_Splitted, moveDuration, 0);
            			tc++;
            			for (int rp = 0; rp < playerDies.Count; rp++) {
            			   StartCoroutine(selectedGamePlayersOrderedByTurnOrder[playerDies[rp]].PlayerAppearing(tc + deltaT * (rp + 1), new Vector3(0f, 3f), 0.5f));
@@ -1003,7 +1003,7 @@ public class Game : MonoBehaviour {
 						camMain.Engine.MoveCameraToTarget(tc, camMain.Engine.minYCamPos, 1f, 0);
 						cameraSplitted = false;
 					} else {
-           				cam2nd.Engine.MoveCameraToTarget(tc, cam2nd.Engine.minYCamPos_Splitted, txdt, 0);
+           				cam2nd.Engine.MoveCameraToTarget(tc, cam2nd.Engine.minYCamPos_Splitted, moveDuration, 0);
 					}
            			tc++;
 					for (int rp = 0; rp < playerDies.Count; rp++) {

@@ -101,64 +101,64 @@ public class Line
 			if (this.Distance(l) < e)
 			{ // возможно пересечение отрезков
 
-				float p1value;
-				float p2value;
-				float p3value;
-				float p4value;
+				float thisMin;
+				float thisMax;
+				float otherMin;
+				float otherMax;
 				if (m == float.PositiveInfinity)
 				{
 					if (this.p1.y <= this.p2.y)
 					{
-						p1value = this.p1.y;
-						p2value = this.p2.y;
+						thisMin = this.p1.y;
+						thisMax = this.p2.y;
 					}
 					else
 					{
-						p1value = this.p2.y;
-						p2value = this.p1.y;
+						thisMin = this.p2.y;
+						thisMax = this.p1.y;
 					}
 					if (l.p1.y <= l.p2.y)
 					{
-						p3value = l.p1.y;
-						p4value = l.p2.y;
+						otherMin = l.p1.y;
+						otherMax = l.p2.y;
 					}
 					else
 					{
-						p3value = l.p2.y;
-						p4value = l.p1.y;
+						otherMin = l.p2.y;
+						otherMax = l.p1.y;
 					}
 				}
 				else
 				{
 					if (this.p1.x <= this.p2.x)
 					{
-						p1value = this.p1.x;
-						p2value = this.p2.x;
+						thisMin = this.p1.x;
+						thisMax = this.p2.x;
 					}
 					else
 					{
-						p1value = this.p2.x;
-						p2value = this.p1.x;
+						thisMin = this.p2.x;
+						thisMax = this.p1.x;
 					}
 					if (l.p1.x <= l.p2.x)
 					{
-						p3value = l.p1.x;
-						p4value = l.p2.x;
+						otherMin = l.p1.x;
+						otherMax = l.p2.x;
 					}
 					else
 					{
-						p3value = l.p2.x;
-						p4value = l.p1.x;
+						otherMin = l.p2.x;
+						otherMax = l.p1.x;
 					}
 				}
 
 				// These check whether the two sorted intervals overlap. The intervals are along y
 				// for vertical lines and along x otherwise.
-				bool coran1 = (p2value >= p3value) && (p1value <= p3value);
-				bool coran2 = (p4value >= p1value) && (p3value <= p1value);
+				bool otherStartsInThis = (thisMax >= otherMin) && (thisMin <= otherMin);
+				bool thisStartsInOther = (otherMax >= thisMin) && (otherMin <= thisMin);
 				// Overlapping collinear segments add two entries. Callers read the count of two,
 				// not the coordinates.
-				if (coran1 || coran2)
+				if (otherStartsInThis || thisStartsInOther)
 				{
 					// пересекаются
 					intersections.Add(new Point(0, 0));
@@ -208,11 +208,11 @@ public class Line
 	/// </summary>
 	public Line CreateParallelLine(Point head, float leng)
 	{
-		Vector2 tempVector = leng * lineVector.normalized;
+		Vector2 offset = leng * lineVector.normalized;
 
-		Point tempPointSecond = new Point(head.x + tempVector.x, head.y + tempVector.y);
+		Point endPoint = new Point(head.x + offset.x, head.y + offset.y);
 
-		Line tempLine = new Line(head, tempPointSecond);
+		Line tempLine = new Line(head, endPoint);
 		return tempLine;
 	}
 
@@ -280,20 +280,20 @@ public class Line
 	{
 		if (IsOnExtendedLine(p))
 		{
-			float p1value;
-			float p2value;
+			float segMin;
+			float segMax;
 			float pvalue;
 			if (m == float.PositiveInfinity)
 			{
 				if (p1.y <= p2.y)
 				{
-					p1value = p1.y;
-					p2value = p2.y;
+					segMin = p1.y;
+					segMax = p2.y;
 				}
 				else
 				{
-					p1value = p2.y;
-					p2value = p1.y;
+					segMin = p2.y;
+					segMax = p1.y;
 				}
 				pvalue = p.y;
 			}
@@ -301,17 +301,17 @@ public class Line
 			{
 				if (p1.x <= p2.x)
 				{
-					p1value = p1.x;
-					p2value = p2.x;
+					segMin = p1.x;
+					segMax = p2.x;
 				}
 				else
 				{
-					p1value = p2.x;
-					p2value = p1.x;
+					segMin = p2.x;
+					segMax = p1.x;
 				}
 				pvalue = p.x;
 			}
-			if (pvalue >= p1value && pvalue <= p2value)
+			if (pvalue >= segMin && pvalue <= segMax)
 			{
 				return true;
 			}

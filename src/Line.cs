@@ -195,8 +195,7 @@ public class Line
 	public bool isLineIntersecting(Line l)
 	{
 		List<Point> pts = FindIntersectionsOnExtendedLine(l);
-		int ptsAmount = pts.Count;
-		if (ptsAmount > 0)
+		if (pts.Count > 0)
 		{
 			return true;
 		}
@@ -212,8 +211,7 @@ public class Line
 
 		Point endPoint = new Point(head.x + offset.x, head.y + offset.y);
 
-		Line tempLine = new Line(head, endPoint);
-		return tempLine;
+		return new Line(head, endPoint);
 	}
 
 	public float Distance(Line l)
@@ -241,8 +239,7 @@ public class Line
 
 				float y_l = (l.c - c) / (Mathf.Pow(m, 2) + 1);
 
-				float dist = Mathf.Pow(Mathf.Pow(x_l, 2) + Mathf.Pow(y_l, 2), 0.5f);
-				return dist;
+				return Mathf.Pow(Mathf.Pow(x_l, 2) + Mathf.Pow(y_l, 2), 0.5f);
 
 			}
 		}
@@ -252,8 +249,7 @@ public class Line
 
 	public float Det(Line l) // определитель
 	{
-		float det = this.a * l.b - this.b * l.a;
-		return det;
+		return this.a * l.b - this.b * l.a;
 	}
 
 	public float FindYGivenX(float x)

@@ -38,8 +38,8 @@ public class Point {
 	/// </summary>
 	public float DistanceToLine (Line l) {
 		Vector2 unitDir = l.lineVector.normalized;
-		float scalarPForOnLine = Vector2.Dot(this.posVector, unitDir);
-		return (this.posVector - (scalarPForOnLine * unitDir)).magnitude;
+		float projLength = Vector2.Dot(this.posVector, unitDir);
+		return (this.posVector - (projLength * unitDir)).magnitude;
 	}
 
 }

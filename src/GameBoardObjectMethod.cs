@@ -33,9 +33,9 @@ public class GameBoardObjectMethod : MonoBehaviour {
 
 	public void OnMouseListenerAdded()
 	{
-		TileMouseListener gbomouse = GetComponent<TileMouseListener>();
-		gbomouse.mouseFirstDownActionHandler += SetGboClicked;
-		gbomouse.mouseDownActionHandler += SetGboClicked;
+		TileMouseListener tml = GetComponent<TileMouseListener>();
+		tml.mouseFirstDownActionHandler += SetGboClicked;
+		tml.mouseDownActionHandler += SetGboClicked;
 	}
 
 	public void PutObjectSpriteOnTop()

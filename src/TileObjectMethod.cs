@@ -146,9 +146,9 @@ public class TileObjectMethod : MonoBehaviour {
 
     public void OnMouseListenerAdded()
     {
-        TileMouseListener tormouse = GetComponent<TileMouseListener>();
-        tormouse.mouseFirstDownActionHandler += SetTileClicked;
-        tormouse.mouseDownActionHandler += SetTileClicked;
+        TileMouseListener tml = GetComponent<TileMouseListener>();
+        tml.mouseFirstDownActionHandler += SetTileClicked;
+        tml.mouseDownActionHandler += SetTileClicked;
 
         if (mouseListenerAdded != null)
             mouseListenerAdded();

@@ -98,19 +98,19 @@ public class TileObjectMethod : MonoBehaviour {
 
 	public static void Shuffle (List<int> tileColor) {
 
-		List<int> newPosArray = new List<int>(tileColor); // this object serve as the pool before shuffling 
+		List<int> sourceValues = new List<int>(tileColor); // this object serve as the pool before shuffling 
 
-		List<int> ranPos = new List<int> ();  // prepared to hold the random picked
+		List<int> unpickedIndexes = new List<int> ();  // prepared to hold the random picked
 		// Pool of source indexes; each is taken once, so the result is a permutation of the input
 		// values.
-		for (int i = 0; i < tileColor.Count; i++) { ranPos.Add (i); }
+		for (int i = 0; i < tileColor.Count; i++) { unpickedIndexes.Add (i); }
 
 		// shuffle!
 		for (int i = 0; i < tileColor.Count; i++) {
 
-			int randomIndex = UnityEngine.Random.Range (0, ranPos.Count);
-			tileColor [i] = newPosArray [ranPos [randomIndex]];; // picking a tile color in a random fashion
-			ranPos.RemoveAt (randomIndex); // cleaning... 	
+			int randomIndex = UnityEngine.Random.Range (0, unpickedIndexes.Count);
+			tileColor [i] = sourceValues [unpickedIndexes [randomIndex]];; // picking a tile color in a random fashion
+			unpickedIndexes.RemoveAt (randomIndex); // cleaning... 	
 
 		}
 	}

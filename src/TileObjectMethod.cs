@@ -46,7 +46,7 @@ public class TileObjectMethod : MonoBehaviour {
         int[] posRC = new int[2];
 
         // one row has nx consecutive board tiles
-        int R = (int)Mathf.Floor((float)(tileID / nx)) + 1;
+        int R = (int)Mathf.Floor(tileID / nx) + 1;
         // the Board has serpentine shaped - odd rows has ascending order from left (1) to right (nx) index
         // on the other hand, the even rows has descending order from right (nx) to left (1)
         posRC[0] = R;
@@ -126,9 +126,7 @@ public class TileObjectMethod : MonoBehaviour {
 		
 		int deltaRow = secTileArr [0] - firstTileArr [0];
 		int deltaCol = secTileArr [1] - firstTileArr [1];
-		int[] deltaRC = new int [] {deltaRow, deltaCol};
-
-		return deltaRC;
+		return new int [] {deltaRow, deltaCol};
 	}
 
     /*

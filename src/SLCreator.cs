@@ -150,11 +150,11 @@ public class SLCreator {
 				    (sorl == "question" && tID != 0 && tID != (nTile - 1))||
 				    (sorl == "action" && tID != 0 && tID != (nTile - 1))) {
 					
-					int t2ID = 0;
-					int t3ID = 0;
+					int endID = 0;
+					int endRow = 0;
 
 					List<int> offsetList = new List<int> ();
-					bool isFin = false;
+					bool noFreeEnd = false;
 
 					if (sorl == "ladder" || sorl == "snake") {
 						//snake and ladder
@@ -166,27 +166,27 @@ public class SLCreator {
 							// directly above.
 							if (height % 2 == 0) {
 								//first up then left
-								t2ID = tID + height * nTileX;
+								endID = tID + height * nTileX;
 							} else {
 								//first up then right
-								t2ID = tID + (2 * (row_idx * nTileX - tID) - 1) + (height - 1) * nTileX;
+								endID = tID + (2 * (row_idx * nTileX - tID) - 1) + (height - 1) * nTileX;
 							}
 						} else if (sorl == "snake") {
 							if (height % 2 == 0) {
 								//first down then right
-								t2ID = tID - height * nTileX;
+								endID = tID - height * nTileX;
 							} else {
 								//first down then left
-								t2ID = tID - (2 * (tID - (row_idx - 1) * nTileX) + 1) - (height - 1) * nTileX;
+								endID = tID - (2 * (tID - (row_idx - 1) * nTileX) + 1) - (height - 1) * nTileX;
 							}
 						}
-						// t3ID is the 1-based row of the end tile; its parity decides which
+						// endRow is the 1-based row of the end tile; its parity decides which
 						// neighbour is left or right on screen.
-						t3ID = (int)Mathf.Floor (t2ID / nTileX) + 1;
+						endRow = (int)Mathf.Floor (endID / nTileX) + 1;
 						//check off set left, mid, right
-						bool mid = freeTiles1.Contains (t2ID);
-						bool left = freeTiles1.Contains (t2ID - 1);
-						bool right = freeTiles1.Contains (t2ID + 1);
+						bool mid = freeTiles1.Contains (endID);
+						bool left = freeTiles1.Contains (endID - 1);
+						bool right = freeTiles1.Contains (endID + 1);
 
 						//check if snake head on left border
 						int isOnLeft = System.Array.IndexOf (leftBorderTiles, tID);
@@ -195,27 +195,27 @@ public class SLCreator {
 						if (isOnLeft != -1) {
 							//on left
 							//tail on odd row
-							if (t3ID % 2 == 1) {
-								if (mid && right && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+							if (endRow % 2 == 1) {
+								if (mid && right && endID != 0 && endID != (nTile - 1) && ((endID + 1) != 0 && (endID + 1) != (nTile - 1))) {
 									offsetList.Add (0);
 									offsetList.Add (1);
-								} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+								} else if (mid && endID != 0 && endID != (nTile - 1)) {
 									offsetList.Add (0);
-								} else if (right && (t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1)) {
+								} else if (right && (endID + 1) != 0 && (endID + 1) != (nTile - 1)) {
 									offsetList.Add (1);
 								} else {
-									isFin = true;
+									noFreeEnd = true;
 								}
 							} else { //tail on even row
-								if (mid && left && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1))) {
+								if (mid && left && endID != 0 && endID != (nTile - 1) && ((endID - 1) != 0 && (endID - 1) != (nTile - 1))) {
 									offsetList.Add (-1);
 									offsetList.Add (0);
-								} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+								} else if (mid && endID != 0 && endID != (nTile - 1)) {
 									offsetList.Add (0);
-								} else if (left && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) {
+								} else if (left && (endID - 1) != 0 && (endID - 1) != (nTile - 1)) {
 									offsetList.Add (-1);
 								} else {
-									isFin = true;
+									noFreeEnd = true;
 								}
 							}
 
@@ -225,54 +225,54 @@ public class SLCreator {
 							if (isOnRight != -1) {
 								//on right
 								//tail on odd row
-								if (t3ID % 2 == 1) {
-									if (mid && left && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1))) {
+								if (endRow % 2 == 1) {
+									if (mid && left && endID != 0 && endID != (nTile - 1) && ((endID - 1) != 0 && (endID - 1) != (nTile - 1))) {
 										offsetList.Add (0);
 										offsetList.Add (-1);
-									} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+									} else if (mid && endID != 0 && endID != (nTile - 1)) {
 										offsetList.Add (0);
-									} else if (left && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) {
+									} else if (left && (endID - 1) != 0 && (endID - 1) != (nTile - 1)) {
 										offsetList.Add (-1);
 									} else {
-										isFin = true;
+										noFreeEnd = true;
 									}
 								} else { //tail on even row
-									if (mid && right && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+									if (mid && right && endID != 0 && endID != (nTile - 1) && ((endID + 1) != 0 && (endID + 1) != (nTile - 1))) {
 										offsetList.Add (1);
 										offsetList.Add (0);
-									} else if (mid && t2ID != 0 && t2ID != (nTile - 1)) {
+									} else if (mid && endID != 0 && endID != (nTile - 1)) {
 										offsetList.Add (0);
-									} else if (right && (t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1)) {
+									} else if (right && (endID + 1) != 0 && (endID + 1) != (nTile - 1)) {
 										offsetList.Add (1);
 									} else {
-										isFin = true;
+										noFreeEnd = true;
 									}
 								}
 
 							} else {
 								//on baord
-								if (mid && left && right && t2ID != 0 && t2ID != (nTile - 1) &&
-								    ((t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+								if (mid && left && right && endID != 0 && endID != (nTile - 1) &&
+								    ((endID - 1) != 0 && (endID - 1) != (nTile - 1)) && ((endID + 1) != 0 && (endID + 1) != (nTile - 1))) {
 									offsetList.Add (-1);
 									offsetList.Add (0);
 									offsetList.Add (1);
-								} else if (!mid && left && right  && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+								} else if (!mid && left && right  && (endID - 1) != 0 && (endID - 1) != (nTile - 1) && ((endID + 1) != 0 && (endID + 1) != (nTile - 1))) {
 									offsetList.Add (-1);
 									offsetList.Add (1);
-								} else if (mid && !left && right && t2ID != 0 && t2ID != (nTile - 1) && ((t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1))) {
+								} else if (mid && !left && right && endID != 0 && endID != (nTile - 1) && ((endID + 1) != 0 && (endID + 1) != (nTile - 1))) {
 									offsetList.Add (0);
 									offsetList.Add (1);
-								} else if (mid && left && !right  && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1) && (t2ID != 0 && t2ID != (nTile - 1))) {
+								} else if (mid && left && !right  && (endID - 1) != 0 && (endID - 1) != (nTile - 1) && (endID != 0 && endID != (nTile - 1))) {
 									offsetList.Add (-1);
 									offsetList.Add (0);
-								} else if (mid && !left && !right && t2ID != 0 && t2ID != (nTile - 1)) {
+								} else if (mid && !left && !right && endID != 0 && endID != (nTile - 1)) {
 									offsetList.Add (0);
-								} else if (!mid && left && !right  && (t2ID - 1) != 0 && (t2ID - 1) != (nTile - 1)) {
+								} else if (!mid && left && !right  && (endID - 1) != 0 && (endID - 1) != (nTile - 1)) {
 									offsetList.Add (-1);
-								} else if (!mid && !left && right  && (t2ID + 1) != 0 && (t2ID + 1) != (nTile - 1)) {
+								} else if (!mid && !left && right  && (endID + 1) != 0 && (endID + 1) != (nTile - 1)) {
 									offsetList.Add (1);
 								} else {
-									isFin = true;
+									noFreeEnd = true;
 								}
 							}
 
@@ -282,32 +282,32 @@ public class SLCreator {
 					// A snake or ladder is accepted only if some candidate end gives a segment
 					// that crosses no existing one; rejected offsets are dropped until none
 					// remain.
-					if (!isFin) {
+					if (!noFreeEnd) {
 						bool newObj = true;
 						int[,] info = new int[1,4];
-						int isOnLadderOb = 0;
-						int tempIdx = 0;
+						int endShift = 0;
+						int offsetIdx = 0;
 						Line tempLine = new Line (new Point ( 0f, 0f ), new Point ( 1f, 0f ));
 						if (sorl == "snake" || sorl == "ladder") {
 
 							newObj = false;
-							bool isF2 = true;
+							bool crosses = true;
 							List<int> tempOffsetList = new List<int> (offsetList);
-							int t4ID = -1;
+							int shiftedEndID = -1;
 							int rndIndex = 0;
-							while (isF2 && tempOffsetList.Count > 0) {
+							while (crosses && tempOffsetList.Count > 0) {
 								//get a random number 
 								rndIndex = Random.Range (0, tempOffsetList.Count);
-								t4ID = t2ID + tempOffsetList [rndIndex];
+								shiftedEndID = endID + tempOffsetList [rndIndex];
 								//check if the new line intersects with existing lines
 								Point p1 = new Point (tileXCoord[tID], tileYCoord[tID]);
-								Point p2 = new Point (tileXCoord[t4ID], tileYCoord[t4ID]);
+								Point p2 = new Point (tileXCoord[shiftedEndID], tileYCoord[shiftedEndID]);
 								tempLine = new Line (p1, p2);
-								isF2 = false;
+								crosses = false;
 								if (SnakeAndLadder.Count > 0) {
 									foreach (Line line in SnakeAndLadder) {
 										if (line.isSegmentIntersecting(tempLine)) {
-											isF2 = true;
+											crosses = true;
 											tempOffsetList.RemoveAt (rndIndex);
 											break;
 										}
@@ -316,11 +316,11 @@ public class SLCreator {
 
 							}
 
-							if (!isF2) {
+							if (!crosses) {
 								newObj = true;
-								tempIdx = offsetList.IndexOf (tempOffsetList [rndIndex]);
+								offsetIdx = offsetList.IndexOf (tempOffsetList [rndIndex]);
 								info [0, 0] = tID;
-								info [0, 1] = t4ID;
+								info [0, 1] = shiftedEndID;
 								info [0, 2] = height;
 								info [0, 3] = 0;
 							}
@@ -353,71 +353,71 @@ public class SLCreator {
 								//add new ladder, add new ladder length offset, tail tile remove from freetile and add to gridarray
 								freeTiles2.Remove (info [0, 1]);
 
-								// isOnLadderOb records which way the end shifted on screen; left
+								// endShift records which way the end shifted on screen; left
 								// or right flips with the end row's parity.
-								if (offsetList [tempIdx] == -1) {
+								if (offsetList [offsetIdx] == -1) {
 									//left tile
 									if (sorl == "ladder") {
 										//ladder
-										if (t3ID % 2 == 1) {
+										if (endRow % 2 == 1) {
 											//-1
-											isOnLadderOb = -1;
+											endShift = -1;
 										} else {
 											//1
-											isOnLadderOb = 1;
+											endShift = 1;
 										}
 									} else if (sorl == "snake") {
 										//snake
-										if (t3ID % 2 == 1) {
+										if (endRow % 2 == 1) {
 											//1
-											isOnLadderOb = 1;
+											endShift = 1;
 										} else {
 											//-1
-											isOnLadderOb = -1;
+											endShift = -1;
 										}
 									}
 
 									//remove
-									int tempidx = freeTiles1.IndexOf (t2ID - 1);
-									info [0, 3] = isOnLadderOb;
+									int endIdx = freeTiles1.IndexOf (endID - 1);
+									info [0, 3] = endShift;
 
-									freeTiles1.RemoveAt (tempidx);
-								} else if (offsetList [tempIdx] == 0) {
+									freeTiles1.RemoveAt (endIdx);
+								} else if (offsetList [offsetIdx] == 0) {
 									//mid
-									isOnLadderOb = 0;
-									int tempidx = freeTiles1.IndexOf (t2ID);
+									endShift = 0;
+									int endIdx = freeTiles1.IndexOf (endID);
 
-									info [0, 3] = isOnLadderOb;
+									info [0, 3] = endShift;
 
-									freeTiles1.RemoveAt (tempidx);
-								} else if (offsetList [tempIdx] == 1) {
+									freeTiles1.RemoveAt (endIdx);
+								} else if (offsetList [offsetIdx] == 1) {
 									//right tile
 									if (sorl == "ladder") {
 										//ladder
-										if (t3ID % 2 == 1) {
+										if (endRow % 2 == 1) {
 											//add 1
-											isOnLadderOb = 1;
+											endShift = 1;
 										} else {
 											//add -1
-											isOnLadderOb = -1;
+											endShift = -1;
 										}
 									} else if (sorl == "snake") {
 										//snake
-										if (t3ID % 2 == 1) {
+										if (endRow % 2 == 1) {
 											//-1
-											isOnLadderOb = -1;
+											endShift = -1;
 										} else {
 											//1
-											isOnLadderOb = 1;
+											endShift = 1;
 										}
 									}
 
 
 									//remove
-									int tempidx = freeTiles1.IndexOf (t2ID + 1);
-									info [0, 3] = isOnLadderOb;
+									int endIdx = freeTiles1.IndexOf (endID + 1);
+									info [0, 3] = endShift;
 
-									freeTiles1.RemoveAt (tempidx);
+									freeTiles1.RemoveAt (endIdx);
 								}
 								if (sorl == "ladder") {
 									Ladders.Add (info);

@@ -43,8 +43,8 @@ public class SLCreator {
 		int newIndex = 0;
 		for(int i=0; i<nty; i++){
 			for(int j=0; j<ntx; j++){
-				float px = (float)j * spaceX;
-				float py = (float)i * spaceY;
+				float px = j * spaceX;
+				float py = i * spaceY;
 				if (i % 2 == 0) {
 					newIndex = id;
 				} else {

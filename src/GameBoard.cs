@@ -122,7 +122,7 @@ public class GameBoard
         tileXCoord = new float[nTile];
         tileYCoord = new float[nTile];
         int count = 0;
-        int cnt = 0;
+        int tid = 0;
         for (int i = 0; i < nTileY; i++)
         {
             for (int j = 0; j < nTileX; j++)
@@ -134,17 +134,17 @@ public class GameBoard
                 // index (1+1)*10 - 0 - 1 = 19, so tile 19 sits directly above tile 0.
                 if (i % 2 == 0) //even row
                 {
-                    cnt = count;
+                    tid = count;
                 }
                 else //odd row
                 {
                     // On odd rows the index counts down from the right end of the row, which
                     // matches the NOP diagram below. The coordinates are stored by tile ID, not by
                     // grid order.
-                    cnt = (i + 1) * nTileX - j - 1;
+                    tid = (i + 1) * nTileX - j - 1;
                 }
-                tileXCoord[cnt] = xPos;
-                tileYCoord[cnt] = yPos;
+                tileXCoord[tid] = xPos;
+                tileYCoord[tid] = yPos;
                 count++;
             }
         }
@@ -383,7 +383,7 @@ public class GameBoard
 		int tryCountLimit = nTile * 5;
 		int count = 0;
         int tryCount = 0;
-        int tmp_height = height;
+        int signedHeight = height;
 		System.Random rng = new System.Random();
 
         // Heights other than 1 or 2 leave freeTilesTransHeight as a new empty list. The loop then
@@ -422,7 +422,7 @@ public class GameBoard
                 // Snakes go down, so their row offset is made negative. Height 2 becomes -2.
                 if (transp == GameSettings.GameBoardObject.Snake && height > 0)
                 {
-                    tmp_height = -height;
+                    signedHeight = -height;
                 }
 
                 int[] rcTile = TileObjectMethod.GetRCFromTileID(nTileX, tid);
@@ -431,12 +431,12 @@ public class GameBoard
 			    // Rows here are 1-based. A ladder's destination row must be at most nTileY. A
 			    // snake's must be at least 1. Example: a level-2 snake from row 2 would land on
 			    // row 0 and is rejected.
-			    if ((transp == GameSettings.GameBoardObject.Ladder && rowTile + tmp_height <= nTileY) ||
-                    (transp == GameSettings.GameBoardObject.Snake && rowTile + tmp_height > 0))
+			    if ((transp == GameSettings.GameBoardObject.Ladder && rowTile + signedHeight <= nTileY) ||
+                    (transp == GameSettings.GameBoardObject.Snake && rowTile + signedHeight > 0))
 			    {
 				    // Each tile has its 'friend' tile which will be connected by each transporter
-				    int friend = TileObjectMethod.GetTileIDFromRC(nTileX, rowTile + tmp_height, colTile);
-					int destRow = rowTile + tmp_height;
+				    int friend = TileObjectMethod.GetTileIDFromRC(nTileX, rowTile + signedHeight, colTile);
+					int destRow = rowTile + signedHeight;
 				    List<int> possibleTails = new List<int>();
 					bool noPossibleTails = false;
 				    
@@ -720,77 +720,77 @@ public class GameBoard
                                 freeTilesLadderLevel1 = freeTilesTransHeight;
                                 // Remove the free tile on the other conflicting ladder/snake height so 
                                 // no two close/adjacent ladders/snakes are generated
-                                int itmp = freeTilesLadderLevel2.IndexOf(tid);
-                                if (itmp != -1)
+                                int freeIndex = freeTilesLadderLevel2.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesLadderLevel2.RemoveAt(itmp);
+                                    freeTilesLadderLevel2.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesSnakeLevel1.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesSnakeLevel1.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesSnakeLevel1.RemoveAt(itmp);
+                                    freeTilesSnakeLevel1.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesSnakeLevel2.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesSnakeLevel2.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesSnakeLevel2.RemoveAt(itmp);
+                                    freeTilesSnakeLevel2.RemoveAt(freeIndex);
                                 }
                             }
                             else if (transp == GameSettings.GameBoardObject.Ladder && height == 2)
                             {
                                 freeTilesLadderLevel2 = freeTilesTransHeight;
-                                int itmp = freeTilesLadderLevel1.IndexOf(tid);
-                                if (itmp != -1)
+                                int freeIndex = freeTilesLadderLevel1.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesLadderLevel1.RemoveAt(itmp);
+                                    freeTilesLadderLevel1.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesSnakeLevel1.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesSnakeLevel1.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesSnakeLevel1.RemoveAt(itmp);
+                                    freeTilesSnakeLevel1.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesSnakeLevel2.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesSnakeLevel2.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesSnakeLevel2.RemoveAt(itmp);
+                                    freeTilesSnakeLevel2.RemoveAt(freeIndex);
                                 }
                             }
                             else if (transp == GameSettings.GameBoardObject.Snake && height == 1)
                             {
                                 freeTilesSnakeLevel1 = freeTilesTransHeight;
-                                int itmp = freeTilesLadderLevel1.IndexOf(tid);
-                                if (itmp != -1)
+                                int freeIndex = freeTilesLadderLevel1.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesLadderLevel1.RemoveAt(itmp);
+                                    freeTilesLadderLevel1.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesLadderLevel2.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesLadderLevel2.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesLadderLevel2.RemoveAt(itmp);
+                                    freeTilesLadderLevel2.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesSnakeLevel2.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesSnakeLevel2.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesSnakeLevel2.RemoveAt(itmp);
+                                    freeTilesSnakeLevel2.RemoveAt(freeIndex);
                                 }
                             }
                             else if (transp == GameSettings.GameBoardObject.Snake && height == 2)
                             {
                                 freeTilesSnakeLevel2 = freeTilesTransHeight;
-                                int itmp = freeTilesLadderLevel1.IndexOf(tid);
-                                if (itmp != -1)
+                                int freeIndex = freeTilesLadderLevel1.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesLadderLevel1.RemoveAt(itmp);
+                                    freeTilesLadderLevel1.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesLadderLevel2.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesLadderLevel2.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesLadderLevel2.RemoveAt(itmp);
+                                    freeTilesLadderLevel2.RemoveAt(freeIndex);
                                 }
-                                itmp = freeTilesSnakeLevel1.IndexOf(tid);
-                                if (itmp != -1)
+                                freeIndex = freeTilesSnakeLevel1.IndexOf(tid);
+                                if (freeIndex != -1)
                                 {
-                                    freeTilesSnakeLevel1.RemoveAt(itmp);
+                                    freeTilesSnakeLevel1.RemoveAt(freeIndex);
                                 }
                             }
                             // instantiate is false here. The sprites are created later by
@@ -894,25 +894,25 @@ public class GameBoard
                 AddBat(bat, tid, false);
 
                 // Remove available spot for ladder and snake
-                int tmpIndex = freeTilesLadderLevel1.IndexOf(tid);
-                if (tmpIndex != -1)
+                int freeIndex = freeTilesLadderLevel1.IndexOf(tid);
+                if (freeIndex != -1)
                 {
-                    freeTilesLadderLevel1.RemoveAt(tmpIndex);
+                    freeTilesLadderLevel1.RemoveAt(freeIndex);
                 }
-                tmpIndex = freeTilesLadderLevel2.IndexOf(tid);
-                if (tmpIndex != -1)
+                freeIndex = freeTilesLadderLevel2.IndexOf(tid);
+                if (freeIndex != -1)
                 {
-                    freeTilesLadderLevel2.RemoveAt(tmpIndex);
+                    freeTilesLadderLevel2.RemoveAt(freeIndex);
                 }
-                tmpIndex = freeTilesSnakeLevel1.IndexOf(tid);
-                if (tmpIndex != -1)
+                freeIndex = freeTilesSnakeLevel1.IndexOf(tid);
+                if (freeIndex != -1)
                 {
-                    freeTilesSnakeLevel1.RemoveAt(tmpIndex);
+                    freeTilesSnakeLevel1.RemoveAt(freeIndex);
                 }
-                tmpIndex = freeTilesSnakeLevel2.IndexOf(tid);
-                if (tmpIndex != -1)
+                freeIndex = freeTilesSnakeLevel2.IndexOf(tid);
+                if (freeIndex != -1)
                 {
-                    freeTilesSnakeLevel2.RemoveAt(tmpIndex);
+                    freeTilesSnakeLevel2.RemoveAt(freeIndex);
                 }
                 count += 1;
                 tryCount += 1;
@@ -955,7 +955,7 @@ public class GameBoard
             // nTile = 50 and 3 colours, the remainder is 2 and each quota is 16. After 48 tiles
             // are spread 16 per colour, the last 2 go to colours 0 and 1.
             int remainder = nTile % clCount;
-            int iItem = (int)(((float)(nTile - remainder)) / clCount);
+            int quota = (int)(((float)(nTile - remainder)) / clCount);
             List<List<int>> colorToTile = new List<List<int>>(); // lists of tiles grouped by color(color sequence should be shuffled for randomization)
             for (int i = 0; i < clCount; i++)
             {
@@ -970,21 +970,21 @@ public class GameBoard
             while (tempTileIDs.Count > remainder)
             {
                 int cid = rng.Next(0, clCount);
-                if (colorToTile[cid].Count < iItem)
+                if (colorToTile[cid].Count < quota)
                 {
-                    int tid = rng.Next(0, tempTileIDs.Count);
-                    SetTileColorInTileData(tempTileIDs[tid], tileColor[cid]);
-                    colorToTile[cid].Add(tempTileIDs[tid]);
-                    tempTileIDs.RemoveAt(tid);
+                    int index = rng.Next(0, tempTileIDs.Count);
+                    SetTileColorInTileData(tempTileIDs[index], tileColor[cid]);
+                    colorToTile[cid].Add(tempTileIDs[index]);
+                    tempTileIDs.RemoveAt(index);
                 }
             }
 
             for (int i = 0; i < remainder; i++)
             {
-                int tid = rng.Next(0, tempTileIDs.Count);
-                SetTileColorInTileData(tempTileIDs[tid], tileColor[i]);
-                colorToTile[i].Add(tempTileIDs[tid]);
-                tempTileIDs.RemoveAt(tid);
+                int index = rng.Next(0, tempTileIDs.Count);
+                SetTileColorInTileData(tempTileIDs[index], tileColor[i]);
+                colorToTile[i].Add(tempTileIDs[index]);
+                tempTileIDs.RemoveAt(index);
             }
         }
         else if (pattern == GameSettings.TileColorPattern.AlternatingSuccessively)
@@ -1018,7 +1018,7 @@ public class GameBoard
             // colour and the board shows vertical stripes.
             if (tileColor.Count <= nTileX) // ideal condition: tile color# alternating within a row
             {
-                int tiled = 0;
+                int tid = 0;
                 for (int row = 0; row < nTileY; row++)
                 {
                     int cnt = 0;
@@ -1028,8 +1028,8 @@ public class GameBoard
                         {
                             if (cnt < nTileX)
                             {
-                                tiled = TileObjectMethod.GetTileIDFromRC(nTileX, row + 1, cnt + 1);
-                                SetTileColorInTileData(tiled, tileColor[i]);
+                                tid = TileObjectMethod.GetTileIDFromRC(nTileX, row + 1, cnt + 1);
+                                SetTileColorInTileData(tid, tileColor[i]);
                                 cnt++;
                             }
                         }
@@ -1038,13 +1038,13 @@ public class GameBoard
             }
             else // tile color# alternating per tile
             {
-                int tiled = 0;
+                int tid = 0;
                 for (int row = 0; row < nTileY; row++)
                 {
                     for (int col = 0; col < nTileX; col++)
                     {
-                        tiled = TileObjectMethod.GetTileIDFromRC(nTileX, row + 1, col + 1);
-                        SetTileColorInTileData(tiled, tileColor[col]);
+                        tid = TileObjectMethod.GetTileIDFromRC(nTileX, row + 1, col + 1);
+                        SetTileColorInTileData(tid, tileColor[col]);
                     }
                 }
             }
@@ -1734,8 +1734,8 @@ public class GameBoard
     {
         // This is the same list, not a copy. The loop only reads it, and the clear happens after
         // the loop.
-        List<GameObject> transpObjectCopy = transpObjDict[transpType];
-        foreach (GameObject trans in transpObjectCopy)
+        List<GameObject> transpObjects = transpObjDict[transpType];
+        foreach (GameObject trans in transpObjects)
         {
             int tid = trans.GetComponent<GameBoardObjectMethod>().tileID;
             tilesData[tid].gameBoardObject = GameSettings.GameBoardObject.None;
@@ -1858,9 +1858,9 @@ public class GameBoard
     public void SetTransporterSpriteAndXLocalScale(GameSettings.GameBoardObject gbo, GameObject trObj, int head, int tail, int orientation)
 	{
         int tHeight = Mathf.Abs(tilesData[tilesData[head].friend_id].pRow - tilesData[head].pRow); // currently, only 2 level snakes/ladders
-        // Despite its name, this is the middle column. With nTileX = 5 it is 2, so straight snakes
+        // This is the middle column. With nTileX = 5 it is 2, so straight snakes
         // whose head is in columns 3 to 5 are mirrored.
-        int midRow = (int)Math.Floor((float)nTileX / 2);
+        int midCol = (int)Math.Floor((float)nTileX / 2);
 		if (tHeight == 1) // level one trans
         {
 			if (orientation == 0)
@@ -1868,7 +1868,7 @@ public class GameBoard
 				trObj.GetComponent<SpriteRenderer>().sprite = transpSpriteDict[gbo][0]; // set to normal sprite
 				if (gbo == GameSettings.GameBoardObject.Snake)
 				{
-					if ( tilesData[head].pCol > midRow )
+					if ( tilesData[head].pCol > midCol )
 					{
 						trObj.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
 					}
@@ -1910,7 +1910,7 @@ public class GameBoard
                 trObj.GetComponent<SpriteRenderer>().sprite = transpSpriteDict[gbo][2]; // set to normal sprite
                 if (gbo == GameSettings.GameBoardObject.Snake)
                 {
-                    if ( tilesData[head].pCol > midRow )
+                    if ( tilesData[head].pCol > midCol )
                     {
                         trObj.transform.localScale = new Vector3(-1.0f, 1.0f, 1.0f);
                     }
@@ -2331,8 +2331,8 @@ public class GameBoard
                 {
                     // The pair keeps the {head, friend} layout, which is {bottom, top} for ladders
                     // and {top, bottom} for snakes.
-                    int[] transLabel = new int[2] { i, tilesData[i].friend_id };
-                    transpTilePosDict[tileObjType].Add(transLabel);
+                    int[] transpPair = new int[2] { i, tilesData[i].friend_id };
+                    transpTilePosDict[tileObjType].Add(transpPair);
 				}
 				else 
 				{

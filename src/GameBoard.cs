@@ -1074,7 +1074,7 @@ public class GameBoard
                 xPos = j * dX;
                 yPos = i * dY;
                 tileVal = TileObjectMethod.GetTileIDFromRC(nTileX, i + 1, j + 1);
-                GameObject newTile = (GameObject)UnityEngine.Object.Instantiate(
+                GameObject newTile = UnityEngine.Object.Instantiate(
                     tileTypesObject[tilesData[tileVal].tileColorID],
                     new Vector3(xPos, yPos, 0.0f), // position of instantiated gameobject
                     Quaternion.identity); // quaternion angle in 3D

@@ -380,9 +380,7 @@ public class GameBoard
 		// It returns the total number of that type on the board, earlier ones included, not the
 		// number added by this call.
 		int prevTransLength = transpTilePosDict [transp].Count;
-		int tryCountLimit = nTile * 5;
 		int count = 0;
-        int tryCount = 0;
         int signedHeight = height;
 		System.Random rng = new System.Random();
 
@@ -841,7 +839,6 @@ public class GameBoard
                         freeTilesSnakeLevel2 = freeTilesTransHeight;
                     }
 			    }
-			    tryCount += 1;
             }
 		}
 		
@@ -878,9 +875,7 @@ public class GameBoard
     public int GenerateBatLocation(GameSettings.GameBoardObject bat, int num)
 	{
 		int prevBat = batTilePosDict [bat].Count;
-		int tryCountLimit = nTile * 5;
 		int count = 0;
-		int tryCount = 0;
 		System.Random rng = new System.Random();
         if (num > 0)
         {
@@ -915,7 +910,6 @@ public class GameBoard
                     freeTilesSnakeLevel2.RemoveAt(freeIndex);
                 }
                 count += 1;
-                tryCount += 1;
             }
         }
 		
@@ -1062,7 +1056,6 @@ public class GameBoard
 	/// </summary>
 	public void InstantiateTiles()
 	{
-		int count = 0;
         GameSettings.DestroyGameObjects(tilesObject);
         tilesObject = new GameObject[nTile];
         float xPos, yPos;
@@ -1095,7 +1088,6 @@ public class GameBoard
                 tobj.pCol = tilesData[tileVal].pCol;
 				newTile.transform.SetParent (tilesParent);
 				tilesObject [tileVal] = newTile;
-				count += 1;
             }
 		}
         // The arrows and symbols read tilesObject positions, so they must be created after the
@@ -1327,12 +1319,10 @@ public class GameBoard
         // already require a bat type.
         if (batType != GameSettings.GameBoardObject.Ladder && batType != GameSettings.GameBoardObject.Snake)
         {
-		    int batCount = 0;
 		    for(int iBat = 0; iBat < batTilePosDict[batType].Count; iBat++)
 		    {
                 int tid = batTilePosDict[batType][iBat];
                 AddBatObject(batType, tid);
-			    batCount += 1;
 		    }
         }
 	}
@@ -1497,11 +1487,9 @@ public class GameBoard
             tf = friendTileId;
             ff = tileId;
         }
-        int[] tileRC = TileObjectMethod.GetRCFromTileID(nTileX, tf);
-        int[] friendRC = TileObjectMethod.GetRCFromTileID(nTileX, ff);
-        int orientation = tilesData[tf].pCol - tilesData[ff].pCol;
-
-        return orientation;
+        TileObjectMethod.GetRCFromTileID(nTileX, tf);
+        TileObjectMethod.GetRCFromTileID(nTileX, ff);
+        return tilesData[tf].pCol - tilesData[ff].pCol;
     }
 
     /// <summary>

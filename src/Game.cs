@@ -364,7 +364,6 @@ public class Game : MonoBehaviour {
        // The penalty is forced negative whatever sign is stored in the settings, so adding it
        // always lowers health.
        healthMinus = -Mathf.Abs(GameSettings.scoreSettings.healthMinus);
-       GameSettings.rewOrPuns.theList.FindAll(y => y.isSelected == true);
        actionToDo = GameSettings.rewOrPuns.theList.Where(rewp => rewp.isSelected == true).Select(rewp => rewp.name).ToList().ToList();
 
        firework = Resources.Load<GameObject>("Explosion");

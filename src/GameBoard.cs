@@ -1487,8 +1487,6 @@ public class GameBoard
             tf = friendTileId;
             ff = tileId;
         }
-        TileObjectMethod.GetRCFromTileID(nTileX, tf);
-        TileObjectMethod.GetRCFromTileID(nTileX, ff);
         return tilesData[tf].pCol - tilesData[ff].pCol;
     }
 

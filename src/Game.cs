@@ -364,7 +364,7 @@ public class Game : MonoBehaviour {
        // The penalty is forced negative whatever sign is stored in the settings, so adding it
        // always lowers health.
        healthMinus = -Mathf.Abs(GameSettings.scoreSettings.healthMinus);
-       actionToDo = GameSettings.rewOrPuns.theList.Where(rewp => rewp.isSelected == true).Select(rewp => rewp.name).ToList().ToList();
+       actionToDo = GameSettings.rewOrPuns.theList.Where(rewp => rewp.isSelected == true).Select(rewp => rewp.name).ToList();
 
        firework = Resources.Load<GameObject>("Explosion");
        blop = Resources.Load<GameObject>("Blop");

@@ -187,7 +187,7 @@ public class PanelListItemController : MonoBehaviour, IPanelListItemController {
 	public void AddItemObject( SelectableObjectWithIdentifier item, bool add, bool hasTogGroup ) {
 		// Precondition: itemPrefab must name an asset under a Resources folder, or itemPrototype
 		// is null and Instantiate fails.
-		GameObject itemObject = Instantiate( itemPrototype ) as GameObject;
+		GameObject itemObject = Instantiate( itemPrototype );
 		itemObject.transform.SetParent( container ); // Instantiate object as child of container.
 		// Reparenting under a scaled canvas can change localScale, so it is forced back to 1.
 		itemObject.transform.localScale = new Vector3( 1f, 1f, 1f );
